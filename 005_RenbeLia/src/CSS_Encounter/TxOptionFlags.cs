@@ -1,0 +1,21 @@
+/*
+ * Option values for ICSS_Encounter.Prepare, where each nonzero member is a distinct power of two
+ * so they combine with bitwise OR.
+ */
+using System.Runtime.InteropServices;
+
+namespace CSS_Encounter
+{
+    [Guid("3ED2FA10-D23D-4C6E-BA6B-7516D5269871")]
+    [TypeIdentifier("1c654997-8381-4136-beb5-1b733d00ed0e", "CSS_Encounter.TxOptionFlags")]
+    public enum TxOptionFlags
+    {
+        ofAll = 0,
+        ofProvider = 1,
+        ofSuppress = 2,
+        ofNotLocked = 4,
+        ofValidateOnly = 8,
+        ofPromptOnInvalid = 16,
+        ofForceVisit = 32,
+    }
+}
