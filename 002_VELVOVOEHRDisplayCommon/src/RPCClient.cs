@@ -284,7 +284,7 @@ namespace VELVOVO.EHRDisplay.Common
                         SeriesDescriptor s = new SeriesDescriptor
                         {
                             ImageCollection = new List<ImageDescriptor> { image },
-                            EntityType = isRadiology ? EHREntityType.RadiologyReport : EHREntityType.ScannedDocuments,
+                            EntityType = isRadiology ? EHREntityType.RadiologyReport : EHREntityType.TIUNote,
                             Modality = modality,
                             SeriesDescription = string.Format("S: {0}", image.SeriesNumber),
                             Caption = string.Format("S: {0}", image.SeriesNumber),
@@ -479,7 +479,7 @@ namespace VELVOVO.EHRDisplay.Common
                             seriesCollection.Add(key, new SeriesDescriptor
                             {
                                 ImageCollection = new List<ImageDescriptor> { image },
-                                EntityType = isRadiology ? EHREntityType.RadiologyReport : EHREntityType.ScannedDocuments,
+                                EntityType = isRadiology ? EHREntityType.RadiologyReport : EHREntityType.TIUNote,
                                 Modality = modality,
                                 SeriesDescription = seriesDescription,
                                 Caption = string.Format("S: {0}; {1}", image.SeriesNumber, seriesDescription),

@@ -143,7 +143,7 @@ namespace VELVOVO.EHRDisplay.Common
                     study.ThumbnailImage.ReferenceImageUri = xFirstImage.Element("referenceImageUri").Value;
                     study.ThumbnailImage.ThumbnailImageUri = xFirstImage.Element("thumbnailImageUri").Value;
                     study.ThumbnailImage.DicomImageNumber = GetSafeInt(xFirstImage, "dicomImageNumber");
-                    study.ThumbnailImage.DicomImageNumber = GetSafeInt(xFirstImage, "dicomSequenceNumber");
+                    study.ThumbnailImage.DicomSequenceNumber = GetSafeInt(xFirstImage, "dicomSequenceNumber");
                     study.ThumbnailImage.Sensitive = GetSafeBool(xFirstImage, "sensitive");
                 }
 
