@@ -21,6 +21,27 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
 
     public class ImageSet
     {
+        /// <summary>
+        /// Builds the engine image set for one series of an entity: its Id is the series' Id, its
+        /// exam id the entity's Id, and it holds the series' image files in order.
+        /// </summary>
+        public ImageSet(EHREntityDescriptor Entity, SeriesDescriptor Series)
+        {
+            InternalObject = new imagesetClass();
+            InternalObject.LoadProgressChanged += InternalObject_LoadProgressChanged;
+            Id = Series.Id;
+            EntityId = Entity.Id;
+            SeriesDescriptor = Series;
+            EntityDisplayName = Entity.DisplayName;
+            if (Series.ImageCollection != null)
+            {
+                foreach (ImageDescriptor image in Series.ImageCollection)
+                {
+                    InternalObject.AddImage(image.ImageFilePath);
+                }
+            }
+        }
+
         public event Action<ImageSet> LoadProgressChanged;
 
         private void InternalObject_LoadProgressChanged()

@@ -17,6 +17,12 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
     {
         public Options Options { get; private set;  }
 
+        public ImageViewer()
+        {
+            InitializeComponent();
+            axImageViewer.ExamLoadFailed += OnExamLoadFailed;
+        }
+
         public string[] SaveSettings()
         {
             object wrapper = axImageViewer.Settings;
@@ -54,7 +60,7 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
                     // Only exam-typed sets with a series descriptor go into the exam: if two of
                     // three sets are exams, a two-element array is passed on.
                     if ((imageset.SeriesDescriptor != null)&&
-                        (imageset.SeriesDescriptor.EntityType == EHREntityType.Exam))
+                        (imageset.SeriesDescriptor.EntityType == EHREntityType.RadiologyReport))
                     {
                           internalobjects.Add(imageset.InternalObject);
                     }
