@@ -128,14 +128,14 @@ namespace SumatraPdf.Net
 		public string Title
 		{
 			get { return _Title; }
-			set { _Title = value; }
+			set { _Title = value; NotifyPropertyChanged("DetailedTitle"); }
 		}
 
 		private string _EntityDescription;
 		public string EntityDescription
 		{
 			get { return _EntityDescription; }
-			set { _EntityDescription = value; }
+			set { _EntityDescription = value; NotifyPropertyChanged("DetailedTitle"); }
 		}
 
 		public string DetailedTitle

@@ -99,6 +99,15 @@ namespace SumatraPdf.Net
         {
             InitializeComponent();
 
+            // The toolbar binds to this view model; its commands, sliders and scroll requests act
+            // on the highlighted document and the grid.
+            var viewModel = new DocumentViewerViewModel();
+            viewModel.DocumentCommandEvent += DocumentViewerViewModel_DocumentCommandEvent;
+            viewModel.BrightnessContrastChangedEvent += DocumentViewerViewModel_BrightnessContrastChangedEvent;
+            viewModel.ScrollEvent += DocumentViewer_ScrollEvent;
+            viewModel.LayoutSelectEvent += DocumentViewer_LayoutSelectEvent;
+            DataContext = viewModel;
+
             try
             {
                 LayoutSelect = new LAYOUTSELECTLib.LayoutSelect();
@@ -448,6 +457,14 @@ namespace SumatraPdf.Net
         }
 
         /// <summary>
+        /// Same as the four-argument form, with no active-document delegate.
+        /// </summary>
+        public void AddDocument(string title, string entityDescription, string filePath)
+        {
+            AddDocument(title, entityDescription, filePath, null);
+        }
+
+        /// <summary>
         /// Forwards a media window's bookmark only when something has subscribed.
         /// </summary>
         private void OnBookmarkCreated(object obj)
@@ -635,7 +652,8 @@ namespace SumatraPdf.Net
         #endregion
 
         /// <summary>
-        /// Exposes the grid that holds the items so callers can host extra content over the viewer.
+        /// Exposes the grid between the toolbar and the document grid so callers can host extra
+        /// content over the documents.
         /// </summary>
         public Grid ControlHost
         {

@@ -122,8 +122,8 @@ namespace SumatraPdf.Net.MediaPlayer
         }
         public string Title
         {
-            get { return this.DocumentHeaderViewModel.Title; }
-            set { this.DocumentHeaderViewModel.Title = value; }
+            get { return ((MediaWindowViewModel)this.DataContext).Title; }
+            set { ((MediaWindowViewModel)this.DataContext).Title = value; }
         }
         public string EntityDescription
         {
