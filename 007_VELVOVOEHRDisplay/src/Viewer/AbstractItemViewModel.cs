@@ -10,7 +10,6 @@ using System.IO;
 using VELVOVO.EHRDisplay.Common;
 using GalaSoft.MvvmLight;
 using System.Windows.Media.Imaging;
-using VELVOVO.EHRDisplay.Common.Logger;
 
 namespace VELVOVO.EHRDisplay.Viewer
 {
@@ -110,7 +109,7 @@ namespace VELVOVO.EHRDisplay.Viewer
                     // PACS series count frames when the series is multiframe and images otherwise,
                     // so 40 frames give "1/40" and three single-frame images give "1/3". Every
                     // other entity type shows "1/1".
-                    if (series.EntityType == EHREntityType.PACS)
+                    if (series.EntityType == EHREntityType.RadiologyReport)
                         LowerLabel = $"1/{(series.IsMultiframe ? series.FrameCount : series.ImageCollection.Count)}";
                     else
                         LowerLabel = $"1/1";

@@ -4,7 +4,6 @@
  */
 using VELVOVO.EHRDisplay.Common;
 using System.Collections.ObjectModel;
-using VELVOVO.EHRDisplay.Common.Logger;
 
 namespace VELVOVO.EHRDisplay.Viewer.Data
 {

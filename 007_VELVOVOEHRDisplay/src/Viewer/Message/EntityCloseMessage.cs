@@ -6,7 +6,6 @@ using VELVOVO.EHRDisplay.Common;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Threading;
-using VELVOVO.EHRDisplay.Common.Logger;
 
 namespace VELVOVO.EHRDisplay.Viewer.Message
 {

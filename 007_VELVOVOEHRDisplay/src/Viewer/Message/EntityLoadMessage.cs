@@ -8,7 +8,6 @@ using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using VELVOVO.EHRDisplay.RadCore.Net;
 using VELVOVO.EHRDisplay.Common;
-using VELVOVO.EHRDisplay.Common.Logger;
 
 namespace VELVOVO.EHRDisplay.Viewer.Message
 {

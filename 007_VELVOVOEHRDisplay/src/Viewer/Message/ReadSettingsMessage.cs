@@ -11,7 +11,7 @@ namespace VELVOVO.EHRDisplay.Viewer.Message
     {
         public static void Send()
         {
-            Messenger.Default.Send(MessageType.ReadSettingsMessage);
+            Messenger.Default.Send(MessageType.ReadSettingsMessage, MessageType.ReadSettingsMessage);
         }
         public static void Register(object recipient, Action<MessageType> action)
         {

@@ -12,7 +12,7 @@ namespace VELVOVO.EHRDisplay.Viewer.Message
     {
         public static void Send()
         {
-            Messenger.Default.Send(MessageType.SaveSettingsMessage);
+            Messenger.Default.Send(MessageType.SaveSettingsMessage, MessageType.SaveSettingsMessage);
         }
         public static void SendAsync()
         {

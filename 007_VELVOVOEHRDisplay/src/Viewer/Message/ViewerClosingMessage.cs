@@ -12,7 +12,7 @@ namespace VELVOVO.EHRDisplay.Viewer.Message
     {
         public static void Send()
         {
-            Messenger.Default.Send(MessageType.ViewerClosingMessage);
+            Messenger.Default.Send(MessageType.ViewerClosingMessage, MessageType.ViewerClosingMessage);
         }
         public static void SendAsync()
         {

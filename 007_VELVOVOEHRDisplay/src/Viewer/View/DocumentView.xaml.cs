@@ -14,13 +14,12 @@ using System.Windows;
 using System.Windows.Controls;
 using VELVOVO.EHRDisplay.Common;
 using VELVOVO.EHRDisplay.RadCore.Net;
-using VELVOVO.EHRDisplay.Viewer.Globals;
 using VELVOVO.EHRDisplay.Viewer.Message;
 using VELVOVO.EHRDisplay.Viewer.ViewModel;
 using System.IO;
-using VELVOVO.EHRDisplay.Common.Extension;
 using System.Windows.Controls.Primitives;
 using SumatraPdf.Net;
+using DocumentViewer = SumatraPdf.Net.DocumentViewer;
 using System.Linq;
 using MediaViewer.Net;
 
@@ -85,7 +84,7 @@ namespace VELVOVO.EHRDisplay.Viewer.View
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (data.SeriesDescriptor != null && data.SeriesDescriptor.EntityType == EHREntityType.Study)
+                if (data.SeriesDescriptor != null && data.SeriesDescriptor.EntityType == EHREntityType.TIUNote)
                 {
                     if (data.SeriesDescriptor.ImageCollection != null && data.SeriesDescriptor.ImageCollection.Count > 0)
                     {
@@ -359,7 +358,7 @@ namespace VELVOVO.EHRDisplay.Viewer.View
                 bool denote = true;
                 foreach (var ImageSet in ImageSetList)
                 {
-                    if (ImageSet.SeriesDescriptor.EntityType == EHREntityType.Study)
+                    if (ImageSet.SeriesDescriptor.EntityType == EHREntityType.TIUNote)
                     {
                         foreach (var imageDescriptor in ImageSet.SeriesDescriptor.ImageCollection)
                         {
@@ -433,7 +432,7 @@ namespace VELVOVO.EHRDisplay.Viewer.View
             {
                 try
                 {
-                    if (ed.EntityType == EHREntityType.Study)
+                    if (ed.EntityType == EHREntityType.TIUNote)
                     {
                         ed.ImageCollection.ForEach(item =>
                             {

@@ -36,6 +36,8 @@ namespace VELVOVO.EHRDisplay.Viewer.View
 			EntityLoadMessage.Register(this, action => OnEntityLoad(action));
 			EntityCloseMessage.Register(this, action => OnEntityClose(action));
 			EntityDisplayMessage.Register(this, action => OnEntityDisplay(action));
+			// Sent from a pool thread when the main window closes; the viewer is used on its own thread.
+			SaveSettingsMessage.Register(this, action => Dispatcher.Invoke(() => SaveSettings()));
 		}
 
 		/// <summary>
@@ -110,13 +112,13 @@ namespace VELVOVO.EHRDisplay.Viewer.View
 		private void OnEntityDisplay(EntityDisplayMessage.Data data)
 		{
 			// Only RADLGY entities reach the viewer; other entity types are ignored here.
-			if (data.SeriesDescriptor.EntityType == EHREntityType.RADLGY)
+			if (data.SeriesDescriptor.EntityType == EHREntityType.RadiologyReport)
 				Application.Current.Dispatcher.Invoke(() => this.ImageViewer.Display(data.EntityDescriptor));
 		}
 
 		private void OnEntityClose(EHREntityDescriptor Entity) 
 		{
-			if (Entity.EntityType == EHREntityType.RADLGY)
+			if (Entity.EntityType == EHREntityType.RadiologyReport)
 				Application.Current.Dispatcher.Invoke(() => this.ImageViewer.Close(Entity));
 		}
 

@@ -11,7 +11,6 @@ using VELVOVO.EHRDisplay.Common;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VELVOVO.EHRDisplay.Common.Logger;
 using GalaSoft.MvvmLight;
 
 namespace VELVOVO.EHRDisplay.Viewer.ViewModel
@@ -101,14 +100,14 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
             // An entity is listed only if at least one of its series is IHE. The list gets a new
             // EntityViewModel built from the descriptor rather than the instance passed in, so
             // removal later matches by title instead of by reference.
-            bool showEntityHistory = entity.EntityDescriptor.SeriesCollection.FirstOrDefault(x => x.EntityType == EHREntityType.IHE) != null ? true : false;
+            bool showEntityHistory = entity.EntityDescriptor.SeriesCollection.FirstOrDefault(x => x.EntityType == EHREntityType.TIUNote) != null ? true : false;
             if (showEntityHistory)
             {
                 Entities.Add(new EntityViewModel(entity.EntityDescriptor));
             }
             foreach (SeriesDescriptor series in entity.EntityDescriptor.SeriesCollection)
             {
-                if (series.EntityType == EHREntityType.IHE)
+                if (series.EntityType == EHREntityType.TIUNote)
                 {
                     ImageSet imageSet = new ImageSet(entity.EntityDescriptor, series);
                     ImageSetCollection.Add(imageSet);
@@ -120,7 +119,7 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         {
             foreach (SeriesDescriptor series in entity.EntityDescriptor.SeriesCollection)
             {
-                if (series.EntityType == EHREntityType.IHE)
+                if (series.EntityType == EHREntityType.TIUNote)
                 {
                     // Image sets are matched by SeriesDescriptor equality, so every set for that
                     // series is dropped, including duplicates.
@@ -151,7 +150,7 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
             // for it afterwards.
             foreach (SeriesDescriptor series in entity.EntityDescriptor.SeriesCollection)
             {
-                if (series.EntityType == EHREntityType.IHE)
+                if (series.EntityType == EHREntityType.TIUNote)
                 {
                     foreach (ImageDescriptor image in series.ImageCollection)
                     {

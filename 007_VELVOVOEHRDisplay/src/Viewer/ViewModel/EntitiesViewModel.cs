@@ -6,7 +6,6 @@
 using GalaSoft.MvvmLight;
 using System.Collections.ObjectModel;
 using VELVOVO.EHRDisplay.Common;
-using VELVOVO.EHRDisplay.Common.Logger;
 
 namespace VELVOVO.EHRDisplay.Viewer.ViewModel
 {

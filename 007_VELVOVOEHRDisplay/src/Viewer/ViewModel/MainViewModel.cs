@@ -191,9 +191,9 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
             int rads = 0, notes = 0;
             foreach (var s in newEntity.ImageSetCollection)
             {
-                if (s.SeriesDescriptor.EntityType == EHREntityType.Radiology)
+                if (s.SeriesDescriptor.EntityType == EHREntityType.RadiologyReport)
                     rads++;
-                if (s.SeriesDescriptor.EntityType == EHREntityType.TIUNotes)
+                if (s.SeriesDescriptor.EntityType == EHREntityType.TIUNote)
                     notes++;
             }
             // A record with only radiology series shows the radiology pane, and one with only
@@ -217,11 +217,11 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         {
             if (_viewers.Count > 0)
             {
-                if (entityType == EHREntityType.Radiology)
+                if (entityType == EHREntityType.RadiologyReport)
                 {
                     ActiveDocument = _viewers[0];
                 }
-                else if (_viewers.Count > 1 && entityType == EHREntityType.TIUNotes)
+                else if (_viewers.Count > 1 && entityType == EHREntityType.TIUNote)
                 {
                     ActiveDocument = _viewers[1];
                 }
@@ -255,11 +255,11 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
                     bool twoViewers = _viewers.Count > 1;
                     // The selected series decides which viewer is activated, not the record's own
                     // type.
-                    if ((pVm as EntityViewModel).SelectedAbstractItem.SeriesDescriptor.EntityType == EHREntityType.Radiology)
+                    if ((pVm as EntityViewModel).SelectedAbstractItem.SeriesDescriptor.EntityType == EHREntityType.RadiologyReport)
                     {
                         pViewer = _viewers[0];
                     }
-                    else if ((pVm as EntityViewModel).SelectedAbstractItem.SeriesDescriptor.EntityType == EHREntityType.TIUNotes && twoViewers)
+                    else if ((pVm as EntityViewModel).SelectedAbstractItem.SeriesDescriptor.EntityType == EHREntityType.TIUNote && twoViewers)
                     {
                         pViewer = _viewers[1];
                     }
@@ -407,14 +407,14 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
             {
                 // The question names a "Report" for radiology records and a "TIU Note" for every
                 // other type.
-                var q = string.Format("Closing this {0} will close the Viewer. Do you wish to continue?", eVm.EntityDescriptor.EntityType == EHREntityType.Radiology ? "Report" : "TIU Note");
+                var q = string.Format("Closing this {0} will close the Viewer. Do you wish to continue?", eVm.EntityDescriptor.EntityType == EHREntityType.RadiologyReport ? "Report" : "TIU Note");
                 var e = MessageBox.Show(q, Title, MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (e != MessageBoxResult.Yes)
                     return;
             }
 
             // Only note records are removed from the document viewer here.
-            if (eVm.EntityDescriptor.EntityType == EHREntityType.TIUNotes)
+            if (eVm.EntityDescriptor.EntityType == EHREntityType.TIUNote)
                 ((DocumentViewModel)_viewers[1]).RemoveEntity(eVm);
             EntityCloseMessage.SendAsync(eVm.EntityDescriptor);
 
