@@ -1,7 +1,8 @@
 /*
- * Declares the host's encounter COM interface as an embedded interop type. ComImport with
- * TypeIdentifier lets the runtime treat it as the same type as any interface sharing its GUID, and
- * each call reaches the host object through the dispatch ID listed on the member.
+ * Declares the host's encounter COM interface in the shared interop assembly CSS_Encounter, which
+ * RenbeLia and the host reference alike (no embedded TypeIdentifier copy: the compiler hides such
+ * types from other assemblies, and Mono has no type equivalence). Each call reaches the host
+ * object through the dispatch ID listed on the member.
  */
 using System;
 using System.Runtime.CompilerServices;
@@ -9,7 +10,6 @@ using System.Runtime.InteropServices;
 
 namespace CSS_Encounter
 {
-    [TypeIdentifier]
     [Guid("34B70871-AA05-4B23-8499-AF39F3D836BF")]
     [ComImport]
     

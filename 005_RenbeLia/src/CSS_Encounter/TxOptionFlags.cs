@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 namespace CSS_Encounter
 {
     [Guid("3ED2FA10-D23D-4C6E-BA6B-7516D5269871")]
-    [TypeIdentifier("1c654997-8381-4136-beb5-1b733d00ed0e", "CSS_Encounter.TxOptionFlags")]
     public enum TxOptionFlags
     {
         ofAll = 0,
@@ -17,5 +16,8 @@ namespace CSS_Encounter
         ofValidateOnly = 8,
         ofPromptOnInvalid = 16,
         ofForceVisit = 32,
+        SVCAllPro = 64,
+        createEncounter = 128,
+        noRemind = 256,
     }
 }

@@ -1,11 +1,11 @@
 /*
  * Starts the image viewer process and drives it through one service client that is built on first
- * use. LaunchViewer connects and sends the current settings. When the connection fails, it starts
- * the viewer, waits for its ready line, drops the failed client and tries again. Display forwards
- * an entity and only logs failures. CloseViewer asks the viewer to close through the service and
- * then kills any matching process still alive, and the finalizer calls it too. Other private
- * routines copy the viewer's settings files to and from the host through RPCClient, look up
- * executables and clear folders.
+ * use. LaunchViewer connects and sends the current settings. When the connection fails, it restores
+ * the viewer's settings files from the host, starts the viewer, waits for its ready line, drops the
+ * failed client and tries again. Display forwards an entity and only logs failures. CloseViewer
+ * asks the viewer to close through the service, then kills any matching process still alive and
+ * saves a running viewer's settings files to the host; the finalizer calls it too. Other private
+ * routines look up executables and clear folders.
  */
 using System;
 using System.Diagnostics;
@@ -16,8 +16,6 @@ using System.Threading;
 using System.Collections.Generic;
 using VELVOVO.EHRDisplay.Bridge;
 using VELVOVO.EHRDisplay.Common;
-using VELVOVO.EHRDisplay.Common.Focus;
-using VELVOVO.EHRDisplay.Common.Data;
 using VELVOVO.EHRDisplay.Plugin.AbstractViewer.View;
 using VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel;
 
@@ -92,7 +90,7 @@ namespace VELVOVO.EHRDisplay.Plugin
 
         public bool LaunchViewer()
         {
-            string exePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GARRALIN.ImageViewer.exe");
+            string exePath = GetViewerExePath();
 
             if (string.IsNullOrEmpty(exePath)
                 || !File.Exists(exePath))
@@ -137,6 +135,7 @@ namespace VELVOVO.EHRDisplay.Plugin
                     {
                         Logger.Write("Launching Viewer... {0}", new object[] { exePath });
                         _ViewerServiceClient = null;
+                        UpdateViewerSettings(GetViewerSettingsDir(), true);
 
                         // Output is redirected so the viewer's lines can be read here, which
                         // requires bypassing the shell.
@@ -188,6 +187,14 @@ namespace VELVOVO.EHRDisplay.Plugin
         private static string GetViewerExePath()
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Viewer", "GARRALIN.ImageViewer.exe");
+        }
+
+        /// <summary>
+        /// The folder whose Data subfolder holds the viewer's settings files.
+        /// </summary>
+        private static string GetViewerSettingsDir()
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VueCentric");
         }
 
         /// <summary>
@@ -288,15 +295,16 @@ namespace VELVOVO.EHRDisplay.Plugin
 
         /// <summary>
         /// The service is asked first, and the second check kills whatever matching process is
-        /// still running. Reading Client here builds a new client if none exists, and all errors
-        /// are swallowed.
+        /// still running; the settings files are saved only when a viewer was running. Reading
+        /// Client here builds a new client if none exists, and all errors are swallowed.
         /// </summary>
         public void CloseViewer()
         {
             try
             {
 				// Attempt to close Viewer through service...
-				if (IsProcessExists(ViewerExeName))
+				bool running = IsProcessExists(ViewerExeName);
+				if (running)
 				{
 					Client.Close();
 				}
@@ -306,6 +314,12 @@ namespace VELVOVO.EHRDisplay.Plugin
 				{
 					KillProcess(ViewerExeName);
                 }
+
+				// Save the settings files of a viewer that was running to the server...
+				if (running)
+				{
+					UpdateViewerSettings(GetViewerSettingsDir(), false);
+				}
             }
             catch (Exception)
             {

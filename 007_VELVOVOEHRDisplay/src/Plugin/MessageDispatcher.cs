@@ -257,13 +257,14 @@ namespace VELVOVO.EHRDisplay.Plugin
         }
 
         /// <summary>
-        /// Gives the viewer controller an RPC client bound to this dispatcher and wires listener
-        /// and settings events; no COM work happens until Retain.
+        /// Gives the viewer controller an RPC client bound to this dispatcher and wires controller,
+        /// listener and settings events; no COM work happens until Retain.
         /// </summary>
         public MessageDispatcher()
         {
             ViewerController = new Controller();
             ViewerController.RPCClient = new RPCClient(this);
+            ViewerController.StatusEvent += MsgListener_StatusEvent;
             this.MsgListener = new MsgListener();
             this.MsgListener.CPRSMessageReceived += MsgListener_CPRSMessageReceived;
             this.MsgListener.StatusEvent += MsgListener_StatusEvent;
@@ -738,7 +739,7 @@ namespace VELVOVO.EHRDisplay.Plugin
                                         item.SessionDescriptor = SessionDescriptor;
                                         // Only reports and notes get past CanProcessCPRSMessage,
                                         // so one of the first two types is chosen here.
-                                        item.EntityType = message.Type == CPRSMessageType.RadiologyReport ? EHREntityType.RadiologyExam : (message.Type == CPRSMessageType.TIUNote ? EHREntityType.TIUNote : EHREntityType.Undefined);
+                                        item.EntityType = message.Type == CPRSMessageType.RadiologyReport ? EHREntityType.RadiologyReport : (message.Type == CPRSMessageType.TIUNote ? EHREntityType.TIUNote : EHREntityType.Unknown);
 
                                         try {
                                             if (message.HasImages)

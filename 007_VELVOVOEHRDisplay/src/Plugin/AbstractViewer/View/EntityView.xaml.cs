@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using VELVOVO.EHRDisplay.Common;
-using VELVOVO.EHRDisplay.Plugin.AbstractViewer.Controller;
 using VELVOVO.EHRDisplay.Plugin.AbstractViewer.Message;
 using VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel;
 using System.Timers;

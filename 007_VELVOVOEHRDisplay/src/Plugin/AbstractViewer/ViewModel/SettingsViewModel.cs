@@ -1,10 +1,10 @@
 /*
- * Backs the settings dialog. It builds the general, display-set and notes pages, keeps track of
- * the selected page, and runs Apply, OK and Cancel. Apply clears the shared Settings store, has
- * each page write its values in list order, then marks the store modified; an exception at any
- * step makes it return false. OK closes the dialog with true only after a successful apply. Cancel
- * closes it with false and writes nothing. CloseDialog is supplied by the host and is skipped
- * while unset.
+ * Backs the settings dialog. It builds the general, display-set, notes and window/level pages,
+ * keeps track of the selected page, and runs Apply, OK and Cancel. Apply clears the shared
+ * Settings store, has each page write its values in list order, then marks the store modified;
+ * an exception at any step makes it return false. OK closes the dialog with true only after a
+ * successful apply. Cancel closes it with false and writes nothing. CloseDialog is supplied by
+ * the host and is skipped while unset.
  */
 using System;
 using System.Collections.Generic;
@@ -94,6 +94,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
 			settings.Add(new GeneralSettingsViewModel());
 			settings.Add(new DisplaySetSettingsViewModel());
 			settings.Add(new NotesSettingsViewModel());
+			settings.Add(new PresetSettingsViewModel());
 
 			ApplyCommand = new RelayCommand((p) =>
 			{
