@@ -20,7 +20,7 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using RenbeLia.Models;
-using RenbeLia.Models.NLMSNOMEDJSON;
+using static RenbeLia.Models.NLMSNOMEDJSON;
 using RenbeLia.Models.PatientImplantSave;
 using MSC.VC.Common;
 using Telerik.WinControls.UI;
@@ -217,6 +217,18 @@ namespace RenbeLia
         }
 
         /// <summary>
+        /// The calendar footer's Today button puts today's date into the picker it belongs to.
+        /// </summary>
+        private void CalendarTodayButton_Click(object sender, EventArgs e)
+        {
+            foreach (RadDateTimePicker dtp in new[] { dtpExpirationDate, dtpManufDate })
+            {
+                if (dtp.DateTimePickerElement.Calendar.TodayButton == sender)
+                { dtp.Value = DateTime.Today; }
+            }
+        }
+
+        /// <summary>
         /// Asks the BEHOIMP PTPROB call for the patient's problems and parses each returned line
         /// with PatientProblem.GetPatientProblem. The local tmpLst hides the field of the same
         /// name, so the body-location buffer is untouched.
@@ -283,11 +295,11 @@ namespace RenbeLia
             // sent as a device identifier.
             if(DeviceId.Length > 23)
             {
-                lookup = @"https://accessgudid.nlm.nih.gov/api/v2/devices/lookup.json?udi=";
+                lookup = Constants.GUDIDAddress + "/api/v2/devices/lookup.json?udi=";
              }
             else
             {
-                lookup = @"https://accessgudid.nlm.nih.gov/api/v2/devices/lookup.json?di=";
+                lookup = Constants.GUDIDAddress + "/api/v2/devices/lookup.json?di=";
                 // A 16-character value loses its first two characters, leaving 14 for the di
                 // query; values of any other length are sent unchanged.
                 DeviceId = DeviceId.Length == 16 ? DeviceId.Substring(2, DeviceId.Length - 2) : DeviceId;
@@ -340,7 +352,7 @@ namespace RenbeLia
         {
             /// ContentType is application/x-www-form-urlencoded
             /// the apiKey is passed as plain text in the request body
-            var request = (HttpWebRequest)WebRequest.Create("https://utslogin.nlm.nih.gov/cas/v1/api-key");
+            var request = (HttpWebRequest)WebRequest.Create(Constants.UTSLoginAddress + "/cas/v1/api-key");
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
             request.ContentLength = apiKey.Length;
@@ -474,7 +486,7 @@ namespace RenbeLia
             Models.WebSupportClient restClient = new WebSupportClient();
             string tgt = string.Empty;
             string resp = string.Empty;
-            string devLookup = @"https://accessgudid.nlm.nih.gov/api/v2/devices/snomed?";
+            string devLookup = Constants.GUDIDAddress + "/api/v2/devices/snomed?";
 
             //does a valid TGT exist?
             if(activeTGT())
@@ -490,7 +502,7 @@ namespace RenbeLia
                 // endpoint, content type and body for makeRequest.
                 restClient.httpMethod = httpAction.POST;
                 restClient.apiKey = Constants.UMLSAPIKey;
-                restClient.endPoint = @"https://utslogin.nlm.nih.gov/cas/v1/api-key";
+                restClient.endPoint = Constants.UTSLoginAddress + "/cas/v1/api-key";
                 restClient.contentType = "application/x-www-form-urlencoded";
                 restClient.contentData = @"apikey=" + restClient.apiKey;
                 resp = restClient.makeRequest();
@@ -1166,7 +1178,6 @@ namespace RenbeLia
             cboBodyLocation.DataSource = bsBodyLocation;
             cboBodyLocation.DisplayMember = "EasyText";
             cboBodyLocation.ValueMember = "SCTCode";
-            bsBodyLocation.Sort = "EasyText";
             bsBodyLocation.ResetBindings(false);
             cboBodyLocation.SelectedIndex = -1;
             cboBodyLocation.Enabled = true;

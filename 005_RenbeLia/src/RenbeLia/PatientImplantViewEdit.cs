@@ -16,9 +16,9 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using FENLEVEL.VC.Common;
-using static FENLEVEL.VC.Common.MFunctions;
-using VC = FENLEVEL.VC;
+using MSC.VC.Common;
+using static MSC.VC.Common.MFunctions;
+using VC = MSC.VC;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.Data;
@@ -29,7 +29,8 @@ using RenbeLia.Views;
 using RichTextBoxElement = Telerik.WinControls.RichTextEditor.UI.RichTextBoxElement;
 using LineSpacingType = Telerik.WinForms.Documents.Model.LineSpacingType;
 using Telerik.WinForms.Documents.Model.Revisions;
-using RenbeLia.Models.PatientImplants_XML;
+using static RenbeLia.Models.PatientImplants_XML;
+using Procedure = RenbeLia.Models.Procedure;
 using RenbeLia.Models.PatientImplantSave;
 using System.Xml.Serialization;
 using HtmlAgilityPack;
@@ -262,6 +263,8 @@ namespace RenbeLia
             cboDeviceType.DisplayMember = "DisplayName";
             cboDeviceType.ValueMember = "IEN";
             cboDeviceType.SortStyle = Telerik.WinControls.Enumerations.SortStyle.None;
+            // The stored category is selected once the list has its value member.
+            cboDeviceType.SelectedValue = (int)_obj.Category.IEN;
 
             var tbcolor = System.Drawing.SystemColors.ControlLight;
 
@@ -333,6 +336,19 @@ namespace RenbeLia
         private void Calendar_Opening(object sender, CancelEventArgs e)
         {
             (sender as RadDateTimePicker).DateTimePickerElement.Calendar.ZoomLevel = Telerik.WinControls.UI.ZoomLevel.Month;
+        }
+
+        /// <summary>
+        /// The footer's Today button of any of the three pickers sets that picker to the host's
+        /// current date.
+        /// </summary>
+        private void CalendarTodayButton_Click(object sender, EventArgs e)
+        {
+            foreach (var dtp in new[] { dtpExpirationDate, dtpManufDate, dtpInactiveDate })
+            {
+                if (dtp.DateTimePickerElement.Calendar.TodayButton == sender)
+                    dtp.Value = VC.Common.VCInit.VCSession().HostDateTime.Date;
+            }
         }
 
         private void DatePicker_KeyDown(object sender, KeyEventArgs e)
@@ -1229,7 +1245,6 @@ namespace RenbeLia
             });
             // Remembered so an "Other" search that ends with no term can restore this selection.
             BodyLocIndex = newIndex;
-            bsBodyLocation.Sort = "EasyText";
             bsBodyLocation.ResetBindings(true);
             cboBodyLocation.SelectedIndex = newIndex;
             cboBodyLocation.Enabled = true;
@@ -1476,12 +1491,14 @@ namespace RenbeLia
 
         /// <summary>
         /// Shared by the device detail fields. Besides enabling Save, it retitles the selected tab
-        /// from the current brand and model boxes.
+        /// from the current brand and model boxes. While the bindings are first filled no page
+        /// exists yet, so there is no tab to retitle.
         /// </summary>
         private void genericField_TextChanged(object sender, EventArgs e)
         {
             ControlValueChanged();
-            RenameSelectedPage(pvDevices.SelectedPage);
+            if (pvDevices.SelectedPage != null)
+                RenameSelectedPage(pvDevices.SelectedPage);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@
  */
 using MSC.VC.Common;
 using RenbeLia.Models;
-using RenbeLia.Models.PatientImplants_XML;
+using static RenbeLia.Models.PatientImplants_XML;
 using Telerik.WinControls.UI;
 using System.Collections.Generic;
 using System.Linq;

@@ -78,6 +78,13 @@ namespace Desktop.Host
 		private static Type FindActiveForm(string path)
 		{
 			IEnumerable<string> files = Directory.Exists(path) ? Directory.GetFiles(path, "*.dll") : new[] { path };
+			// The form's own dependencies are taken from its folder, as the desktop does for a registered control.
+			string folder = Directory.Exists(path) ? path : Path.GetDirectoryName(Path.GetFullPath(path));
+			AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+			{
+				string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+				return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+			};
 			foreach (string file in files)
 			{
 				Type[] types;

@@ -6,7 +6,6 @@
  * typed object accept whatever the JSON holds there, including null. DeviceItem instead parses one
  * delimited text line into an IEN and a display name.
  */
-using RenbeLia.Common;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

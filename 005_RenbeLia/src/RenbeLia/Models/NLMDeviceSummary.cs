@@ -6,7 +6,6 @@
  * IEN and name, and Reset returns the record to empty strings, zeros, false and DateTime.MinValue
  * so it can be reused.
  */
-using RenbeLia.Common;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel;
@@ -173,6 +172,7 @@ namespace RenbeLia.Models
 			set => implantedByIEN = value;
 		}
 
+		[DisplayName("Implanted By")]
 		public string ImplantedByName
 		{
 			get => implantedByName;
@@ -223,6 +223,7 @@ namespace RenbeLia.Models
 			}
 		}
 
+		[DisplayName("Search Value")]
 		public string SearchValue { get; set; }
 
 		/// <summary>
