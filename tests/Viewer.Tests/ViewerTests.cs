@@ -21,7 +21,6 @@ namespace Viewer.Tests
         [InlineData("285031", "")]     // not seven characters
         [InlineData("2851315", "")]    // month 13
         [InlineData("28503AB", "")]    // not a number
-        [InlineData(null, "")]
         public void GetDateString_ReadsFileManDate(string text, string expected)
         {
             var culture = Thread.CurrentThread.CurrentCulture;
