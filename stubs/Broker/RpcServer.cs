@@ -217,7 +217,7 @@ namespace Broker
 
 		/// <summary>
 		/// BEHOIMP UPTSTS: status "I" sets the entry inactive with reason R (removed), X (expired) or
-		/// E (entered in error), "A" makes it active again. Replies "1", or "0^reason".
+		/// E (entered in error). Replies "1", or "0^reason".
 		/// </summary>
 		private static string UpdateStatus(string ien, string status, string reason)
 		{
@@ -225,22 +225,14 @@ namespace Broker
 			XElement entry = all.Elements("ImplantEntry").FirstOrDefault(e => (string)e.Element("IEN") == ien);
 			if (entry == null)
 				return "0^Implant entry " + ien + " not found";
-			if (status == "A")
-			{
-				entry.SetElementValue("Status", "Active");
-				entry.SetElementValue("InactiveInfo", null);
-			}
-			else
-			{
-				string text = reason == "R" ? "Removed" : reason == "X" ? "Expired" : reason == "E" ? "Entered in Error" : null;
-				if (status != "I" || text == null)
-					return "0^Invalid status " + status + U + reason;
-				string now = FileMan.FromDate(DateTime.Now, true);
-				entry.SetElementValue("Status", "Inactive");
-				entry.SetElementValue("InactiveInfo", now + U + text + U + reason + U + Lookup("people.txt", Value("session.txt", "USER"), 1));
-				if (reason == "R")
-					Put(entry, "RemovedDate", FMPair(now));
-			}
+			string text = reason == "R" ? "Removed" : reason == "X" ? "Expired" : reason == "E" ? "Entered in Error" : null;
+			if (status != "I" || text == null)
+				return "0^Invalid status " + status + U + reason;
+			string now = FileMan.FromDate(DateTime.Now, true);
+			entry.SetElementValue("Status", "Inactive");
+			entry.SetElementValue("InactiveInfo", now + U + text + U + reason + U + Lookup("people.txt", Value("session.txt", "USER"), 1));
+			if (reason == "R")
+				Put(entry, "RemovedDate", FMPair(now));
 			all.Save(ImplantsPath);
 			return "1";
 		}

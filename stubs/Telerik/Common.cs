@@ -16,8 +16,6 @@ namespace Telerik.WinControls
 
         public RadElement(params RadElement[] kids) { children.AddRange(kids); }
 
-        public IList<RadElement> Children { get { return children; } }
-
         public string Name { get; set; }
 
         public string Text { get; set; }
@@ -67,9 +65,6 @@ namespace Telerik.WinControls.Enumerations
     public enum WaitingBarStyles
     {
         Indeterminate,
-        Throbber,
-        Dash,
-        LineRing,
         DotsLine
     }
 }

@@ -19,27 +19,19 @@ namespace Telerik.WinControls.UI
     public enum ZoomLevel
     {
         Days,
-        Months,
-        Years,
-        YearsRange,
         Month = Days
     }
 
     public enum MaskType
     {
         None,
-        DateTime,
-        FreeFormDateTime,
-        Numeric,
-        Standard
+        FreeFormDateTime
     }
 
     /// <summary>A clickable part of an element tree (the calendar's Today button).</summary>
     public class RadButtonElement : RadElement
     {
         public event EventHandler Click;
-
-        internal bool HasClickHandlers { get { return Click != null; } }
 
         public void PerformClick()
         {
@@ -146,9 +138,6 @@ namespace Telerik.WinControls.UI
         private DateTime value = DateTime.Now;
         private DateTime minDate = DateTimePicker.MinimumDateTime;
         private DateTime maxDate = DateTimePicker.MaximumDateTime;
-        private DateTimePickerFormat format = DateTimePickerFormat.Long;
-        private string customFormat;
-        private bool readOnly;
         private string shownText = string.Empty;
 
         public RadDateTimePicker()
@@ -190,15 +179,8 @@ namespace Telerik.WinControls.UI
             };
             today.Click += (s, e) =>
             {
-                // The form's Click handler sets the value; without one the button picks today.
-                if (calendar.TodayButton.HasClickHandlers)
-                {
-                    calendar.TodayButton.PerformClick();
-                }
-                else if (!readOnly)
-                {
-                    Value = DateTime.Today;
-                }
+                // The form's Click handler sets the value.
+                calendar.TodayButton.PerformClick();
                 popup.Close();
             };
             ShowText();
@@ -238,24 +220,15 @@ namespace Telerik.WinControls.UI
             set { maxDate = value; }
         }
 
-        public DateTimePickerFormat Format
-        {
-            get { return format; }
-            set { format = value; ShowText(); }
-        }
+        /// <summary>The forms set Short; the box always shows the short date.</summary>
+        public DateTimePickerFormat Format { get; set; }
 
-        public string CustomFormat
-        {
-            get { return customFormat; }
-            set { customFormat = value; ShowText(); }
-        }
-
-        public string NullText { get; set; }
+        public string CustomFormat { get; set; }
 
         public bool ReadOnly
         {
-            get { return readOnly; }
-            set { readOnly = value; box.ReadOnly = value; }
+            get { return box.ReadOnly; }
+            set { box.ReadOnly = value; }
         }
 
         public override Color BackColor
@@ -280,23 +253,7 @@ namespace Telerik.WinControls.UI
 
         private void ShowText()
         {
-            string text;
-            if (IsNull)
-            {
-                text = NullText ?? string.Empty;
-            }
-            else
-            {
-                switch (format)
-                {
-                    case DateTimePickerFormat.Short: text = value.ToShortDateString(); break;
-                    case DateTimePickerFormat.Time: text = value.ToLongTimeString(); break;
-                    case DateTimePickerFormat.Custom:
-                        text = string.IsNullOrEmpty(customFormat) ? value.ToShortDateString() : value.ToString(customFormat, CultureInfo.CurrentCulture);
-                        break;
-                    default: text = value.ToLongDateString(); break;
-                }
-            }
+            string text = IsNull ? string.Empty : value.ToShortDateString();
             shownText = text;
             if (box.Text != text)
             {
@@ -313,7 +270,7 @@ namespace Telerik.WinControls.UI
             }
             string text = box.Text.Trim();
             DateTime parsed;
-            if (text.Length == 0 || text == NullText)
+            if (text.Length == 0)
             {
                 Value = DateTime.MinValue;
             }
@@ -324,7 +281,7 @@ namespace Telerik.WinControls.UI
             ShowText();
         }
 
-        public void ShowDropDown()
+        private void ShowDropDown()
         {
             CancelEventArgs args = new CancelEventArgs();
             Opening?.Invoke(this, args);

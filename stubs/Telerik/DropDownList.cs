@@ -1,6 +1,6 @@
 // Stand-in for Telerik's RadDropDownList and its list items and position events: a WinForms
 // ComboBox that lists its DataSource (or its own items) by DisplayMember and ValueMember, hands
-// out the selected item with its bound object, and raises the changing/changed position events.
+// out the selected item's bound object, and raises the changing/changed position events.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -11,22 +11,10 @@ namespace Telerik.WinControls.UI.Data
 {
     public class PositionChangedEventArgs : EventArgs
     {
-        public PositionChangedEventArgs(int position) { Position = position; }
-
-        public int Position { get; private set; }
     }
 
     public class PositionChangingCancelEventArgs : CancelEventArgs
     {
-        public PositionChangingCancelEventArgs(int oldPosition, int newPosition)
-        {
-            OldPosition = oldPosition;
-            Position = newPosition;
-        }
-
-        public int OldPosition { get; private set; }
-
-        public int Position { get; private set; }
     }
 
     public delegate void PositionChangedEventHandler(object sender, PositionChangedEventArgs e);
@@ -36,24 +24,12 @@ namespace Telerik.WinControls.UI.Data
 
 namespace Telerik.WinControls.UI
 {
-    /// <summary>One entry of a drop-down list: its text, value and the object it was bound to.</summary>
+    /// <summary>One entry of a drop-down list: the object it was bound to (or the item itself).</summary>
     public class RadListDataItem
     {
-        public RadListDataItem() { }
+        public RadListDataItem(object dataBoundItem) { DataBoundItem = dataBoundItem; }
 
-        public RadListDataItem(string text) { Text = text; }
-
-        public RadListDataItem(string text, object value) { Text = text; Value = value; }
-
-        public string Text { get; set; }
-
-        public object Value { get; set; }
-
-        public object DataBoundItem { get; set; }
-
-        public object Tag { get; set; }
-
-        public override string ToString() { return Text ?? string.Empty; }
+        public object DataBoundItem { get; private set; }
     }
 
     public class RadDropDownListElement : RadElement
@@ -135,7 +111,7 @@ namespace Telerik.WinControls.UI
                 {
                     return;
                 }
-                PositionChangingCancelEventArgs args = new PositionChangingCancelEventArgs(base.SelectedIndex, value);
+                PositionChangingCancelEventArgs args = new PositionChangingCancelEventArgs();
                 SelectedIndexChanging?.Invoke(this, args);
                 if (args.Cancel)
                 {
@@ -163,26 +139,7 @@ namespace Telerik.WinControls.UI
             get
             {
                 int index = base.SelectedIndex;
-                if (index < 0 || index >= Items.Count)
-                {
-                    return null;
-                }
-                object item = Items[index];
-                RadListDataItem own = item as RadListDataItem;
-                if (own != null)
-                {
-                    if (own.DataBoundItem == null)
-                    {
-                        own.DataBoundItem = own;
-                    }
-                    return own;
-                }
-                object value = string.IsNullOrEmpty(ValueMember) ? item : FilterItemOnProperty(item, ValueMember);
-                return new RadListDataItem(GetItemText(item), value) { DataBoundItem = item };
-            }
-            set
-            {
-                SelectedIndex = value == null ? -1 : Items.IndexOf(value.DataBoundItem ?? value);
+                return index < 0 || index >= Items.Count ? null : new RadListDataItem(Items[index]);
             }
         }
 
@@ -193,7 +150,7 @@ namespace Telerik.WinControls.UI
             {
                 // A choice made in the list is offered to the changing handlers afterwards and
                 // undone when they cancel it.
-                PositionChangingCancelEventArgs args = new PositionChangingCancelEventArgs(lastIndex, index);
+                PositionChangingCancelEventArgs args = new PositionChangingCancelEventArgs();
                 SelectedIndexChanging(this, args);
                 if (args.Cancel)
                 {
@@ -205,7 +162,7 @@ namespace Telerik.WinControls.UI
             }
             lastIndex = index;
             base.OnSelectedIndexChanged(e);
-            SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs(index));
+            SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs());
         }
 
         protected override void OnDropDownClosed(EventArgs e)

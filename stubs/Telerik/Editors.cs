@@ -129,8 +129,6 @@ namespace Telerik.WinControls.UI
 
         public event StateChangedEventHandler ToggleStateChanged;
 
-        public event EventHandler IsCheckedChanged;
-
         public ToggleState ToggleState
         {
             get { return Toggle.From(CheckState); }
@@ -156,7 +154,6 @@ namespace Telerik.WinControls.UI
         {
             base.OnCheckStateChanged(e);
             ToggleStateChanged?.Invoke(this, new StateChangedEventArgs(ToggleState));
-            IsCheckedChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 
@@ -167,10 +164,6 @@ namespace Telerik.WinControls.UI
         void ISupportInitialize.EndInit() { }
 
         public event EventHandler CheckStateChanged;
-
-        public event StateChangedEventHandler ToggleStateChanged;
-
-        public event EventHandler IsCheckedChanged;
 
         public CheckState CheckState
         {
@@ -194,8 +187,6 @@ namespace Telerik.WinControls.UI
         {
             base.OnCheckedChanged(e);
             CheckStateChanged?.Invoke(this, e);
-            ToggleStateChanged?.Invoke(this, new StateChangedEventArgs(ToggleState));
-            IsCheckedChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -1,13 +1,11 @@
 // Stand-in for Telerik's expression support (Telerik.Data.Expressions): the process-wide
 // ExpressionContext whose public methods grid expressions call, and a small evaluator for the
-// expressions grid columns hold: function calls, column names ([Name] or Name), string and
-// number literals, e.g. FormatCellContent(CategoryName,BodySite).
+// expressions grid columns hold: function calls over column names, e.g.
+// FormatCellContent(CategoryName,BodySite).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 
 namespace Telerik.Data.Expressions
 {
@@ -33,27 +31,7 @@ namespace Telerik.Data.Expressions
             {
                 throw new InvalidOperationException("Unknown expression function: " + name + "/" + args.Length);
             }
-            ParameterInfo[] parameters = method.GetParameters();
-            object[] converted = new object[args.Length];
-            for (int i = 0; i < args.Length; i++)
-            {
-                converted[i] = Convert(args[i], parameters[i].ParameterType);
-            }
-            return method.Invoke(this, converted);
-        }
-
-        private static object Convert(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value))
-            {
-                return value;
-            }
-            if (type == typeof(string))
-            {
-                return System.Convert.ToString(value, CultureInfo.CurrentCulture);
-            }
-            Type target = Nullable.GetUnderlyingType(type) ?? type;
-            return System.Convert.ChangeType(value, target, CultureInfo.CurrentCulture);
+            return method.Invoke(this, args);
         }
     }
 
@@ -72,15 +50,6 @@ namespace Telerik.Data.Expressions
                 throw new FormatException("Unexpected text in expression: " + text);
             }
             return node;
-        }
-
-        private sealed class Literal : ExpressionNode
-        {
-            private readonly object value;
-
-            public Literal(object value) { this.value = value; }
-
-            public override object Evaluate(Func<string, object> lookup) { return value; }
         }
 
         private sealed class Name : ExpressionNode
@@ -126,37 +95,12 @@ namespace Telerik.Data.Expressions
                 {
                     throw new FormatException("Expression ends early: " + text);
                 }
-                char c = text[pos];
-                if (c == '\'' || c == '"')
-                {
-                    return new Literal(ReadQuoted(c));
-                }
-                if (c == '[')
-                {
-                    int end = text.IndexOf(']', pos);
-                    if (end < 0) { throw new FormatException("Missing ] in expression: " + text); }
-                    string bracketed = text.Substring(pos + 1, end - pos - 1);
-                    pos = end + 1;
-                    return new Name(bracketed);
-                }
-                if (char.IsDigit(c) || c == '-' || c == '.')
-                {
-                    int start = pos++;
-                    while (!AtEnd && (char.IsDigit(text[pos]) || text[pos] == '.')) { pos++; }
-                    return new Literal(decimal.Parse(text.Substring(start, pos - start), CultureInfo.InvariantCulture));
-                }
                 string identifier = ReadIdentifier();
                 SkipSpace();
                 if (!AtEnd && text[pos] == '(')
                 {
                     pos++;
                     List<ExpressionNode> args = new List<ExpressionNode>();
-                    SkipSpace();
-                    if (!AtEnd && text[pos] == ')')
-                    {
-                        pos++;
-                        return new Call(identifier, args);
-                    }
                     while (true)
                     {
                         args.Add(ParseTerm());
@@ -168,9 +112,6 @@ namespace Telerik.Data.Expressions
                     }
                     return new Call(identifier, args);
                 }
-                if (string.Equals(identifier, "null", StringComparison.OrdinalIgnoreCase)) { return new Literal(null); }
-                if (string.Equals(identifier, "true", StringComparison.OrdinalIgnoreCase)) { return new Literal(true); }
-                if (string.Equals(identifier, "false", StringComparison.OrdinalIgnoreCase)) { return new Literal(false); }
                 return new Name(identifier);
             }
 
@@ -183,23 +124,6 @@ namespace Telerik.Data.Expressions
                     throw new FormatException("Unexpected '" + text[pos] + "' in expression: " + text);
                 }
                 return text.Substring(start, pos - start);
-            }
-
-            private string ReadQuoted(char quote)
-            {
-                StringBuilder sb = new StringBuilder();
-                pos++;
-                while (!AtEnd)
-                {
-                    char c = text[pos++];
-                    if (c == quote)
-                    {
-                        if (!AtEnd && text[pos] == quote) { sb.Append(quote); pos++; continue; }
-                        return sb.ToString();
-                    }
-                    sb.Append(c);
-                }
-                throw new FormatException("Unclosed string in expression: " + text);
             }
         }
     }

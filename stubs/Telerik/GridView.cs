@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -45,10 +44,6 @@ namespace Telerik.WinControls.UI
         internal GridViewSelectedRowsCollection(List<GridViewRowInfo> rows) { this.rows = rows; }
 
         public int Count { get { return rows.Count; } }
-
-        public GridViewRowInfo this[int index] { get { return rows[index]; } }
-
-        public bool Contains(GridViewRowInfo row) { return rows.Contains(row); }
 
         public IEnumerator<GridViewRowInfo> GetEnumerator() { return rows.GetEnumerator(); }
 
@@ -103,7 +98,7 @@ namespace Telerik.WinControls.UI
             {
                 if (e.RowIndex >= 0 && e.RowIndex < shown.Count)
                 {
-                    CellDoubleClick?.Invoke(this, new GridViewCellEventArgs(shown[e.RowIndex], ColumnAt(e.ColumnIndex)));
+                    CellDoubleClick?.Invoke(this, new GridViewCellEventArgs());
                 }
             };
             grid.DoubleClick += (s, e) => OnDoubleClick(e);
@@ -124,8 +119,6 @@ namespace Telerik.WinControls.UI
 
         public event EventHandler SelectionChanged;
 
-        public event EventHandler CurrentRowChanged;
-
         public event GridViewCollectionChangedEventHandler RowsChanged;
 
         public event GridViewCellEventHandler CellDoubleClick;
@@ -139,8 +132,6 @@ namespace Telerik.WinControls.UI
         public GridViewColumnCollection Columns { get { return template.Columns; } }
 
         public GridViewRowCollection Rows { get { return template.Rows; } }
-
-        public SortDescriptorCollection SortDescriptors { get { return template.SortDescriptors; } }
 
         public GridTableElement TableElement { get { return tableElement; } }
 
@@ -188,12 +179,6 @@ namespace Telerik.WinControls.UI
             set { template.EnableCustomSorting = value; template.Refresh(); }
         }
 
-        public bool EnableSorting
-        {
-            get { return template.EnableSorting; }
-            set { template.EnableSorting = value; }
-        }
-
         public bool EnableGrouping
         {
             get { return template.EnableGrouping; }
@@ -209,12 +194,6 @@ namespace Telerik.WinControls.UI
         {
             get { return grid.AutoSizeRowsMode != DataGridViewAutoSizeRowsMode.None; }
             set { grid.AutoSizeRowsMode = value ? DataGridViewAutoSizeRowsMode.AllCells : DataGridViewAutoSizeRowsMode.None; }
-        }
-
-        public bool MultiSelect
-        {
-            get { return grid.MultiSelect; }
-            set { grid.MultiSelect = value; }
         }
 
         /// <summary>The row with the focus, or null; setting it selects that row (null clears).</summary>
@@ -277,9 +256,9 @@ namespace Telerik.WinControls.UI
 
         internal void RaiseCustomSorting(GridViewCustomSortingEventArgs args) { CustomSorting?.Invoke(this, args); }
 
-        internal void RaiseRowsChanged(NotifyCollectionChangedAction action)
+        internal void RaiseRowsChanged()
         {
-            RowsChanged?.Invoke(this, new GridViewCollectionChangedEventArgs(template, action));
+            RowsChanged?.Invoke(this, new GridViewCollectionChangedEventArgs());
         }
 
         /// <summary>A new data source makes its first shown row current.</summary>
@@ -327,8 +306,7 @@ namespace Telerik.WinControls.UI
                         GridViewDataColumn column = template.Columns[i];
                         cells[i] = column.FormatValue(column.GetValue(row));
                     }
-                    int index = grid.Rows.Add(cells);
-                    grid.Rows[index].Tag = row;
+                    grid.Rows.Add(cells);
                 }
                 ApplyRowHeight();
                 SelectWanted();
@@ -455,7 +433,6 @@ namespace Telerik.WinControls.UI
             if (current != lastCurrent)
             {
                 lastCurrent = current;
-                CurrentRowChanged?.Invoke(this, EventArgs.Empty);
                 SelectionChanged?.Invoke(this, EventArgs.Empty);
             }
             else if (force)
@@ -469,7 +446,7 @@ namespace Telerik.WinControls.UI
         private void SortByHeader(int columnIndex)
         {
             GridViewDataColumn column = ColumnAt(columnIndex);
-            if (column == null || !template.EnableSorting || !column.AllowSort)
+            if (column == null)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 // Stand-in for Telerik's RadBarcode and RadWaitingBar: plain controls. The barcode draws its
-// value as text in a frame (no symbol encoding); the waiting bar moves a block while waiting.
-using System;
+// value as text in a frame (no symbol encoding); the waiting bar only holds its settings.
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
@@ -74,6 +73,7 @@ namespace Telerik.WinControls.UI
     {
     }
 
+    /// <summary>Holds the bar's settings; nothing starts it, so it draws nothing.</summary>
     public class RadWaitingBar : Control, ISupportInitialize
     {
         void ISupportInitialize.BeginInit() { }
@@ -82,54 +82,16 @@ namespace Telerik.WinControls.UI
 
         private readonly RadWaitingBarElement element = new RadWaitingBarElement();
         private readonly List<RadElement> indicators = new List<RadElement>();
-        private readonly Timer timer = new Timer();
-        private int offset;
-
-        public RadWaitingBar()
-        {
-            SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true);
-            timer.Tick += (s, e) => { offset = (offset + 4) % Math.Max(1, Width); Invalidate(); };
-            WaitingSpeed = 80;
-        }
 
         public IList<RadElement> WaitingIndicators { get { return indicators; } }
 
         public WaitingBarStyles WaitingStyle { get; set; }
 
-        /// <summary>Higher is faster, as the tick interval shortens.</summary>
-        public int WaitingSpeed
-        {
-            get { return element.WaitingSpeed; }
-            set { element.WaitingSpeed = value; timer.Interval = Math.Max(10, 110 - Math.Min(100, value)); }
-        }
-
-        public bool IsWaiting { get { return timer.Enabled; } }
+        public int WaitingSpeed { get; set; }
 
         public RadElement GetChildAt(int index)
         {
             return index == 0 ? element : null;
-        }
-
-        public void StartWaiting() { timer.Start(); }
-
-        public void StopWaiting() { timer.Stop(); offset = 0; Invalidate(); }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (timer.Enabled)
-            {
-                e.Graphics.FillRectangle(SystemBrushes.Highlight, offset, 0, Math.Max(4, Width / 5), Height);
-            }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                timer.Dispose();
-            }
-            base.Dispose(disposing);
         }
     }
 }

@@ -12,12 +12,7 @@ namespace Telerik.WinControls.UI
     public enum StripViewButtons
     {
         None = 0,
-        LeftScroll = 1,
-        RightScroll = 2,
-        Close = 4,
-        ItemList = 8,
-        Scroll = LeftScroll | RightScroll,
-        All = Scroll | Close | ItemList
+        Close = 1
     }
 
     public class RadPageViewPage : TabPage
@@ -29,9 +24,6 @@ namespace Telerik.WinControls.UI
 
     public class RadPageViewEventArgs : EventArgs
     {
-        public RadPageViewEventArgs(RadPageViewPage page) { Page = page; }
-
-        public RadPageViewPage Page { get; private set; }
     }
 
     public class RadPageViewElement : RadElement
@@ -58,7 +50,7 @@ namespace Telerik.WinControls.UI
         public void Add(RadPageViewPage page)
         {
             owner.TabPages.Add(page);
-            owner.RaisePageAdded(page);
+            owner.RaisePageAdded();
         }
 
         public int IndexOf(RadPageViewPage page)
@@ -66,30 +58,10 @@ namespace Telerik.WinControls.UI
             return page == null ? -1 : owner.TabPages.IndexOf(page);
         }
 
-        public bool Contains(RadPageViewPage page) { return IndexOf(page) >= 0; }
-
-        public void Remove(RadPageViewPage page)
-        {
-            int index = IndexOf(page);
-            if (index >= 0)
-            {
-                RemoveAt(index);
-            }
-        }
-
         public void RemoveAt(int index)
         {
-            RadPageViewPage page = this[index];
             owner.TabPages.RemoveAt(index);
-            owner.RaisePageRemoved(page);
-        }
-
-        public void Clear()
-        {
-            while (Count > 0)
-            {
-                RemoveAt(Count - 1);
-            }
+            owner.RaisePageRemoved();
         }
 
         public IEnumerator<RadPageViewPage> GetEnumerator()
@@ -136,15 +108,15 @@ namespace Telerik.WinControls.UI
             set { SelectedTab = value; NotifySelection(); }
         }
 
-        internal void RaisePageAdded(RadPageViewPage page)
+        internal void RaisePageAdded()
         {
-            PageAdded?.Invoke(this, new RadPageViewEventArgs(page));
+            PageAdded?.Invoke(this, new RadPageViewEventArgs());
             NotifySelection();
         }
 
-        internal void RaisePageRemoved(RadPageViewPage page)
+        internal void RaisePageRemoved()
         {
-            PageRemoved?.Invoke(this, new RadPageViewEventArgs(page));
+            PageRemoved?.Invoke(this, new RadPageViewEventArgs());
             NotifySelection();
         }
 

@@ -26,13 +26,13 @@ namespace Telerik.WinControls.UI
             {
                 // Hidden while closed, so each opening shows it (and raises VisibleChanged) again.
                 content.Visible = false;
-                Closed?.Invoke(this, e);
+                Closed?.Invoke(this, EventArgs.Empty);
             };
         }
 
         public event EventHandler Opened;
 
-        public event ToolStripDropDownClosedEventHandler Closed;
+        public event EventHandler Closed;
 
         public bool IsOpen { get { return dropDown.Visible; } }
 
@@ -54,9 +54,6 @@ namespace Telerik.WinControls.UI
 
     public class RadPopupClosedEventArgs : EventArgs
     {
-        public RadPopupClosedEventArgs(ToolStripDropDownCloseReason reason) { CloseReason = reason; }
-
-        public ToolStripDropDownCloseReason CloseReason { get; private set; }
     }
 
     public delegate void RadPopupClosedEventHandler(object sender, RadPopupClosedEventArgs args);
@@ -101,8 +98,6 @@ namespace Telerik.WinControls.UI
         public void ShowPopup() { owner.ShowPopup(); }
 
         public void ClosePopup() { owner.ClosePopup(); }
-
-        public bool IsPopupOpen { get { return owner.IsPopupOpen; } }
     }
 
     [DefaultEvent("PopupOpened")]
@@ -156,7 +151,7 @@ namespace Telerik.WinControls.UI
                     value.Visible = false;
                     popup = new PopupHost(value);
                     popup.Opened += (s, e) => PopupOpened?.Invoke(this, EventArgs.Empty);
-                    popup.Closed += (s, e) => PopupClosed?.Invoke(this, new RadPopupClosedEventArgs(e.CloseReason));
+                    popup.Closed += (s, e) => PopupClosed?.Invoke(this, new RadPopupClosedEventArgs());
                 }
             }
         }
@@ -194,8 +189,6 @@ namespace Telerik.WinControls.UI
             get { return base.BackColor; }
             set { base.BackColor = value; face.BackColor = value; }
         }
-
-        internal bool IsPopupOpen { get { return popup != null && popup.IsOpen; } }
 
         internal void ShowPopup()
         {

@@ -2,8 +2,8 @@
 // document, selection, caret and history, and the track-changes options): a WinForms RichTextBox.
 // Each editing command (Insert and the Change* formatting calls) records the text before it in
 // the history, so Undo steps back one command; inserts made while track changes is on are
-// decorated as the insert options say. Paragraph spacing has no RichTextBox counterpart and is
-// only recorded on the document.
+// decorated as the insert options say. Paragraph spacing has no RichTextBox counterpart: its
+// commands only take their history step.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -29,8 +29,7 @@ namespace Telerik.WinForms.Documents.Model
     public enum LineSpacingType
     {
         Auto,
-        AtLeast,
-        Exact
+        AtLeast
     }
 
     /// <summary>The caret; SetPosition moves it to the character nearest a point of the view.</summary>
@@ -45,10 +44,6 @@ namespace Telerik.WinForms.Documents.Model
             int index = point.X <= 0 && point.Y <= 0 ? 0 : box.GetCharIndexFromPosition(new Point((int)point.X, (int)point.Y));
             box.Select(Math.Max(0, index), 0);
         }
-
-        public void MoveToDocumentStart() { box.Select(0, 0); }
-
-        public void MoveToDocumentEnd() { box.Select(box.TextLength, 0); }
     }
 
     public class DocumentSelection
@@ -61,10 +56,6 @@ namespace Telerik.WinForms.Documents.Model
 
         /// <summary>Drops the selection (the text stays), leaving the caret where it started.</summary>
         public void Clear() { box.Select(box.SelectionStart, 0); }
-
-        public bool IsEmpty { get { return box.SelectionLength == 0; } }
-
-        public string GetSelectedText() { return box.SelectedText; }
     }
 
     /// <summary>Undo history: the document's content before each editing command.</summary>
@@ -131,10 +122,6 @@ namespace Telerik.WinForms.Documents.Model
         public DocumentPosition CaretPosition { get; private set; }
 
         public double LineSpacing { get; set; }
-
-        public LineSpacingType LineSpacingType { get; set; }
-
-        public double ParagraphSpacingAfter { get; set; }
     }
 }
 
@@ -143,12 +130,7 @@ namespace Telerik.WinForms.Documents.Model.Revisions
     public enum RevisionDecoration
     {
         None,
-        Underline,
-        DoubleUnderline,
-        Strikethrough,
-        Bold,
-        Italic,
-        ColorOnly
+        Underline
     }
 
     public class RevisionColor
@@ -171,12 +153,9 @@ namespace Telerik.WinForms.Documents.Model.Revisions
         public TrackChangesOptions()
         {
             Insert = new RevisionOptions { Decoration = RevisionDecoration.Underline };
-            Delete = new RevisionOptions { Decoration = RevisionDecoration.Strikethrough };
         }
 
         public RevisionOptions Insert { get; private set; }
-
-        public RevisionOptions Delete { get; private set; }
     }
 }
 
@@ -318,10 +297,9 @@ namespace Telerik.WinControls.UI
                 {
                     RevisionOptions options = element.TrackChangesOptions.Insert;
                     box.Select(start, text.Length);
-                    FontStyle style = Decorate(options.Decoration);
-                    if (style != FontStyle.Regular)
+                    if (options.Decoration == RevisionDecoration.Underline)
                     {
-                        ApplyFont(f => new Font(f, f.Style | style));
+                        ApplyFont(f => new Font(f, f.Style | FontStyle.Underline));
                     }
                     if (options.ColorOptions != null)
                     {
@@ -350,31 +328,16 @@ namespace Telerik.WinControls.UI
         {
             Document.History.Record();
             Document.LineSpacing = spacing;
-            Document.LineSpacingType = type;
         }
 
         public void ChangeParagraphSpacingAfter(double spacing)
         {
             Document.History.Record();
-            Document.ParagraphSpacingAfter = spacing;
         }
 
         public void BeginInit() { }
 
         public void EndInit() { }
-
-        private static FontStyle Decorate(RevisionDecoration decoration)
-        {
-            switch (decoration)
-            {
-                case RevisionDecoration.Underline:
-                case RevisionDecoration.DoubleUnderline: return FontStyle.Underline;
-                case RevisionDecoration.Strikethrough: return FontStyle.Strikeout;
-                case RevisionDecoration.Bold: return FontStyle.Bold;
-                case RevisionDecoration.Italic: return FontStyle.Italic;
-                default: return FontStyle.Regular;
-            }
-        }
 
         /// <summary>Runs an edit even when the box is read-only to the user.</summary>
         private void Edit(Action action)

@@ -17,18 +17,13 @@ namespace RenbeLia
         }
 
         /// <summary>
-        /// Registry dates come as "yyyy-MM-dd" (or with a time); GS1 UDI dates as "yyMMdd".
-        /// Anything else, including empty, gives DateTime.MinValue.
+        /// Registry dates come as "yyyy-MM-dd" (or with a time). Anything else, including empty,
+        /// gives DateTime.MinValue.
         /// </summary>
         public static DateTime ParseDateTimeString(string value)
         {
             DateTime result;
-            if (string.IsNullOrEmpty(value))
-                return DateTime.MinValue;
-            if (DateTime.TryParseExact(value, new[] { "yyyy-MM-dd", "yyMMdd", "yyyyMMdd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out result)
-                || DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
-                return result;
-            return DateTime.MinValue;
+            return DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out result) ? result : DateTime.MinValue;
         }
 
         public static string FormatXml(string xml)

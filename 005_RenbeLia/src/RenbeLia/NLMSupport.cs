@@ -5,10 +5,8 @@
  * service ticket). Addresses come from Constants.GUDIDAddress and Constants.UTSLoginAddress.
  */
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using MSC.VC.Common;
 using RenbeLia.Models;
 
@@ -83,7 +81,12 @@ namespace RenbeLia
             }
             try
             {
-                string ticket = Post(Constants.UMLS_TGT, "service=http://umlsks.nlm.nih.gov");
+                string ticket = new WebSupportClient
+                {
+                    endPoint = Constants.UMLS_TGT,
+                    contentType = contentType.urlencoded,
+                    contentData = "service=http://umlsks.nlm.nih.gov"
+                }.makeRequest();
                 string json = new WebClient().DownloadString(Constants.GUDIDAddress + "/api/v2/devices/snomed?ticket=" + ticket + "&di=" + devID);
                 if (json != "")
                     Newtonsoft.Json.JsonConvert.PopulateObject(json, snomed);
@@ -94,19 +97,6 @@ namespace RenbeLia
                 return null;
             }
             return snomed;
-        }
-
-        private static string Post(string uri, string data)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
-            request.Method = "POST";
-            request.ContentType = contentType.urlencoded;
-            byte[] body = Encoding.ASCII.GetBytes(data);
-            request.ContentLength = body.Length;
-            using (Stream s = request.GetRequestStream())
-                s.Write(body, 0, body.Length);
-            using (StreamReader reader = new StreamReader(request.GetResponse().GetResponseStream()))
-                return reader.ReadToEnd();
         }
     }
 }

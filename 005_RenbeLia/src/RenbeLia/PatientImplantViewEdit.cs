@@ -339,12 +339,12 @@ namespace RenbeLia
         }
 
         /// <summary>
-        /// The footer's Today button of any of the three pickers sets that picker to the host's
-        /// current date.
+        /// The footer's Today button of the expiration or manufacture picker sets that picker to
+        /// the host's current date.
         /// </summary>
         private void CalendarTodayButton_Click(object sender, EventArgs e)
         {
-            foreach (var dtp in new[] { dtpExpirationDate, dtpManufDate, dtpInactiveDate })
+            foreach (var dtp in new[] { dtpExpirationDate, dtpManufDate })
             {
                 if (dtp.DateTimePickerElement.Calendar.TodayButton == sender)
                     dtp.Value = VC.Common.VCInit.VCSession().HostDateTime.Date;

@@ -1,6 +1,6 @@
 /*
- * A text box with a search button: the button, or Enter in the box, raises Search with the text,
- * also when the box is read-only (the forms fill read-only boxes from look-up dialogs).
+ * A text box with a search button: the button, or Enter in the box, raises Search, also when
+ * the box is read-only (the forms fill read-only boxes from look-up dialogs).
  */
 using System;
 using System.Windows.Forms;
@@ -12,12 +12,6 @@ namespace RenbeLia
     {
         public class SearchBoxEventArgs : EventArgs
         {
-            public string SearchText { get; }
-
-            public SearchBoxEventArgs(string searchText)
-            {
-                SearchText = searchText;
-            }
         }
 
         public event EventHandler<SearchBoxEventArgs> Search;
@@ -38,7 +32,7 @@ namespace RenbeLia
 
         public void OnSearch()
         {
-            Search?.Invoke(this, new SearchBoxEventArgs(Text));
+            Search?.Invoke(this, new SearchBoxEventArgs());
         }
     }
 }

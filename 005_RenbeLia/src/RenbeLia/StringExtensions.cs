@@ -1,10 +1,10 @@
 /*
  * Extension methods the implant code calls on strings and values: Piece takes one delimited
- * piece (1-based, empty when missing), In tests membership in a list, ToInt turns a bool into 1
- * or 0.
+ * piece (1-based, empty when missing) through the desktop's MFunctions.Piece, In tests
+ * membership in a list, ToInt turns a bool into 1 or 0.
  */
-using System;
 using System.Linq;
+using MSC.VC.Common;
 
 namespace RenbeLia
 {
@@ -12,10 +12,7 @@ namespace RenbeLia
     {
         public static string Piece(this string s, string delimiter, int piece)
         {
-            if (s == null || piece < 1)
-                return string.Empty;
-            string[] pieces = s.Split(new[] { delimiter }, StringSplitOptions.None);
-            return piece <= pieces.Length ? pieces[piece - 1] : string.Empty;
+            return MFunctions.Piece(s, delimiter, piece);
         }
 
         public static bool In<T>(this T value, params T[] values)
