@@ -129,6 +129,9 @@ namespace RadCore.Tests
             // SetOptions, Display and Close is followed through the code.
             ViewerServiceHost host = new ViewerServiceHost();
             host.StartService();
+            // Mono's pipe listener starts accepting on its own thread; closing it before then can
+            // wait out the binding's one-minute close timeout.
+            System.Threading.Thread.Sleep(300);
             host.StopService();
             host.StopService();
         }
