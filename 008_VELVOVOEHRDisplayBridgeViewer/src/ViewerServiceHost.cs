@@ -183,6 +183,7 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
             binding.ReceiveTimeout = new TimeSpan(1, 0, 0);
             // Incoming messages over 20,000,000 bytes are rejected by the binding.
             binding.MaxReceivedMessageSize = 20000000;
+            binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
             _ViewerServiceHost.AddServiceEndpoint(typeof(IViewerService), binding, "ISIEHRDisplayViewerService");
 
             ServiceMetadataBehavior smb = new ServiceMetadataBehavior();

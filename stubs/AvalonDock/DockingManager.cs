@@ -1,8 +1,8 @@
 /*
  * Stand-in for AvalonDock's DockingManager (the docking library is not served here). A plain WPF
  * grid: anchorables in a tabbed side pane, documents in a tabbed main pane, a splitter between
- * them. Each item's content gets its template from LayoutItemTemplateSelector and its tab gets its
- * style from LayoutItemContainerStyleSelector. ActiveContent follows the tab the user picks in
+ * them. Each item's view (one per item, kept while its tab is) gets its template from
+ * LayoutItemTemplateSelector and its tab gets its style from LayoutItemContainerStyleSelector. ActiveContent follows the tab the user picks in
  * either pane, and setting it selects that item in the pane that holds it.
  */
 using System.Collections;
@@ -27,7 +27,7 @@ namespace AvalonDock
             typeof(object), typeof(DockingManager), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DockingManager)d).OnActiveContentChanged(e.NewValue)));
 
         public static readonly DependencyProperty LayoutItemTemplateSelectorProperty = DependencyProperty.Register("LayoutItemTemplateSelector",
-            typeof(DataTemplateSelector), typeof(DockingManager), new PropertyMetadata(null, (d, e) => ((DockingManager)d).SetPanes(TabControl.ContentTemplateSelectorProperty, e.NewValue)));
+            typeof(DataTemplateSelector), typeof(DockingManager), new PropertyMetadata(null, (d, e) => ((DockingManager)d).SetViewTemplateSelector((DataTemplateSelector)e.NewValue)));
 
         public static readonly DependencyProperty LayoutItemContainerStyleSelectorProperty = DependencyProperty.Register("LayoutItemContainerStyleSelector",
             typeof(StyleSelector), typeof(DockingManager), new PropertyMetadata(null, (d, e) => ((DockingManager)d).SetPanes(ItemsControl.ItemContainerStyleSelectorProperty, e.NewValue)));
@@ -83,6 +83,12 @@ namespace AvalonDock
         {
             _anchorablePane.SetValue(property, value);
             _documentPane.SetValue(property, value);
+        }
+
+        private void SetViewTemplateSelector(DataTemplateSelector selector)
+        {
+            _anchorablePane.ViewTemplateSelector = selector;
+            _documentPane.ViewTemplateSelector = selector;
         }
 
         private void Pane_SelectionChanged(object sender, SelectionChangedEventArgs e)

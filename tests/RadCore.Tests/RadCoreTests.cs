@@ -5,7 +5,10 @@
  * at a time.
  */
 using System.Collections.Generic;
+using System.IO.Pipes;
 using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
 using System.Windows.Forms;
 using VELVOVO.EHRDisplay.Bridge.Viewer;
 using VELVOVO.EHRDisplay.Common;
@@ -123,17 +126,25 @@ namespace RadCore.Tests
         }
 
         [Fact]
-        public void J12_ViewerServiceHost_StartsAndStops()
+        public void J12_ViewerServiceHost_ListensOnItsPipe_UntilStopped()
         {
             // Mono opens the pipe host but has no duplex net.pipe client: the relay of Connect,
             // SetOptions, Display and Close is followed through the code.
             ViewerServiceHost host = new ViewerServiceHost();
             host.StartService();
+            var pipeHost = (ServiceHost)typeof(ViewerServiceHost).GetField("_ViewerServiceHost", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host);
             // Mono's pipe listener starts accepting on its own thread; closing it before then can
             // wait out the binding's one-minute close timeout.
             System.Threading.Thread.Sleep(300);
+            using (var client = new NamedPipeClientStream(".", @"EHRDisplayService\ISIEHRDisplayViewerService", PipeDirection.InOut))
+            {
+                client.Connect(5000);
+                Assert.True(client.IsConnected);
+            }
             host.StopService();
             host.StopService();
+            // Mono's listener keeps its socket after the host is closed, so the host's state tells.
+            Assert.Equal(CommunicationState.Closed, pipeHost.State);
         }
     }
 }

@@ -144,7 +144,7 @@ namespace VELVOVO.EHRDisplay.Viewer.View
                 if (viewModel.DocumentViewer == null)
                 {
                     DocumentViewer = new DocumentViewer();                   
-                    // Bookmarks are forwarded only from a viewer (document or media) created here;
+                    // Bookmarks are forwarded only from a document viewer created here;
                     // ReInitializeViewers does not subscribe.
                     DocumentViewer.BookmarkCreatedEvent += this.DocumentViewer_BookmarkCreatedEvent;
                     viewModel.DocumentViewer = DocumentViewer;
@@ -183,7 +183,6 @@ namespace VELVOVO.EHRDisplay.Viewer.View
                 if (viewModel.DocumentViewer == null)
                 {
                     MediaViewer = new MediaViewerWindow();
-                    MediaViewer.BookmarkCreatedEvent += this.DocumentViewer_BookmarkCreatedEvent;
                     viewModel.DocumentViewer = MediaViewer;
                     viewModel.SetLayout = true;
                 }
