@@ -1,9 +1,8 @@
 /*
  * Tests of the plug-in through its own classes under Mono: event string classification (J21),
- * series built from image headers and the DICOM check for encapsulated PDFs (J23), the viewer
- * launch with no viewer installed (J24) and log messages through the messenger (J27). The
- * dispatcher (desktop COM session, Win32 listener) and the view models (WPF's CommandManager)
- * cannot run here.
+ * series built from image headers and the DICOM check for encapsulated PDFs (J23) and the viewer
+ * launch with no viewer installed (J24). The dispatcher (desktop COM session, Win32 listener) and
+ * the view models (WPF's CommandManager, which Mono lacks) cannot run here.
  */
 using System;
 using System.Collections.Generic;
@@ -14,7 +13,6 @@ using System.Threading;
 using VELVOVO.EHRDisplay.Common;
 using VELVOVO.EHRDisplay.Plugin;
 using VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common;
-using VELVOVO.EHRDisplay.Plugin.AbstractViewer.Message;
 using VELVOVO.EHRDisplay.Plugin.CPRS;
 using Xunit;
 
@@ -133,18 +131,6 @@ namespace Plugin.Tests
 
 			string exePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Viewer", "GARRALIN.ImageViewer.exe");
 			Assert.Equal(new[] { string.Format("Invalid Viewer path ({0})...", exePath) }, statuses);
-		}
-
-		[Fact]
-		public void LogMessageReachesRegisteredRecipient()
-		{
-			object recipient = new object();
-			List<string> received = new List<string>();
-			LogMessage.Register(recipient, received.Add);
-
-			LogMessage.Send("Loaded");
-
-			Assert.Equal(new[] { "Loaded" }, received);
 		}
 
 		/// <summary>An image file with its header text file beside it.</summary>

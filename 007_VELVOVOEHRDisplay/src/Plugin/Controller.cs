@@ -1,11 +1,11 @@
 /*
  * Starts the image viewer process and drives it through one service client that is built on first
- * use. LaunchViewer connects and sends the current settings. When the connection fails, it restores
- * the viewer's settings files from the host, starts the viewer, waits for its ready line, drops the
- * failed client and tries again. Display forwards an entity and only logs failures. CloseViewer
- * asks the viewer to close through the service, then kills any matching process still alive and
- * saves a running viewer's settings files to the host; the finalizer calls it too. Other private
- * routines look up executables and clear folders.
+ * use. LaunchViewer connects and sends the current settings. When the connection fails, it starts
+ * the viewer, waits for its ready line, drops the failed client and tries again. Display forwards
+ * an entity and only logs failures. CloseViewer asks the viewer to close through the service and
+ * then kills any matching process still alive, and the finalizer calls it too. Other private
+ * routines copy the viewer's settings files to and from the host through RPCClient, look up
+ * executables and clear folders.
  */
 using System;
 using System.Diagnostics;
@@ -135,7 +135,6 @@ namespace VELVOVO.EHRDisplay.Plugin
                     {
                         Logger.Write("Launching Viewer... {0}", new object[] { exePath });
                         _ViewerServiceClient = null;
-                        UpdateViewerSettings(GetViewerSettingsDir(), true);
 
                         // Output is redirected so the viewer's lines can be read here, which
                         // requires bypassing the shell.
@@ -187,14 +186,6 @@ namespace VELVOVO.EHRDisplay.Plugin
         private static string GetViewerExePath()
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Viewer", "GARRALIN.ImageViewer.exe");
-        }
-
-        /// <summary>
-        /// The folder whose Data subfolder holds the viewer's settings files.
-        /// </summary>
-        private static string GetViewerSettingsDir()
-        {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VueCentric");
         }
 
         /// <summary>
@@ -295,16 +286,15 @@ namespace VELVOVO.EHRDisplay.Plugin
 
         /// <summary>
         /// The service is asked first, and the second check kills whatever matching process is
-        /// still running; the settings files are saved only when a viewer was running. Reading
-        /// Client here builds a new client if none exists, and all errors are swallowed.
+        /// still running. Reading Client here builds a new client if none exists, and all errors
+        /// are swallowed.
         /// </summary>
         public void CloseViewer()
         {
             try
             {
 				// Attempt to close Viewer through service...
-				bool running = IsProcessExists(ViewerExeName);
-				if (running)
+				if (IsProcessExists(ViewerExeName))
 				{
 					Client.Close();
 				}
@@ -314,12 +304,6 @@ namespace VELVOVO.EHRDisplay.Plugin
 				{
 					KillProcess(ViewerExeName);
                 }
-
-				// Save the settings files of a viewer that was running to the server...
-				if (running)
-				{
-					UpdateViewerSettings(GetViewerSettingsDir(), false);
-				}
             }
             catch (Exception)
             {

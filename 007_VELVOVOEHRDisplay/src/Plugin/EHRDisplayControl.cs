@@ -3,8 +3,9 @@
  * (EntityView with its EntityViewModel) and joins it to the shared MessageDispatcher. Retain starts
  * the dispatcher's session work and message processing; each selected entity is shown by the view,
  * and a load request from the view opens it in the viewer. A patient change, or the desktop being
- * locked, clears the view; a tab context change sets its filter. Disposing detaches the handlers and
- * calls Release.
+ * locked, clears the view; a tab context change sets its filter. The desktop's patient-change calls
+ * (Pending, Committed, Canceled) go on to the dispatcher, and its Mode property sets how the view
+ * shows an entity. Disposing detaches the handlers and calls Release.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -21,7 +22,7 @@ namespace VELVOVO.EHRDisplay.Plugin
     [ClassInterface(ClassInterfaceType.AutoDual)]
     [ProgId("VELVOVO.EHRDisplay.Plugin")]
     [ComVisible(true)]
-    public class EHRDisplayControl : UserControl
+    public class EHRDisplayControl : UserControl, CSS_Patient.ICSS_PatientEvents
     {
         private readonly MessageDispatcher Dispatcher = MessageDispatcher.Instance;
         private readonly EntityViewModel ViewModel;
@@ -44,6 +45,30 @@ namespace VELVOVO.EHRDisplay.Plugin
             Dispatcher.ApplicationLockedEvent += Dispatcher_ApplicationLockedEvent;
             Dispatcher.ContextChangedEvent += Dispatcher_ContextChangedEvent;
             Dispatcher.Retain();
+        }
+
+        /// <summary>
+        /// Detailed (the thumbnail list) or Compact (a line whose list opens in a popup).
+        /// </summary>
+        public Mode Mode
+        {
+            get { return ViewModel.Mode; }
+            set { ViewModel.Mode = value; }
+        }
+
+        public string Pending(bool Silent)
+        {
+            return Dispatcher.Pending(Silent);
+        }
+
+        public void Committed()
+        {
+            Dispatcher.Committed();
+        }
+
+        public void Canceled()
+        {
+            Dispatcher.Canceled();
         }
 
         private void EntityView_LogEvent(string message)

@@ -3,8 +3,8 @@
  * back to Settings.Instance. The constructor builds one DisplaySetSetting per entry of
  * Globals.Modalities, fills each from keys of the form "DisplaySets.{modality}.…", and selects the
  * first entry. The view edits the selected entry, whose setters mark it dirty. Apply then writes
- * the dirty entries back under the same keys, so the key strings here and in the constructor must
- * stay identical.
+ * every entry back under the same keys, so the key strings here and in the constructor must stay
+ * identical.
  */
 #region
 
@@ -198,9 +198,8 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
         }
 
         /// <summary>
-        /// Writes only entries whose IsDirty is set. The flags are stored as 1 or 0, so the
-        /// constructor's "&gt; 0" test reads them back unchanged. Entries filled in the constructor
-        /// are already dirty, because it assigns through the setters.
+        /// Writes every entry, edited or not, since the dialog clears the store first. The flags are
+        /// stored as 1 or 0, so the constructor's "&gt; 0" test reads them back unchanged.
         /// </summary>
         public override void Apply()
         {
@@ -208,8 +207,6 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
 
             foreach (DisplaySetSetting Modality in Modalities)
             {
-                if (!Modality.IsDirty) continue;
-
                 settings.SetIntValue(string.Format("DisplaySets.{0}.ImageBox.Rows",    Modality.Modality), Modality.ImageBoxRows);
                 settings.SetIntValue(string.Format("DisplaySets.{0}.ImageBox.Columns", Modality.Modality), Modality.ImageBoxColumns);
                 settings.SetIntValue(string.Format("DisplaySets.{0}.CreateSeriesDisplaySets", Modality.Modality), Modality.CreateSeriesDisplaySets ? 1 : 0);

@@ -1,9 +1,9 @@
 /*
  * Edits the row and column counts of the notes image box and stores them under
  * "Notes.ImageBox.Rows" and "Notes.ImageBox.Columns". Setters raise notification and set IsDirty
- * only when the value really changes. The constructor clears IsDirty after loading, so Apply
- * writes only after a user edit. For example, with nothing stored, both reads give 0 and become 1,
- * the page shows 1 x 1, and Apply writes nothing until a count is changed.
+ * only when the value really changes. The constructor clears IsDirty after loading. Apply writes
+ * both counts, edited or not, since the dialog clears the store first. For example, with nothing
+ * stored, both reads give 0 and become 1, the page shows 1 x 1, and Apply writes 1 x 1.
  */
 #region
 
@@ -91,8 +91,6 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
 
         public override void Apply()
         {
-            if (!this.IsDirty) return;
-
             Settings settings = Settings.Instance;
 
             settings.SetIntValue("Notes.ImageBox.Rows",    ImageBoxRows);

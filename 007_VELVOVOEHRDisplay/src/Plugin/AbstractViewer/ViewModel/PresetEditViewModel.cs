@@ -119,9 +119,9 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
             FunctionKeys.Add("F11");
             FunctionKeys.Add("F12");
 
-            // The selection always starts at "(None)". On OK the preset's FunctionKey becomes
-            // whatever is selected then.
-            this.FunctionKey    = FunctionKeys[0];
+            // The selection starts at the preset's own key when the list holds it, else at
+            // "(None)". On OK the preset's FunctionKey becomes whatever is selected then.
+            this.FunctionKey    = FunctionKeys.Contains(presetSetting.FunctionKey) ? presetSetting.FunctionKey : FunctionKeys[0];
 
             this.Name           = presetSetting.Name;
             this.WindowWidth    = presetSetting.WindowWidth;
