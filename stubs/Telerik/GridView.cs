@@ -135,9 +135,6 @@ namespace Telerik.WinControls.UI
 
         public GridTableElement TableElement { get { return tableElement; } }
 
-        /// <summary>The rows as shown: after custom filtering, in sorted order.</summary>
-        public IList<GridViewRowInfo> ChildRows { get { return template.ChildRows; } }
-
         internal List<GridViewRowInfo> ShownRows
         {
             get

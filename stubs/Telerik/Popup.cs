@@ -11,7 +11,7 @@ namespace Telerik.WinControls.UI
     /// <summary>Shows one control in a drop-down below an owner control.</summary>
     internal sealed class PopupHost
     {
-        private readonly ToolStripDropDown dropDown = new ToolStripDropDown();
+        private readonly ToolStripDropDown dropDown = new EnterPassingDropDown();
         private readonly ToolStripControlHost host;
         private readonly Control content;
 
@@ -48,6 +48,16 @@ namespace Telerik.WinControls.UI
             if (dropDown.Visible)
             {
                 dropDown.Close(ToolStripDropDownCloseReason.CloseCalled);
+            }
+        }
+
+        /// <summary>Mono's drop-down takes Enter as a click on its only item and closes; this one
+        /// leaves Enter to the focused control inside it, whose own handling decides.</summary>
+        private sealed class EnterPassingDropDown : ToolStripDropDown
+        {
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                return keyData != Keys.Enter && base.ProcessDialogKey(keyData);
             }
         }
     }

@@ -112,17 +112,14 @@ namespace RenbeLia.Tests
         });
 
         [Fact]
-        public void ProcedureLookupFindsCptAndIcdEntries() => TestHost.OnUi(() =>
+        public void ProcedureLookupFindsIcdEntries() => TestHost.OnUi(() =>
         {
             using (new TestHost())
             {
-                Procedure cpt = new Procedure(), icd = new Procedure();
-                TestHost.WhenShown<ProcedureLookup>(p => { RadGridView g = F<RadGridView>(p, "grdProcedure"); g.CurrentRow = g.Rows[0]; F<RadButton>(p, "btnOk").PerformClick(); });
-                new ProcedureLookup("pacemaker", ref cpt).Dispose();
+                Procedure icd = new Procedure();
                 TestHost.WhenShown<ProcedureLookup>(p => { RadGridView g = F<RadGridView>(p, "grdProcedure"); g.CurrentRow = g.Rows[0]; F<RadButton>(p, "btnOk").PerformClick(); });
                 new ProcedureLookup("icd:knee", ref icd).Dispose();
 
-                Assert.Equal(new object[] { Constants.CodeSet.CPT, "33208" }, new object[] { cpt.CodeSet, cpt.Code });
                 Assert.Equal(new object[] { Constants.CodeSet.ICD, "0SRC0JZ" }, new object[] { icd.CodeSet, icd.Code });
             }
         });

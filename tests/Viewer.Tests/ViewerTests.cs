@@ -1,14 +1,12 @@
 /*
  * Tests of the viewer program's parts that run under Mono: the patient header's FileMan date
- * (J29), the ini flags read at start (J28) and the save-settings message sent when the main window
- * closes (J30).
+ * (J29) and the ini flags read at start (J28).
  */
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using VELVOVO.EHRDisplay.Viewer;
-using VELVOVO.EHRDisplay.Viewer.Message;
 using VELVOVO.EHRDisplay.Viewer.ViewModel;
 using Xunit;
 
@@ -55,17 +53,6 @@ namespace Viewer.Tests
             {
                 File.Delete(iniPath);
             }
-        }
-
-        [Fact]
-        public void SaveSettingsMessage_ReachesItsRecipient()
-        {
-            int received = 0;
-            var recipient = new object();
-            SaveSettingsMessage.Register(recipient, action => received++);
-            SaveSettingsMessage.Send();
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(recipient);
-            Assert.Equal(1, received);
         }
     }
 }

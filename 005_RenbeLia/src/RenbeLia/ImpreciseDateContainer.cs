@@ -32,7 +32,7 @@ namespace RenbeLia
             Panel pnlButtons = new Panel { Dock = DockStyle.Bottom, Height = 26 };
             pnlButtons.Controls.AddRange(new Control[] { btnCancel, btnOk });
             PanelContainer.Controls.AddRange(new Control[] { calImpreciseDate, tbValue, pnlButtons });
-            Size = new System.Drawing.Size(230, 220);
+            Size = new System.Drawing.Size(230, 250);
             VisibleChanged += (s, e) => { if (Visible) impValue = IMPDate.MinValue; };
         }
 

@@ -52,11 +52,11 @@ namespace RenbeLia
         /// Null without an API key or when the look-up fails; otherwise the concepts found (maybe
         /// none).
         /// </summary>
-        public static NLMSNOMEDJSON.Rootobject RetrieveSNOMEDInfoFromNLMForDevice(string devID)
+        public static Models.NLMSNOMEDJSON.Rootobject RetrieveSNOMEDInfoFromNLMForDevice(string devID)
         {
             if (string.IsNullOrEmpty(Constants.UMLSAPIKey))
                 return null;
-            NLMSNOMEDJSON.Rootobject snomed = new NLMSNOMEDJSON.Rootobject();
+            Models.NLMSNOMEDJSON.Rootobject snomed = new Models.NLMSNOMEDJSON.Rootobject();
             if (string.IsNullOrEmpty(Constants.UMLS_TGT) || Constants.UMLS_TGT_Assignment_Datetime.AddHours(7.5) <= DateTime.Now)
             {
                 WebSupportClient client = new WebSupportClient

@@ -20,7 +20,7 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using RenbeLia.Models;
-using static RenbeLia.Models.NLMSNOMEDJSON;
+using RenbeLia.Models.NLMSNOMEDJSON;
 using RenbeLia.Models.PatientImplantSave;
 using MSC.VC.Common;
 using Telerik.WinControls.UI;
@@ -224,7 +224,9 @@ namespace RenbeLia
             foreach (RadDateTimePicker dtp in new[] { dtpExpirationDate, dtpManufDate })
             {
                 if (dtp.DateTimePickerElement.Calendar.TodayButton == sender)
-                { dtp.Value = DateTime.Today; }
+                {
+                    dtp.Value = DateTime.Today;
+                }
             }
         }
 

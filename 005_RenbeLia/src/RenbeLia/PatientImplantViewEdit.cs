@@ -31,6 +31,7 @@ using LineSpacingType = Telerik.WinForms.Documents.Model.LineSpacingType;
 using Telerik.WinForms.Documents.Model.Revisions;
 using static RenbeLia.Models.PatientImplants_XML;
 using Procedure = RenbeLia.Models.Procedure;
+using NLMSNOMEDJSON = RenbeLia.Models.NLMSNOMEDJSON;
 using RenbeLia.Models.PatientImplantSave;
 using System.Xml.Serialization;
 using HtmlAgilityPack;
@@ -339,12 +340,12 @@ namespace RenbeLia
         }
 
         /// <summary>
-        /// The footer's Today button of the expiration or manufacture picker sets that picker to
-        /// the host's current date.
+        /// The footer's Today button of the expiration, manufacture or inactive-date picker sets
+        /// that picker to the host's current date.
         /// </summary>
         private void CalendarTodayButton_Click(object sender, EventArgs e)
         {
-            foreach (var dtp in new[] { dtpExpirationDate, dtpManufDate })
+            foreach (var dtp in new[] { dtpExpirationDate, dtpManufDate, dtpInactiveDate })
             {
                 if (dtp.DateTimePickerElement.Calendar.TodayButton == sender)
                     dtp.Value = VC.Common.VCInit.VCSession().HostDateTime.Date;

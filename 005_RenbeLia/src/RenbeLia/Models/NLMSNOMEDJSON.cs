@@ -4,19 +4,16 @@
  */
 using System.Collections.Generic;
 
-namespace RenbeLia.Models
+namespace RenbeLia.Models.NLMSNOMEDJSON
 {
-    public class NLMSNOMEDJSON
+    public class Rootobject
     {
-        public class Rootobject
-        {
-            public List<Concept> concepts { get; set; }
-        }
+        public List<Concept> concepts { get; set; }
+    }
 
-        public class Concept
-        {
-            public string snomedIdentifier { get; set; }
-            public string snomedCTName { get; set; }
-        }
+    public class Concept
+    {
+        public string snomedIdentifier { get; set; }
+        public string snomedCTName { get; set; }
     }
 }

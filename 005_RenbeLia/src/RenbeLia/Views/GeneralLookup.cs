@@ -8,6 +8,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using MSC.VC.Common;
 using RenbeLia.Models;
@@ -52,12 +53,13 @@ namespace RenbeLia.Views
         public void RunSearch()
         {
             lstResults.Items.Clear();
-            foreach (string line in Find(tbSearch.Text))
-                lstResults.Items.Add(ToItem(line));
-            if (lstResults.Items.Count == 0)
+            object[] items = Find(tbSearch.Text).Cast<string>().Select(ToItem).ToArray();
+            // Set before the items are added, so the list shows their text.
+            if (items.Length > 0)
+                lstResults.DisplayMember = items[0] is DTSSNOMEDItem ? "EasyText" : "Name";
+            lstResults.Items.AddRange(items);
+            if (items.Length == 0)
                 lstResults.Items.Add("No matches found.");
-            else
-                lstResults.DisplayMember = lstResults.Items[0] is DTSSNOMEDItem ? "EasyText" : "Name";
             btnOk.Enabled = false;
         }
 
