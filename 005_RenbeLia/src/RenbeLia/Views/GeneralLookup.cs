@@ -38,9 +38,21 @@ namespace RenbeLia.Views
             MinimizeBox = MaximizeBox = ShowInTaskbar = false;
             Size = new System.Drawing.Size(360, 320);
             btnSearch.Click += (s, e) => RunSearch();
-            tbSearch.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { RunSearch(); e.SuppressKeyPress = true; } };
             lstResults.SelectedIndexChanged += (s, e) => btnOk.Enabled = lstResults.SelectedIndex > -1;
             lstResults.DoubleClick += (s, e) => { if (btnOk.Enabled) DialogResult = DialogResult.OK; };
+        }
+
+        /// <summary>
+        /// Enter in the search box searches; elsewhere it presses OK (the accept button).
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && tbSearch.Focused)
+            {
+                RunSearch();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
         }
 
         /// <summary>
