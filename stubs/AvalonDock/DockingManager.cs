@@ -2,8 +2,9 @@
  * Stand-in for AvalonDock's DockingManager (the docking library is not served here). A plain WPF
  * grid: anchorables in a tabbed side pane, documents in a tabbed main pane, a splitter between
  * them. Each item's view (one per item, kept while its tab is) gets its template from
- * LayoutItemTemplateSelector and its tab gets its style from LayoutItemContainerStyleSelector. ActiveContent follows the tab the user picks in
- * either pane, and setting it selects that item in the pane that holds it.
+ * LayoutItemTemplateSelector and its tab gets its style from LayoutItemContainerStyleSelector.
+ * ActiveContent follows the tab the user picks in either pane, and setting it selects that item in
+ * the pane that holds it.
  */
 using System.Collections;
 using System.Windows;
