@@ -60,7 +60,6 @@ namespace VELVOVO.EHRDisplay.Common
 				if (currentShare == null)
 					return;
 				uncAccessMgr.Disconnect(currentShare);
-				uncAccessMgr.Remove(currentShare);
 				currentShare = null;
 			}
 		}

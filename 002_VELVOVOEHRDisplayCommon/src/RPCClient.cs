@@ -642,9 +642,10 @@ namespace VELVOVO.EHRDisplay.Common
             }
             catch(Exception e)
             {
-                // Any exception is written to the console and swallowed, so a failed save is not
-                // reported to the caller.
+                // Any exception is written to the console and passed on, so a failed save stops
+                // at the failed block and reaches the caller.
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
 
@@ -689,6 +690,7 @@ namespace VELVOVO.EHRDisplay.Common
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
 

@@ -2,8 +2,8 @@
  * Maps and unmaps Windows network shares by calling NetUseAdd and NetUseDel from NetApi32 with the
  * supplied credentials. UNCAccess owns one connection: NetUse stores the path and credentials and
  * then connects, and NetUseDelete later removes the connection by that stored path, so NetUse must
- * run first. UNCAccessMgr is a dictionary from path to UNCAccess that connects each path at most
- * once and can disconnect all of them. Each UNCAccess keeps the last NetApi32 status code in
+ * run first. UNCAccessMgr is a dictionary from path to UNCAccess that keeps each connected path
+ * once and can disconnect one or all of them. Each UNCAccess keeps the last NetApi32 status code in
  * LastError, where 0 means success.
  */
 using System;
@@ -32,7 +32,13 @@ namespace VELVOVO.EHRDisplay.Common
                 if (!HasUNCPath(UNCPath))
                 {
                     var oUnc = new UNCAccess();
-                    oUnc.NetUse(UNCPath, username, domain, password);
+                    // A failed connection is not kept, so a later Add tries again; it has nothing
+                    // to delete when collected.
+                    if (!oUnc.NetUse(UNCPath, username, domain, password))
+                    {
+                        GC.SuppressFinalize(oUnc);
+                        return false;
+                    }
                     Add(UNCPath, oUnc);
                     return true;
                 }
@@ -53,9 +59,10 @@ namespace VELVOVO.EHRDisplay.Common
         {
             if (HasUNCPath(UNCPath))
             {
-                // Returns the NetUseDel result; the entry stays in the dictionary until
-                // DisconnectAll clears it.
-                return this[UNCPath].NetUseDelete();
+                // Returns the NetUseDel result and drops the entry, so a later Add connects again.
+                var result = this[UNCPath].NetUseDelete();
+                Remove(UNCPath);
+                return result;
             }
             return false;
         }
@@ -64,8 +71,8 @@ namespace VELVOVO.EHRDisplay.Common
         {
             if (this.Count > 0)
             {
-                // Keys are copied to a list first, and the dictionary is cleared once every path
-                // has been passed to Disconnect, whatever each call returned.
+                // Keys are copied to a list first, since Disconnect removes each entry; the
+                // dictionary is cleared afterwards all the same.
                 var Keys = this.Keys.ToList();
                 Keys.ForEach(item => Disconnect(item));
                 this.Clear();
@@ -124,9 +131,9 @@ namespace VELVOVO.EHRDisplay.Common
         private bool disposed = false;
 
         /// <summary>
-        /// Disconnect runs only on the first call; later calls just set the flag again. The
-        /// finalizer calls this same method, so an undisposed connection is removed when the object
-        /// is collected.
+        /// Disconnect runs only on the first call, and not after NetUseDelete; later calls just
+        /// set the flag again. The finalizer calls this same method, so an undisposed connection
+        /// is removed when the object is collected.
         /// </summary>
         public void Dispose()
         {
@@ -236,6 +243,9 @@ namespace VELVOVO.EHRDisplay.Common
         #region Delete NetUse
         public bool NetUseDelete()
         {
+            // Once deleted, neither Dispose nor the finalizer deletes the path again, which could
+            // drop a newer connection to it.
+            disposed = true;
             try
             {
                 // Deletes by the stored path, so it needs a prior NetUse; ForceCond 2

@@ -1,7 +1,7 @@
 /*
  * Converts objects to and from XML text with XmlSerializer, and the file methods build on the text
- * methods. Every exception is caught inside, so serializing yields null and deserializing yields
- * default(T); callers must check the result rather than catch exceptions.
+ * methods. Exceptions are caught inside, so serializing yields null and deserializing yields
+ * default(T); callers must check the result. Writing a file throws when serializing fails.
  */
 using System;
 using System.IO;
@@ -59,10 +59,14 @@ namespace VELVOVO.EHRDisplay.Common
 		{
 			string serializedText = SerializeObject(serializableObject);
 			// Null means the object was null or serialization failed, and in that case the file is
-			// neither created nor changed.
+			// neither created nor changed; a failed serialization throws.
 			if (serializedText != null)
 			{
 				File.WriteAllText(filePath, serializedText);
+			}
+			else if (serializableObject != null)
+			{
+				throw new InvalidOperationException("The object could not be serialized.");
 			}
 		}
 

@@ -1,7 +1,7 @@
 /*
  * Tests of the common library through its own classes: settings, the RPC client over a server
- * that answers CRLF-separated text, the study parser, the XML serializer, logging and Targa
- * decoding.
+ * that answers CRLF-separated text, the study parser, the XML serializer, image-share access,
+ * logging and Targa decoding.
  */
 using System;
 using System.Collections.Generic;
@@ -208,6 +208,20 @@ namespace Common.Tests
 			Assert.Equal("a", Serializer.DeSerializeObjectFile<Item>(path).Name);
 			File.Delete(path);
 			Assert.Null(Serializer.DeSerializeObject<Item>("<not xml"));
+			Assert.Throws<InvalidOperationException>(() => Serializer.SerializeObject(new Dictionary<string, string>(), path));
+			Assert.False(File.Exists(path));
+		}
+
+		[Fact]
+		public void ImageShareIsKeptOnlyWhileConnected()
+		{
+			// No share answers here, so connecting fails and the path is not kept.
+			var shares = new UNCAccessMgr();
+			Assert.False(shares.Add(@"\\server\share", "user", "VHA", "secret"));
+			Assert.False(shares.HasUNCPath(@"\\server\share"));
+			shares.Add(@"\\server\share", new UNCAccess());
+			shares.Disconnect(@"\\server\share");
+			Assert.False(shares.HasUNCPath(@"\\server\share"));
 		}
 
 		[Fact]

@@ -446,7 +446,7 @@ namespace VELVOVO.EHRDisplay.Common
                     string studyInfo = string.Empty;
                     var studyParts = GetParts(RS2[0]);
                     studyParts.TryGetValue("STUDY_INFO", out studyInfo);
-                    RS1 = studyInfo.Split(new char[] { '^' });
+                    RS1 = (studyInfo ?? string.Empty).Split(new char[] { '^' });
                     if (RS1.Length > 7)
                     {
                         ed.DisplayName = RS1[6];
@@ -787,7 +787,8 @@ namespace VELVOVO.EHRDisplay.Common
                 // The block count is stored under "<instance>_Count" before the blocks, and the
                 // blocks under "<instance>_0", "<instance>_1" and so on. Blocks left over from a
                 // longer earlier value stay stored but are never read, since reading stops at the
-                // count. A failure stops the save part-way and is only written to the console.
+                // count. A failure stops the save part-way, is written to the console and reaches
+                // the caller.
                 SaveValue(String.Format("{0}_Count", instance), blocks.Count().ToString());
 
                 int n = 0;
@@ -799,6 +800,7 @@ namespace VELVOVO.EHRDisplay.Common
             catch (Exception x)
             {
                 Console.WriteLine(x.Message);
+                throw;
             }
         }
 
@@ -842,8 +844,7 @@ namespace VELVOVO.EHRDisplay.Common
             try
             {
                 // Stores one value as a user-level "CALRENOR PARAMETER" entry named by instance;
-                // failures are only written to the console, so callers get no sign that the save
-                // failed.
+                // failures are written to the console and passed on to the caller.
                 Response = Caller.CallRPCText(
                     "CIAVMRPC SETPAR",
                     new object[] { 
@@ -856,13 +857,14 @@ namespace VELVOVO.EHRDisplay.Common
             catch (Exception x)
             {
                 Console.WriteLine(x.Message);
+                throw;
             }
         }
 
         // Read Values
         public string ReadValue(string instance)
         {
-            // Reads the same user-level entry; unlike SaveValue, exceptions from the call reach
+            // Reads the same user-level entry; as with SaveValue, exceptions from the call reach
             // the caller.
             Response = Caller.CallRPCText(
                 "CIAVMRPC GETPAR", 

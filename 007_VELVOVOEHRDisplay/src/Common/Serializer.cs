@@ -3,7 +3,7 @@
  * object's runtime type into a memory stream and reads the result back as a string, which the file
  * overload then writes to disk. Reading first parses the text into an XmlDocument with no resolver
  * and then deserializes its OuterXml as T. All methods except the file write swallow exceptions
- * and return null or default(T) on failure.
+ * and return null or default(T) on failure; the file write throws.
  */
 using System;
 using System.Linq;
@@ -65,11 +65,15 @@ namespace VELVOVO.EHRDisplay.Common
         public static void SerializeObject<T>(T serializableObject, string filePath)
         {
             var xmlText = SerializeObject<T>(serializableObject);
-            // Nothing is written when serialization failed or the object was null;
-            // File.WriteAllText errors are not caught here.
+            // Nothing is written when serialization failed or the object was null; a failed
+            // serialization throws, and File.WriteAllText errors are not caught here.
             if (xmlText != null)
             {
                 File.WriteAllText(filePath, xmlText);
+            }
+            else if (serializableObject != null)
+            {
+                throw new InvalidOperationException("The object could not be serialized.");
             }
         }
         

@@ -118,7 +118,7 @@ namespace VELVOVO.EHRDisplay.Common
                     }
 
                     // The GDI+ bitmap reaches WPF through a GDI handle, which the finally block
-                    // frees even if conversion or encoding throws.
+                    // frees with both bitmaps even if conversion or encoding throws.
                     var hBitmap = thumbnail.GetHbitmap();
                     try
                     {
@@ -146,6 +146,8 @@ namespace VELVOVO.EHRDisplay.Common
                     finally
                     {
                         DeleteObject(hBitmap);
+                        thumbnail.Dispose();
+                        bitmap.Dispose();
                     }
                 }
             }
@@ -215,6 +217,7 @@ namespace VELVOVO.EHRDisplay.Common
                 // Returns true once the process exits, whatever its exit code; false only when
                 // starting or waiting throws.
                 process.WaitForExit();
+                process.Dispose();
                 ret = true;
             }
             catch (Exception)
@@ -243,15 +246,17 @@ namespace VELVOVO.EHRDisplay.Common
                 var thumbnail = Create(imageFilePath);
                 if (thumbnail != null)
                 {
-                    var stream = new FileStream(destinationFilePath, FileMode.Create);
-                    var encoder = new JpegBitmapEncoder
+                    using (var stream = new FileStream(destinationFilePath, FileMode.Create))
                     {
-                        QualityLevel = 100,
-                        Rotation = Rotation.Rotate0,
-                        Frames = { BitmapFrame.Create(thumbnail) }
-                    };
-                    encoder.Save(stream);
-                    stream.Close();
+                        var encoder = new JpegBitmapEncoder
+                        {
+                            QualityLevel = 100,
+                            Rotation = Rotation.Rotate0,
+                            Frames = { BitmapFrame.Create(thumbnail) }
+                        };
+                        encoder.Save(stream);
+                        stream.Close();
+                    }
                     return true;
                 }
             }

@@ -1,6 +1,6 @@
 /*
  * Tracks open network-share connections by path, one UNCAccess per path. Add connects only for a
- * new path. It returns false when the path is already present or when connecting throws.
+ * new path. It returns false when the path is already present or when connecting fails or throws.
  */
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,10 @@ namespace VELVOVO.EHRDisplay.Common
 			try {
 				if (!HasUNCPath (UNCPath)) {
 					UNCAccess access = new UNCAccess ();
-					access.NetUse (UNCPath, username, domain, password);
+					if (!access.NetUse (UNCPath, username, domain, password)) {
+						GC.SuppressFinalize (access);
+						return false;
+					}
 					base.Add (UNCPath, access);
 					return true;
 				}
@@ -33,7 +36,12 @@ namespace VELVOVO.EHRDisplay.Common
 
 		public bool Disconnect (string UNCPath)
 		{
-			return HasUNCPath (UNCPath) ? this [UNCPath].NetUseDelete () : false;
+			if (!HasUNCPath (UNCPath))
+				return false;
+			// The entry is dropped, so a later Add connects again.
+			bool result = this [UNCPath].NetUseDelete ();
+			Remove (UNCPath);
+			return result;
 		}
 
 		public void DisconnectAll ()
