@@ -134,9 +134,9 @@ namespace SumatraPdf.Net
         {
             try
             {
-                // `SingleOrDefault` throws when more than one `DocumentWindow` is highlighted, and
-                // the catch below then drops the change silently.
-                var activeDocument = Root.Items.OfType<DocumentWindow>().ToList().SingleOrDefault(item => item.Highlight == true);
+                // Like a toolbar command, the change goes to the first highlighted
+                // `DocumentWindow`, also when `HighlightDocuments` highlighted several.
+                var activeDocument = Root.Items.OfType<DocumentWindow>().ToList().FirstOrDefault(item => item.Highlight == true);
                 if (activeDocument != null && activeDocument.SumatraPdf != null)
                 {
                     activeDocument.SumatraPdf.Brightness = brightness;
@@ -215,9 +215,7 @@ namespace SumatraPdf.Net
             {
                 HighlightSelectedDocument(ActiveDocumentPath);
 
-                // The panel pages by grid screens, so the item index is divided by the cells per
-                // screen; item 7 in a 2×2 layout is on page 7 / 4 = 1.
-                panel.EnsureVisible(Root.Items.IndexOf(document) / (rows * columns));
+                panel.EnsureVisible(Root.Items.IndexOf(document));
             }                        
         }
 
@@ -244,7 +242,7 @@ namespace SumatraPdf.Net
                         // highlighting works on paths.
                         var regularDocumentPair = _DocumentMap.SingleOrDefault(pair => pair.Value == item);
                         HighlightSelectedDocument(regularDocumentPair.Key);
-                        panel.EnsureVisible(pos);
+                        panel.EnsureVisible(index);
                     }
                 }
             }
@@ -340,7 +338,7 @@ namespace SumatraPdf.Net
 
                 HighlightSelectedDocument(filePath);
 
-                panel.EnsureVisible(Root.Items.IndexOf(document) / (panel.Rows * panel.Columns));
+                panel.EnsureVisible(Root.Items.IndexOf(document));
             }
         }
 
@@ -431,8 +429,7 @@ namespace SumatraPdf.Net
                 document.Title = title;
                 document.EntityDescription = entityDescription;
                 document.FilePath = filePath;
-                // Matches an image extension anywhere in the lowered path, not only at its end.
-                document.IsImage = _ImageTypes.Any(filePath.ToLower().Contains);
+                document.IsImage = _ImageTypes.Contains(Path.GetExtension(filePath).ToLower());
                 document.MouseButtonDoubleClicked += child_MouseButtonDoubleClicked;
                 document.MouseButtonClicked += child_MouseButtonClicked;
                 document.PageChangedEvent += _SumatraPdfHost_PageChangedEvent;
@@ -669,6 +666,8 @@ namespace SumatraPdf.Net
         private void Button_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
+            // Without the picker (its creation failed in the constructor) the button does nothing.
+            if (LayoutSelect == null) return;
 
             WindowInteropHelper helper = new WindowInteropHelper(Window.GetWindow(this));
             HwndPtr = helper.Handle;

@@ -23,10 +23,12 @@ namespace SumatraPdf.Net
         public DocumentWindow() : base()
         {
             InitializeComponent();
-            // Header commands act on _SumatraPdfHost, which exists only between Loaded and Unload.
-            // Each command maps to one host call with a fixed argument that is passed through
-            // unchanged. Commands not listed, such as scrolling or layout, are ignored here.
+            // Header commands act on _SumatraPdfHost, which exists only between Loaded and Unload;
+            // before or after, they are ignored. Each command maps to one host call with a fixed
+            // argument that is passed through unchanged. Commands not listed, such as scrolling or
+            // layout, are ignored here.
             DocumentHeaderViewModel.DocumentCommandEvent += (DocumentCommand p) => {
+                if (_SumatraPdfHost == null) return;
                 switch (p)
                 {
                     case DocumentCommand.FitToPage:

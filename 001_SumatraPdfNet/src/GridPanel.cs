@@ -224,7 +224,8 @@ namespace SumatraPdf.Net
     {
       if (childIndex < 0 || childIndex >= ChildCount) return;
 
-      ScrollTo(childIndex);
+      // Each page holds Rows*Columns children, so child 7 of a 2 by 2 grid is on page 1.
+      ScrollTo(childIndex / (Rows * Columns));
     }
 
     protected override Size MeasureOverride(Size availableSize)
@@ -245,8 +246,9 @@ namespace SumatraPdf.Net
       Size orgChildSize = default(Size);
       // The cells share what is left after the gaps: width 410, 3 columns and spacing 10 give (410
       // - 20) / 3 = 130, which places the columns at x = 0, 140 and 280.
-      orgChildSize.Width = (_ScrollArea.Width - (Columns - 1) * ColumnSpacing) / Columns;
-      orgChildSize.Height = (_ScrollArea.Height - (Rows - 1) * RowSpacing) / Rows;
+      // A panel narrower or shorter than its gaps gives empty cells.
+      orgChildSize.Width = Math.Max(0, (_ScrollArea.Width - (Columns - 1) * ColumnSpacing) / Columns);
+      orgChildSize.Height = Math.Max(0, (_ScrollArea.Height - (Rows - 1) * RowSpacing) / Rows);
       Console.WriteLine("ArrangeOverride - Width {0}", orgChildSize.Width);
 
 

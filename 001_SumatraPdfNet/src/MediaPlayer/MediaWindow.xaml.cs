@@ -102,10 +102,9 @@ namespace SumatraPdf.Net.MediaPlayer
         /// </summary>
         private bool IsVideoFrameCalbackTimerUpdationRequired = true;
         /// <summary>
-        /// Static, so one timer field is shared by every MediaWindow instance; PlayBookmarkedRegion
-        /// disables the current timer before replacing it.
+        /// One per MediaWindow; PlayBookmarkedRegion disables the current timer before replacing it.
         /// </summary>
-        private static System.Timers.Timer bookmarkTimer = null;
+        private System.Timers.Timer bookmarkTimer = null;
         /// <summary>
         /// Ticks once a second on the UI dispatcher while Full Video plays, moving the slider
         /// thumbs to follow playback.
@@ -443,10 +442,12 @@ namespace SumatraPdf.Net.MediaPlayer
 
         /// <summary>
         /// Needs UserControl_Loaded to have run first, because wmpAxControl is only created there.
-        /// It empties the host grid and then disposes the player.
+        /// It stops both timers, empties the host grid and then disposes the player.
         /// </summary>
         public void Unload()
         {
+            if (VideoFrameCalbackTimer != null) VideoFrameCalbackTimer.Stop();
+            if (bookmarkTimer != null) bookmarkTimer.Enabled = false;
             if (wmpAxControl.MediaPlayer != null)
             {
                 AxHost.Children.Clear();
@@ -488,6 +489,9 @@ namespace SumatraPdf.Net.MediaPlayer
                         // normally, which stops the player and plays the new range.
                         IsBookmarkAdded = false;
                         BookmarkCollection.SelectedIndex = bookmarkIndex;
+                        // No drop-down closes after a selection from code, so a later close that
+                        // replays this entry must not be skipped.
+                        IsDropdownSelected = false;
                     }
 
                     if (onBookmarkCreated != null)
@@ -576,13 +580,13 @@ namespace SumatraPdf.Net.MediaPlayer
 
         /// <summary>
         /// The player is stopped once the range length has passed since play started, and the Stop
-        /// branch then returns to the bookmark start. Disabling the timer makes it fire once, as
-        /// AutoReset is on by default.
+        /// branch then returns to the bookmark start. Disabling the timer that fired, not a newer
+        /// one in bookmarkTimer, makes it fire once, as AutoReset is on by default.
         /// </summary>
         private void bookmarkDurationElapsed(object sender, ElapsedEventArgs e)
         {
             wmpAxControl.MediaPlayer.Ctlcontrols.stop();
-            bookmarkTimer.Enabled = false;
+            ((System.Timers.Timer)sender).Enabled = false;
         }
 
         /// <summary>
