@@ -249,8 +249,8 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
         #region Add Callback
 
         /// <summary>
-        /// Shared by all sessions because there is one service instance; entries are only ever
-        /// added.
+        /// Shared by all sessions because there is one service instance, so every use locks it; a
+        /// channel whose call fails is removed, and its client's next call adds it again.
         /// </summary>
         List<IViewerServiceCallback> CallbackList = new List<IViewerServiceCallback>();
 
@@ -260,9 +260,12 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
             // The channel belongs to the calling session, and the Contains check keeps one client
             // that makes several calls from being stored twice.
             IViewerServiceCallback callback = OperationContext.Current.GetCallbackChannel<IViewerServiceCallback>();
-            if (callback != null && !CallbackList.Contains(callback))
+            lock (CallbackList)
             {
-                CallbackList.Add(callback);
+                if (callback != null && !CallbackList.Contains(callback))
+                {
+                    CallbackList.Add(callback);
+                }
             }
         }
 
@@ -307,9 +310,15 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
 
         public void BookmarkCreated(object obj)
         {
-            // Each failing call is caught and ignored, so one closed or broken client channel does
-            // not stop delivery to the remaining clients.
-            foreach (IViewerServiceCallback callback in CallbackList)
+            // A copy is enumerated, so clients calling in meanwhile can change the list. Each failing
+            // call is caught and its channel dropped, so one closed or broken client channel does not
+            // stop delivery to the remaining clients.
+            IViewerServiceCallback[] callbacks;
+            lock (CallbackList)
+            {
+                callbacks = CallbackList.ToArray();
+            }
+            foreach (IViewerServiceCallback callback in callbacks)
             {
                 try
                 {
@@ -317,7 +326,10 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
                 }
                 catch (Exception)
                 {
-
+                    lock (CallbackList)
+                    {
+                        CallbackList.Remove(callback);
+                    }
                 }
             }
         }
