@@ -2,7 +2,8 @@
  * Hosts a document-viewing ActiveX control that fills the whole user control and passes load,
  * unload, select and layout calls straight through to it. Documents are keyed by file path, so the
  * path given to AddDocument is the one later calls must reuse. Close unloads every image file path
- * of an entity in the order of its image collection.
+ * of an entity in the order of its image collection; a failed unload is logged and the rest still
+ * unload.
  */
 using System;
 using System.Windows.Forms;
@@ -61,10 +62,14 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
             {
                 foreach (ImageDescriptor imagedesc in Entity.ImageCollection)
                 {
-                    axDocumentViewer.UnloadDocument(imagedesc.ImageFilePath);
+                    try
+                    {
+                        axDocumentViewer.UnloadDocument(imagedesc.ImageFilePath);
+                    }
+                    catch (Exception ex) { FileLogger.Write("Exception - {0}", ex.Message); }
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { FileLogger.Write("Exception - {0}", ex.Message); }
         }
     }
 }

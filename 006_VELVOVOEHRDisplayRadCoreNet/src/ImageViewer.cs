@@ -3,7 +3,7 @@
  * into one exam with a hanging protocol and loads it, and Close and Display address an exam by the
  * entity's Id. Options exists only after the Load event has read the stored settings into the
  * control. SaveSettings and ReadSettings move the control's raw settings array in and out, and
- * StartLoad logs any failure instead of throwing.
+ * StartLoad, Close and Display log any failure instead of throwing.
  */
 using System;
 using System.Collections.Generic;
@@ -108,6 +108,7 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
             }
             catch (Exception ex)
             {
+                FileLogger.Write("Exception - {0}", ex.Message);
             }
         }
 
@@ -123,6 +124,7 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
             }
             catch (Exception ex)
             {
+                FileLogger.Write("Exception - {0}", ex.Message);
             }
         }
 
