@@ -11,7 +11,8 @@
  * Data file (JSON): { "apiKeys": [...], "devices": [ { "gudid": { "device": {...} },
  * "productCodes": [...], "concepts": [...] } ] }, the device in the registry's own field names.
  * A UDI is matched by the DI it contains; GS1 application identifiers (01) DI, (11) made,
- * (17) expires, (10) lot, (21) serial are read from a "(nn)value" UDI.
+ * (17) expires, (10) lot, (21) serial are read from a "(nn)value" UDI; a lot or serial it lacks
+ * is null.
  *
  * Usage: DeviceRegistry.exe [--port 8089] [--data devices.json]
  */
@@ -137,7 +138,7 @@ namespace DeviceRegistry
         {
             Dictionary<string, string> ai = Regex.Matches(udi, @"\((\d\d)\)([^(]*)").Cast<Match>()
                 .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
-            Func<string, string> get = k => ai.ContainsKey(k) ? ai[k] : "";
+            Func<string, string> get = k => ai.ContainsKey(k) ? ai[k] : null;
             Func<string, string> date = k =>
             {
                 DateTime d;

@@ -1,8 +1,10 @@
 /*
  * Adding an implant event from the list (J39) with devices looked up at the device registry
- * stand-in, the procedure look-up (J41), and the add form's refusals.
+ * stand-in (the device record and the requests' bodies too), the procedure look-up (J41), and the
+ * add form's refusals.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Broker;
@@ -25,7 +27,7 @@ namespace RenbeLia.Tests
         }
 
         /// <summary>Chooses the first match for text in the look-up dialog the action opens.</summary>
-        private static void Lookup(string text, Action open)
+        internal static void Lookup(string text, Action open)
         {
             TestHost.WhenShown<GeneralLookup>(g =>
             {
@@ -42,6 +44,14 @@ namespace RenbeLia.Tests
             F<ToolStripButton>(add, "btnDeviceAdd").PerformClick();
             F<RadTextBox>(add, "tbProductID").Text = identifier;
             F<RadButton>(add, "btnSearch").PerformClick();
+        }
+
+        private static void SetImplantDate(PatientImplantAdd add, string text)
+        {
+            ImpreciseDateContainer idc = F<ImpreciseDateContainer>(add, "_idcImplant");
+            F<RadPopupEditor>(add, "peImplantDate").PopupEditorElement.ShowPopup();
+            idc.tbValue.Text = text;
+            idc.PanelContainer.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
         }
 
         [Fact]
@@ -66,11 +76,7 @@ namespace RenbeLia.Tests
                         F<RadButton>(p, "btnOk").PerformClick();
                     });
                     F<SearchTextBox>(add, "stbProcedure").OnSearch();
-                    RadPopupEditor date = F<RadPopupEditor>(add, "peImplantDate");
-                    ImpreciseDateContainer idc = F<ImpreciseDateContainer>(add, "_idcImplant");
-                    date.PopupEditorElement.ShowPopup();
-                    idc.tbValue.Text = "03/2024";
-                    idc.PanelContainer.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    SetImplantDate(add, "03/2024");
                     F<RadTextBox>(add, "tbImplantDesc").Text = "Rotator cuff repair anchors";
                     F<RadTextBox>(add, "tbNewComment").Text = "Two anchors placed";
                     LookUpDevice(add, "08717648200274");
@@ -85,6 +91,81 @@ namespace RenbeLia.Tests
                 foreach (string value in new[] { "03/2024", "Shoulder", "EAST CLINIC", "BAKER,LISA", "27447", "Two anchors placed",
                                                  "FLEXFIX ANCHOR", "468186008", "PINNACLE CUP", "LOT7", "SN9", "Acetabular prosthesis" })
                     Assert.Contains(value, stored);
+            }
+        });
+
+        [Fact]
+        public void ImplanterChosenForADeviceIsStoredWithIt() => TestHost.OnUi(() =>
+        {
+            using (TestHost host = new TestHost(2))
+            {
+                AddFromList(host, add =>
+                {
+                    F<RadDropDownList>(add, "cboDeviceType").SelectedIndex = 0;
+                    F<RadTextBox>(add, "tbImplantDesc").Text = "Suture anchor";
+                    SetImplantDate(add, "03/2024");
+                    LookUpDevice(add, "08717648200274");
+                    F<SearchTextBox>(add, "stbImplanter").Text = "BAK";
+                    Lookup("BAK", () => F<SearchTextBox>(add, "stbImplanter").OnSearch());
+                    F<RadButton>(add, "btnSave").PerformClick();
+                });
+
+                Assert.Empty(host.Messages);
+                Assert.Contains("BAKER,LISA", string.Join("", RpcServer.Call("BEHOIMP PTDEVLST", 2)));
+            }
+        });
+
+        [Fact]
+        public void UdiLookUpKeepsReservedCharactersAndTakesALabelWithoutSerial() => TestHost.OnUi(() =>
+        {
+            using (TestHost host = new TestHost())
+            {
+                AddFromList(host, add =>
+                {
+                    LookUpDevice(add, "(01)08717648200274(17)281231(10)LOT5");
+                    LookUpDevice(add, "(01)00889024123456(10)L+7&8(21)SN9");
+                    List<NLMDeviceSummary> devices = F<List<NLMDeviceSummary>>(add, "_devLst");
+                    Assert.Equal(new[] { "LOT5", "L+7&8" }, devices.Select(d => d.Lot_Batch_Number));
+                    Assert.Equal("SN9", devices[1].Serial_Number);
+                    add.Close();
+                });
+            }
+        });
+
+        [Fact]
+        public void SearchBeforeAnyDeviceIsAddedDoesNotRun() => TestHost.OnUi(() =>
+        {
+            using (TestHost host = new TestHost())
+            {
+                AddFromList(host, add =>
+                {
+                    F<RadTextBox>(add, "tbProductID").Text = "08717648200274";
+                    F<RadButton>(add, "btnSearch").PerformClick();
+                    add.Close();
+                });
+            }
+        });
+
+        [Fact]
+        public void ResetEmptiesTheWholeDeviceRecord()
+        {
+            NLMDeviceSummary device = new NLMDeviceSummary { Device_UDI = "(01)08717648200274", Device_ID_IssuingAgency = "GS1",
+                ImplantedBy = new NLMDeviceSummary.DeviceImplantedByClass { IEN = 4, Name = "NGUYEN,TOM" } };
+            device.Reset();
+            Assert.Equal(new object[] { "", "", 0u, "" }, new object[] { device.Device_UDI, device.Device_ID_IssuingAgency, device.ImplantedByIEN, device.ImplantedByName });
+        }
+
+        [Fact]
+        public void RequestBodiesReachTheServerWhole() => TestHost.OnUi(() =>
+        {
+            using (new TestHost())
+            {
+                string login = Constants.UTSLoginAddress + "/cas/v1/api-key";
+                string post = new WebSupportClient { endPoint = login, contentData = "apikey=LOCALKEY&user=Müller" }.makeRequest();
+                string put = new WebSupportClient { endPoint = login, httpMethod = httpAction.PUT, contentData = "apikey=LOCALKEY" }.makeRequest();
+
+                Assert.Contains("<form action=", post);
+                Assert.Contains("(405) Method Not Allowed", put);
             }
         });
 
@@ -121,6 +202,25 @@ namespace RenbeLia.Tests
                 new ProcedureLookup("icd:knee", ref icd).Dispose();
 
                 Assert.Equal(new object[] { Constants.CodeSet.ICD, "0SRC0JZ" }, new object[] { icd.CodeSet, icd.Code });
+            }
+        });
+
+        [Fact]
+        public void ProcedureSearchWithoutMatchesLeavesNoEarlierRows() => TestHost.OnUi(() =>
+        {
+            using (new TestHost())
+            {
+                Procedure none = new Procedure();
+                TestHost.WhenShown<ProcedureLookup>(p =>
+                {
+                    RadGridView grid = F<RadGridView>(p, "grdProcedure");
+                    Assert.NotEqual(0, grid.Rows.Count);
+                    F<RadTextBox>(p, "tbSearch").Text = "zzzz";
+                    F<RadButton>(p, "btnSearch").PerformClick();
+                    Assert.Equal(0, grid.Rows.Count);
+                    p.Close();
+                });
+                new ProcedureLookup("knee", ref none).Dispose();
             }
         });
     }

@@ -46,6 +46,18 @@ namespace RenbeLia.Tests
         });
 
         [Fact]
+        public void NoPatientLeavesAddGridAndReportsDisabled() => TestHost.OnUi(() =>
+        {
+            using (TestHost host = new TestHost())
+            {
+                host.List.setPatient(0);
+                Assert.False(TestHost.Field<ToolStripButton>(host.List, "btnAdd").Enabled);
+                Assert.False(host.Grid.Enabled);
+                Assert.False(TestHost.Field<ToolStripDropDownButton>(host.List, "mnuReports").Enabled);
+            }
+        });
+
+        [Fact]
         public void ReportsComeOutOfTheStylesheetWithTheImplants() => TestHost.OnUi(() =>
         {
             using (TestHost host = new TestHost())

@@ -49,6 +49,26 @@ namespace RenbeLia.Tests
                 Assert.Contains("Cup revised", ((PatientImplants_XML.ImplantEntry)row.DataBoundItem).Comments);
             }
         });
+
+        [Fact]
+        public void DevicesKeepTheirOwnImplanterWhenTheEntrysChanges() => TestHost.OnUi(() =>
+        {
+            using (TestHost host = new TestHost())
+            {
+                host.Grid.CurrentRow = host.Grid.MasterTemplate.ChildRows[0];
+                TestHost.WhenShown<PatientImplantViewEdit>(edit =>
+                {
+                    ImplantAddTests.Lookup("BAK", () => F<SearchTextBox>(edit, "stbImplanterOverall").OnSearch());
+                    F<RadButton>(edit, "btnSave").PerformClick();
+                });
+                F<ToolStripMenuItem>(host.List, "mnuView_Edit_Device").PerformClick();
+
+                Assert.Empty(host.Messages);
+                string stored = string.Join("", RpcServer.Call("BEHOIMP PTDEVLST", 1));
+                Assert.Contains("BAKER,LISA", stored);
+                Assert.Contains("NGUYEN,TOM", stored);
+            }
+        });
         [Fact]
         public void InactiveEntryShowsItsInactivationAndAMissingDescriptionIsRefused() => TestHost.OnUi(() =>
         {
@@ -71,6 +91,27 @@ namespace RenbeLia.Tests
 
                 Assert.Contains("Product Description is missing.", host.Messages.Single());
                 Assert.Contains("Dental implant, lower jaw", string.Join("", RpcServer.Call("BEHOIMP PTDEVLST", 1)));
+            }
+        });
+
+        [Fact]
+        public void NlmSearchOnAnEntryWithoutDevicesDoesNotRun() => TestHost.OnUi(() =>
+        {
+            using (TestHost host = new TestHost(2))
+            {
+                string xml = "<ImplantEntry><PatientDFN>2</PatientDFN><Category>2</Category><Description>Loop recorder</Description><ImplantDate>3240300</ImplantDate></ImplantEntry>";
+                RpcServer.Call("BEHOIMP SAVE", new object[] { new[] { xml } });
+                Desktop.Session.Current.EventFireLocal("REFRESH", "");
+                host.Grid.CurrentRow = host.Grid.MasterTemplate.ChildRows.Single(r => (string)r.Cells["Description"].Value == "Loop recorder");
+                TestHost.WhenShown<PatientImplantViewEdit>(edit =>
+                {
+                    F<RadTextBox>(edit, "tbProductID").Text = "08717648200274";
+                    F<RadButton>(edit, "btnNLMSearch").PerformClick();
+                    edit.Close();
+                });
+                F<ToolStripMenuItem>(host.List, "mnuView_Edit_Device").PerformClick();
+
+                Assert.Empty(host.Messages);
             }
         });
     }

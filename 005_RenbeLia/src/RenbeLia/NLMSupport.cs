@@ -16,16 +16,16 @@ namespace RenbeLia
     {
         /// <summary>
         /// Text longer than 23 characters is sent as a UDI, shorter as a DI (a 16-character DI
-        /// loses its 2-character prefix). Returns "" when the registry does not answer with the
-        /// device.
+        /// loses its 2-character prefix), escaped for the query. Returns "" when the registry does
+        /// not answer with the device.
         /// </summary>
         public static string RetrieveDeviceInfoFromNLM(string DeviceId, bool silent = false)
         {
             string lookup = Constants.GUDIDAddress + "/api/v2/devices/lookup.json?";
             if (DeviceId.Length > 23)
-                lookup += "udi=" + DeviceId;
+                lookup += "udi=" + Uri.EscapeDataString(DeviceId);
             else
-                lookup += "di=" + (DeviceId.Length == 16 ? DeviceId.Substring(2) : DeviceId);
+                lookup += "di=" + Uri.EscapeDataString(DeviceId.Length == 16 ? DeviceId.Substring(2) : DeviceId);
             try
             {
                 return new WebClient().DownloadString(lookup);

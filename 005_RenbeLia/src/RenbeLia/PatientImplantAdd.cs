@@ -142,12 +142,12 @@ namespace RenbeLia
             stbFacility.Tag = fac;
             //set the procedure control
             Procedure p = Procedure.GetProcedure("^0^", Constants.CodeSet.NONE);
-            stbProcedure.Name = p.Desc;
+            stbProcedure.Text = p.Desc;
             // The Tag holds a procedure with CodeSet.NONE; save skips any procedure whose CodeSet
             // is NONE, so an untouched procedure box sends no procedure at all.
             stbProcedure.Tag = p;
 
-            pvDevices.ViewElement.StripButtons |= ~Telerik.WinControls.UI.StripViewButtons.Close;
+            pvDevices.ViewElement.StripButtons &= ~Telerik.WinControls.UI.StripViewButtons.Close;
 
             NLMDeviceSummary nd = new NLMDeviceSummary();
             // Placeholder implanter used when the encounter was not prepared; otherwise it is
@@ -306,7 +306,8 @@ namespace RenbeLia
                 // query; values of any other length are sent unchanged.
                 DeviceId = DeviceId.Length == 16 ? DeviceId.Substring(2, DeviceId.Length - 2) : DeviceId;
             }
-            lookup = lookup + DeviceId;
+            // Escaped, so a UDI's '+', '&' or '#' reaches the registry as scanned.
+            lookup = lookup + Uri.EscapeDataString(DeviceId);
             var webClient = new WebClient();
             try
                 { lookup = Convert.ToString(webClient.DownloadString(lookup));}
@@ -332,8 +333,9 @@ namespace RenbeLia
         /// </summary>
         private void UpdateControls()
         {
-            // Search is enabled only when an identifier has been typed or scanned.
-            btnSearch.Enabled = tbProductID.Text.Length > 0;
+            // Search is enabled only when an identifier has been typed or scanned into a device's
+            // tab.
+            btnSearch.Enabled = tbProductID.Text.Length > 0 && pvDevices.Pages.Count > 0;
             // Clears leftover typed text when no problem is actually selected.
             if(cboProblem.SelectedIndex < 0)
             { cboProblem.Text = string.Empty;}
@@ -420,7 +422,7 @@ namespace RenbeLia
                 // as an empty string.
                 _dsum.Lot_Batch_Number = scanResult.udi != null ? scanResult.udi.lotNumber : string.Empty;
                 _dsum.Manufactured_Date = scanResult.udi != null ? Helpers.ParseDateTimeString(scanResult.udi.manufacturingDate) : DateTime.MinValue;
-                _dsum.Serial_Number = scanResult.udi != null ? scanResult.udi.serialNumber.ToString() : string.Empty;
+                _dsum.Serial_Number = scanResult.udi != null ? scanResult.udi.serialNumber : string.Empty;
                 _dsum.Expiration_Date = scanResult.udi != null ? Helpers.ParseDateTimeString(scanResult.udi.expirationDate) : DateTime.MinValue;
                 _dsum.Device_UDI = scanResult.udi != null ? scanResult.udi.udi.ToString() : string.Empty;
                 _dsum.Version_Model_Number = scanResult.gudid.device.versionModelNumber;
@@ -477,8 +479,8 @@ namespace RenbeLia
         /// Returns SNOMED concepts for a device ID through three requests. First it gets a
         /// ticket-granting ticket, reusing the cached one when activeTGT allows. Next it gets a
         /// service ticket from that TGT, then calls the AccessGUDID snomed endpoint with the ticket
-        /// and di. It returns null without a key or on a WebException; otherwise it returns the
-        /// object, which may have no concepts, and the caller checks that.
+        /// and di. It returns null without a key, without a service ticket or on a WebException;
+        /// otherwise it returns the object, which may have no concepts, and the caller checks that.
         /// </summary>
         private Models.NLMSNOMEDJSON.Rootobject RetrieveSNOMEDInfoFromNLMForDevice(string devID)
         {
@@ -541,6 +543,9 @@ namespace RenbeLia
                 // GetTicket posts the service name to the TGT URL and returns the response body,
                 // which is the single-use service ticket placed in the query below.
                 resp = GetTicket(tgt, "service=http://umlsks.nlm.nih.gov");
+                // GetTicket has already shown why no ticket came back; the lookup needs one.
+                if (resp == string.Empty)
+                    { return null;}
 
                 // The final query looks like ".../snomed?ticket=<service ticket>&di=<device ID>".
                 devLookup = devLookup + "ticket=" + resp + "&di=" + devID;
@@ -581,8 +586,7 @@ namespace RenbeLia
 
         /// <summary>
         /// Posts form-urlencoded data to the given URI and returns the response body. On any
-        /// exception it shows the message and returns "", which the caller then places in the query
-        /// as an empty ticket.
+        /// exception it shows the message and returns "", and the caller then skips the lookup.
         /// </summary>
         private string GetTicket(string uri, string data)
         {
@@ -612,15 +616,16 @@ namespace RenbeLia
 
         /// <summary>
         /// Parses the login reply as HTML and returns the action attribute of the first form that
-        /// has a non-empty one; "" is returned when every form's action is empty.
+        /// has a non-empty one; "" is returned when there is no form or every form's action is
+        /// empty.
         /// </summary>
         private string DisplayMetaDescription(string resp)
         {
             HtmlAgilityPack.HtmlDocument htmlDoc = new HtmlAgilityPack.HtmlDocument();
             htmlDoc.LoadHtml(resp);
-            foreach (HtmlAgilityPack.HtmlNode li in htmlDoc.DocumentNode.SelectNodes("//form"))
+            foreach (HtmlAgilityPack.HtmlNode li in htmlDoc.DocumentNode.SelectNodes("//form") ?? Enumerable.Empty<HtmlAgilityPack.HtmlNode>())
             {
-                string meta_description = li.Attributes["action"].Value;
+                string meta_description = li.GetAttributeValue("action", "");
                 if (meta_description != string.Empty)
                    { return meta_description;}
             }
@@ -833,6 +838,9 @@ namespace RenbeLia
                     imdev.MRI_Safety_Info = ds.MRI_Safety;
                     imdev.SearchValue = ds.SearchValue;
                     imdev.GMDN_PT_Name = ds.GMDN_PT_Name;
+                    dimp.IEN = ds.ImplantedByIEN;
+                    dimp.Name = ds.ImplantedByName;
+                    imdev.ImplantedBy = dimp;
                     snd.Devices.Add(imdev);
                 }
             // The entry is serialized, formatted, then split into an array of lines because the

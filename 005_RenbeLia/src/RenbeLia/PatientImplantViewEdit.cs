@@ -296,7 +296,7 @@ namespace RenbeLia
             // Hovering the "entry edited" label shows the stored entry's IEN.
             toolTip1.SetToolTip(lblEntryEdited, "Entry IEN: " + _obj.IEN);
 
-            (pvDevices.ViewElement as RadPageViewStripElement).StripButtons |= ~Telerik.WinControls.UI.StripViewButtons.Close;
+            (pvDevices.ViewElement as RadPageViewStripElement).StripButtons &= ~Telerik.WinControls.UI.StripViewButtons.Close;
 
             UpdateControls();
         }
@@ -427,6 +427,7 @@ namespace RenbeLia
                 nds.Contains_Latex = device.LatexWarning;
                 nds.SNOMED_CT_ID = device.SNOMED_CT_CODE;
                 nds.SNOMED_CT_NAME = device.SNOMED_CT_DESC;
+                nds.ImplantedBy = new NLMDeviceSummary.DeviceImplantedByClass { IEN = device.ImplantedByIEN, Name = device.ImplantedByName };
 
                 nds.SearchValue = device.OriginalSearchValue;
 
@@ -523,8 +524,9 @@ namespace RenbeLia
         /// </summary>
         private void UpdateControls()
         {
-            // A lookup needs an identifier, so an empty product ID disables the NLM search.
-            btnNLMSearch.Enabled = tbProductID.Text.Length > 0;
+            // A lookup needs an identifier and a device to fill, so an empty product ID or no
+            // device page disables the NLM search.
+            btnNLMSearch.Enabled = tbProductID.Text.Length > 0 && pvDevices.Pages.Count > 0;
 
             btnDeviceRemove.Enabled = pvDevices.Pages.Count > 0;
             
@@ -770,6 +772,7 @@ namespace RenbeLia
                 dev.MRI_Safety_Info = ds.MRI_Safety;
                 dev.GMDN_PT_Name = ds.GMDN_PT_Name;
                 dev.SearchValue = ds.SearchValue;
+                dev.ImplantedBy = new DeviceImplantedBy { IEN = ds.ImplantedByIEN, Name = ds.ImplantedByName };
 
                 editEntry.Devices.Add(dev);
             }
@@ -1155,7 +1158,7 @@ namespace RenbeLia
                     // and both dates become MinValue. Save later sends those dates empty.
                     _dsum.Lot_Batch_Number = dev_elements.udi != null ? dev_elements.udi.lotNumber : string.Empty;
                     _dsum.Manufactured_Date = dev_elements.udi != null ? Helpers.ParseDateTimeString(dev_elements.udi.manufacturingDate) : DateTime.MinValue;
-                    _dsum.Serial_Number = dev_elements.udi != null ? dev_elements.udi.serialNumber.ToString() : string.Empty;
+                    _dsum.Serial_Number = dev_elements.udi != null ? dev_elements.udi.serialNumber : string.Empty;
                     _dsum.Expiration_Date = dev_elements.udi != null ? Helpers.ParseDateTimeString(dev_elements.udi.expirationDate) : DateTime.MinValue;
                     _dsum.Device_UDI = dev_elements.udi != null ? dev_elements.udi.udi.ToString() : string.Empty;
                     _dsum.Version_Model_Number = dev_elements.gudid.device.versionModelNumber;

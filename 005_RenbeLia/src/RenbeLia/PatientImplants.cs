@@ -90,15 +90,15 @@ namespace RenbeLia
             // active implants only.
             _patientHandle = patientHandle;
             InitForm(false);
+            btnAdd.Enabled = _patientHandle > 0;
+            grdPatientImplantList.Enabled = btnAdd.Enabled;
             if (_patientHandle > 0)
             {
-                btnAdd.Enabled = _patientHandle > 0;
-                grdPatientImplantList.Enabled = btnAdd.Enabled;
-
                 PopulateImplantGrid();
-                // Counted after the fetch, so reports are enabled only when the patient has rows.
-                mnuReports.Enabled = grdPatientImplantList.RowCount > 0;
             }
+            // Counted after the fetch, so reports are enabled only when the patient has rows; with
+            // no patient the grid was just emptied, so they are disabled.
+            mnuReports.Enabled = grdPatientImplantList.RowCount > 0;
         }
 
         public bool isEditing()
@@ -175,7 +175,8 @@ namespace RenbeLia
             ArrayList results = new ArrayList();
             VCInit.CallRPCList("BEHOIMP GETCATGY", results);
             // Each result line becomes one category through GetDeviceCategory and is appended to
-            // the shared static list.
+            // the shared static list, emptied first so a second form does not list them twice.
+            implantCategories.Clear();
             for (int i = 0; i < results.Count; i++)
             {
                 implantCategories.Add(ImplantCategory.GetDeviceCategory(results[i].ToString()));

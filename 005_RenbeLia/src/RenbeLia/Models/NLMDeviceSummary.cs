@@ -3,8 +3,8 @@
  * and descriptions on the fields shown to users. Brand, company, device name, device class and lot
  * raise PropertyChanged only when their value changes, so bound controls refresh once per edit;
  * the other properties are plain. The implanter is kept both as a nested object and as a copied
- * IEN and name, and Reset returns the record to empty strings, zeros, false and DateTime.MinValue
- * so it can be reused.
+ * IEN and name, and Reset returns the record to empty strings, zeros, false, DateTime.MinValue and
+ * no implanter so it can be reused.
  */
 using Newtonsoft.Json;
 using System;
@@ -241,6 +241,8 @@ namespace RenbeLia.Models
 			this.Catalog_Number = string.Empty;
 			this.Device_Count = string.Empty;
 			this.Device_ID = string.Empty;
+			this.Device_ID_IssuingAgency = string.Empty;
+			this.Device_UDI = string.Empty;
 			this.GMDN_PT_Definition = string.Empty;
 			this.GMDN_PT_Name = string.Empty;
 			this.Contains_Latex = false;
@@ -255,6 +257,9 @@ namespace RenbeLia.Models
 			this.Serial_Number = string.Empty;
 			this.Version_Model_Number = string.Empty;
 			this.SearchValue = string.Empty;
+			this.implantedByField = null;
+			this.implantedByIEN = 0;
+			this.implantedByName = string.Empty;
 		}
 	}
 }

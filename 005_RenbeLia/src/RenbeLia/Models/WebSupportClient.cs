@@ -3,8 +3,8 @@
  * Callers set the endpoint, method, credentials, content type and content on the properties, then
  * call makeRequest; the constructor only presets an empty endpoint and POST. makeRequest always
  * builds a Basic Authorization header from userName and userPassword, and writes contentData as
- * the body only for non-empty POSTs. Any failure after the request is built comes back as a JSON
- * error string instead of an exception.
+ * the body (UTF-8) only for non-empty POSTs and PUTs. Any failure after the request is built
+ * comes back as a JSON error string instead of an exception.
  */
 using System;
 using System.Net;
@@ -48,12 +48,12 @@ namespace RenbeLia.Models
             string encoded = Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + userPassword));
             httpWebReq.Headers.Add(@"Authorization", @"Basic " + encoded);
             httpWebReq.ContentType = this.contentType;
-            // contentData must be set before the call, because its Length is read here even for
+            // contentData must be set before the call, because its length is read here even for
             // requests without a body. A null value throws outside the try block, before anything
-            // is sent.
-            httpWebReq.ContentLength = contentData.Length;
+            // is sent. The length is the UTF-8 byte count the StreamWriter below writes.
+            httpWebReq.ContentLength = Encoding.UTF8.GetByteCount(contentData);
 
-            if (httpWebReq.Method == "POST" && contentData != string.Empty)
+            if ((httpWebReq.Method == "POST" || httpWebReq.Method == "PUT") && contentData != string.Empty)
             {
                 using (var streamWriter = new StreamWriter(httpWebReq.GetRequestStream()))
                 {
@@ -82,8 +82,10 @@ namespace RenbeLia.Models
             catch(Exception ex)
             {
                 // Failures come back as JSON with errorMessages and errors keys, so callers detect
-                // them by parsing the returned text, not by catching an exception.
-                jsonData = "{\"errorMessages\":[\"" + ex.Message.ToString() + "\"],\"errors\":{}}";
+                // them by parsing the returned text, not by catching an exception. An error
+                // status's response is closed here, since httpWebRes stays null.
+                (ex as WebException)?.Response?.Close();
+                jsonData = "{\"errorMessages\":[" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "],\"errors\":{}}";
             }
             finally
             {

@@ -140,6 +140,8 @@ namespace RenbeLia.Views
             }
             else
             {
+                // Emptied as UpdateControls does, so no row of an earlier search can be picked.
+                this.grdProcedure.DataSource = new Procedure[0];
                 this.grdProcedure.TableElement.Text = "No data found...";
             }
             VCInit.StatusText("");
