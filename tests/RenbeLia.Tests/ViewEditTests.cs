@@ -69,6 +69,7 @@ namespace RenbeLia.Tests
                 Assert.Contains("NGUYEN,TOM", stored);
             }
         });
+
         [Fact]
         public void InactiveEntryShowsItsInactivationAndAMissingDescriptionIsRefused() => TestHost.OnUi(() =>
         {
