@@ -1,8 +1,9 @@
 /*
  * Tests of the plug-in through its own classes under Mono: event string classification (J21),
- * series built from image headers and the DICOM check for encapsulated PDFs (J23) and the viewer
- * launch with no viewer installed (J24). The dispatcher (desktop COM session, Win32 listener) and
- * the view models (WPF's CommandManager, which Mono lacks) cannot run here.
+ * series built from image headers, the DICOM check for encapsulated PDFs and the cancel of a
+ * running load (J23) and the viewer launch with no viewer installed or one that ends without its
+ * ready line (J24). The dispatcher (desktop COM session, Win32 listener) and the view models
+ * (WPF's CommandManager, which Mono lacks) cannot run here.
  */
 using System;
 using System.Collections.Generic;
@@ -10,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using VELVOVO.EHRDisplay.Common;
 using VELVOVO.EHRDisplay.Plugin;
 using VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common;
@@ -131,6 +133,49 @@ namespace Plugin.Tests
 
 			string exePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Viewer", "GARRALIN.ImageViewer.exe");
 			Assert.Equal(new[] { string.Format("Invalid Viewer path ({0})...", exePath) }, statuses);
+		}
+
+		[Fact]
+		public async Task AbstractLoaderCancelWaitsForBusyRunAfterAnEarlierRunEnded()
+		{
+			ManualResetEvent gate = new ManualResetEvent(true);
+			ManualResetEvent raised = new ManualResetEvent(false);
+			EHREntityDescriptor entity = new EHREntityDescriptor { ImageCollection = new List<ImageDescriptor> { Image("a.jpg", "1", 1) } };
+			AbstractLoader loader = new AbstractLoader();
+			loader.SeriesCreatedEvent += series => { raised.Set(); gate.WaitOne(); };
+			loader.LoadExamAsync(entity);
+			Assert.True(raised.WaitOne(5000));
+			Thread.Sleep(500); // the first run ends with nobody waiting for it
+			raised.Reset();
+			gate.Reset();
+			loader.LoadExamAsync(entity);
+			Assert.True(raised.WaitOne(5000));
+
+			Task cancel = Task.Run(() => loader.CancelLoadAsync());
+
+			Assert.NotSame(cancel, await Task.WhenAny(cancel, Task.Delay(500)));
+			gate.Set();
+			Assert.Same(cancel, await Task.WhenAny(cancel, Task.Delay(5000)));
+		}
+
+		[Fact]
+		public async Task LaunchViewerReturnsWhenStartedViewerEndsWithoutReady()
+		{
+			string exePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Viewer", "GARRALIN.ImageViewer.exe");
+			Directory.CreateDirectory(Path.GetDirectoryName(exePath));
+			File.WriteAllText(exePath, "#!/bin/sh\nexit 1\n");
+			try
+			{
+				System.Diagnostics.Process.Start("chmod", "+x \"" + exePath + "\"").WaitForExit();
+				Task<bool> launch = Task.Run(() => new Controller().LaunchViewer());
+
+				Assert.Same(launch, await Task.WhenAny(launch, Task.Delay(20000)));
+				Assert.False(await launch);
+			}
+			finally
+			{
+				File.Delete(exePath);
+			}
 		}
 
 		/// <summary>An image file with its header text file beside it.</summary>

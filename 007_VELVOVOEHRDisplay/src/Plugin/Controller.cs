@@ -1,11 +1,11 @@
 /*
  * Starts the image viewer process and drives it through one service client that is built on first
  * use. LaunchViewer connects and sends the current settings. When the connection fails, it starts
- * the viewer, waits for its ready line, drops the failed client and tries again. Display forwards
- * an entity and only logs failures. CloseViewer asks the viewer to close through the service and
- * then kills any matching process still alive, and the finalizer calls it too. Other private
- * routines copy the viewer's settings files to and from the host through RPCClient, look up
- * executables and clear folders.
+ * the viewer, waits for its ready line (or its exit), drops the failed client and tries again.
+ * Display forwards an entity and only logs failures. CloseViewer asks the viewer to close through
+ * the service and then kills any matching process still alive, and the finalizer calls it too.
+ * Other private routines copy the viewer's settings files to and from the host through RPCClient,
+ * look up executables and clear folders.
  */
 using System;
 using System.Diagnostics;
@@ -69,7 +69,7 @@ namespace VELVOVO.EHRDisplay.Plugin
         public bool IsViewerInstalled()
         {
             var viewerExePath = GetViewerExePath();
-            return !string.IsNullOrEmpty(viewerExePath);
+            return !string.IsNullOrEmpty(viewerExePath) && File.Exists(viewerExePath);
         }
 
         /// <summary>
@@ -154,17 +154,21 @@ namespace VELVOVO.EHRDisplay.Plugin
                             {
                                 process.OutputDataReceived += (o, e) =>
                                 {
-                                    if (e.Data != null && e.Data == "Ready")
+                                    if (e.Data == null || e.Data == "Ready")
                                     {
                                         mreOut.Set();
                                     }
                                 };
                                 process.BeginOutputReadLine();
                                 process.StandardInput.Close();
-                                // Blocks until the viewer prints a line exactly equal to Ready;
-                                // any other line, even one with trailing spaces, does not release
-                                // it.
+                                // Blocks until the viewer prints a line exactly equal to Ready or
+                                // its output ends (null data: it has exited, for example after a
+                                // crash, and the connection attempts below fail); any other line,
+                                // even one with trailing spaces, does not release it.
                                 mreOut.WaitOne();
+                                // No later line, nor the end of the output, reaches the handler
+                                // once mreOut is disposed.
+                                process.CancelOutputRead();
                                 // Releases this process handle only; the viewer itself keeps
                                 // running after the using block.
                                 process.Close();

@@ -2,7 +2,7 @@
  * Builds the thumbnail entry for one series or report from its first image. Labels come from the
  * series description and, for radiology reports, an image count. Loading connects the image server
  * to the first image's abstract and image paths, chooses a thumbnail or icon, then disconnects.
- * Any exception is logged and leaves the thumbnail unset.
+ * Any exception is logged, disconnects too and leaves the thumbnail unset.
  */
 using System;
 using System.IO;
@@ -53,6 +53,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
 				}
 			} catch (Exception exc) {
 				Logger.Write ("Failed to load abstract file. {0}", exc.Message);
+				ImageServer.Instance.Disconnect ();
 			}
 		}
 

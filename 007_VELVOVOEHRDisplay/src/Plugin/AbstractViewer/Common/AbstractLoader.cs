@@ -652,10 +652,12 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
 
         /// <summary>
         /// Does nothing when no run is active. Otherwise it requests cancellation and blocks the
-        /// caller until RunWorkerCompleted signals that ProcessEntity has stopped.
+        /// caller until RunWorkerCompleted signals that ProcessEntity has stopped. The signal of an
+        /// earlier run that nobody waited for is cleared first, so it cannot release the wait.
         /// </summary>
         public void CancelLoadAsync()
         {
+            _ResetEvent.Reset();
             if (AsyncWorker.IsBusy)
             {
                 Logger.Write("Cancelling loading abstracts...");

@@ -39,8 +39,8 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.View
 		/// </summary>
 		private System.Windows.Threading.Dispatcher _Dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
 		/// <summary>
-		/// Counts compact-mode left presses within one timer window; reset to 0 after each
-		/// evaluation.
+		/// Counts compact-mode left presses within one timer window; taken and reset to 0 in one
+		/// step at each evaluation, since the presses and the timer run on different threads.
 		/// </summary>
 		private int _ClickCounter = 0;
 		private Timer _ClickTimer = null;
@@ -207,7 +207,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.View
 			if(!viewModel.IsDetailed && e.ChangedButton == MouseButton.Left)
 			{
 				_ClickTimer.Stop();
-				_ClickCounter++;
+				System.Threading.Interlocked.Increment(ref _ClickCounter);
 				_ClickTimer.Start();
 			}
 		}
@@ -220,18 +220,18 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.View
 		void _ClickTimer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			_ClickTimer.Stop();
+			int clickCount = System.Threading.Interlocked.Exchange(ref _ClickCounter, 0);
 			// Example: two presses 200 ms apart restart the timer, which fires 300 ms after the
 			// second with a count of 2, so a load is requested. One press opens the popup; three
 			// or more do nothing.
-			if (_ClickCounter == 1)
+			if (clickCount == 1)
 			{
 				viewModel_ViewAbstractsEvent();
 			}
-			else if (_ClickCounter == 2)
+			else if (clickCount == 2)
 			{
 				viewModel_LoadAbstractsEvent();
 			}
-			_ClickCounter = 0;
 		}
 
 		/// <summary>

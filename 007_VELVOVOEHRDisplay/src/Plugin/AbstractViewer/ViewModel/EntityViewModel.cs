@@ -267,12 +267,13 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
         }
 
         /// <summary>
-        /// Clears the list before checking the descriptor. An empty token is handed to the
-        /// parameterless overload, which cancels any running load and clears again. Any other token
-        /// goes to the loader's LoadExam instead of LoadExamAsync.
+        /// Cancels any running asynchronous load and clears the list before checking the
+        /// descriptor. An empty token is handed to the parameterless overload, which does both
+        /// again. Any other token goes to the loader's LoadExam instead of LoadExamAsync.
         /// </summary>
         public void LoadAbstracts(CancellationToken cancelToken)
         {
+            AbtractLoader.CancelLoadAsync();
             this.AbstractViewModel.Clear();
 
             if (EHREntityDescriptor == null)
