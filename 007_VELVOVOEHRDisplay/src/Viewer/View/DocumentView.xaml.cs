@@ -303,12 +303,13 @@ namespace VELVOVO.EHRDisplay.Viewer.View
                 isVideo = viewModel.ImageSetCollection.Count > 0 ? IsCollectionVideo(viewModel.ImageSetCollection[0].SeriesDescriptor.ImageCollection) : false;
                 // Example: a view first loaded with documents then gets a video set, so isVideo is
                 // true and MediaViewer is null, and a media viewer is built. A later document set
-                // finds both viewers non-null and builds a new document viewer.
+                // finds the media viewer active and builds a new document viewer; a load of the
+                // active kind keeps the active viewer and its files.
                 if(!isExistingContents)
                 {
                    if (!isVideo)
                    {
-                       if ((DocumentViewer == null) || (DocumentViewer != null && MediaViewer != null))
+                       if ((DocumentViewer == null) || (viewModel.DocumentViewer != DocumentViewer))
                        {
                            viewModel.DocumentViewer = null;
                          ReInitializeViewers(viewModel);
@@ -317,7 +318,7 @@ namespace VELVOVO.EHRDisplay.Viewer.View
                    }
                    else
                    {
-                       if ((MediaViewer == null) || (MediaViewer != null && DocumentViewer != null))
+                       if ((MediaViewer == null) || (viewModel.DocumentViewer != MediaViewer))
                        {
                            viewModel.DocumentViewer = null;
                          ReInitializeViewers(viewModel);

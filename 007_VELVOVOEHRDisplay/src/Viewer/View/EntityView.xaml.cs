@@ -28,7 +28,8 @@ namespace VELVOVO.EHRDisplay.Viewer.View
         public void DoubleClickHandler(object sender, MouseEventArgs e)
         {
             var entityViewModel = (EntityViewModel)DataContext;
-            MainViewModel.This.ActivateView(entityViewModel.SelectedAbstractItem.SeriesDescriptor.EntityType);
+            if (entityViewModel.SelectedAbstractItem != null)
+                MainViewModel.This.ActivateView(entityViewModel.SelectedAbstractItem.SeriesDescriptor.EntityType);
             EntityDisplayMessage.SendAsync(entityViewModel.EntityDescriptor, entityViewModel.SelectedAbstractItem != null? entityViewModel.SelectedAbstractItem.SeriesDescriptor : null);
             
         }

@@ -92,10 +92,12 @@ namespace VELVOVO.EHRDisplay.Viewer.View
 			{
 				ImageViewer = viewModel.ImageViewer;
 			}
-			// Every load adds a new host to row 1, the star-sized row of Root.
+			// Every load puts a new host in row 1, the star-sized row of Root, in place of the
+			// host of an earlier load.
 			WindowsFormsHost host = new WindowsFormsHost();
 			host.Child = ImageViewer;
 			Grid.SetRow(host, 1);
+			Root.Children.Clear();
 			Root.Children.Add(host);
 			ReadSettings();
 		}

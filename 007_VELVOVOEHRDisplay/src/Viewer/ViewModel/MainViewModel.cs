@@ -229,8 +229,8 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         }
 
         /// <summary>
-        /// Returns true only when the record is already open and its selected series maps to an
-        /// existing viewer; that viewer is then activated.
+        /// Returns true when the record is already open. When its selected series maps to an
+        /// existing viewer, that viewer is activated.
         /// </summary>
         public bool NavigateEntity(EHREntityDescriptor ed, bool triggerHighlight = true)
         {
@@ -303,7 +303,7 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
                     }
                 }
             }
-            return navigated;
+            return pVm != null;
         }
 
         #endregion // Construction
