@@ -1,6 +1,6 @@
 /*
  * Stand-in for the imaging engine's interop types (RadCoreLib): the image set, the hanging
- * protocol, the display controller and the engine options that 006 drives. The engine is a
+ * protocol, the display controller and the engine options that RadCore.Net drives. The engine is a
  * renderer and is not rebuilt: an image set keeps the image files it is given and, when its exam
  * is loaded, reports its progress image by image (0-100) without decoding anything; the display
  * controller keeps the exams built from image sets and a hanging protocol, loads, displays and

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the media player's interop types (WMPLib): the transport controls, the media
- * item and the player object 001's MediaWindow creates to read a file's duration. Media is not
- * decoded here (the player is a device/renderer): a media item's duration is 0, meaning unknown.
+ * item and the player object SumatraPdf.Net's MediaWindow creates to read a file's duration.
+ * Media is not decoded here (the player is a device/renderer): a media item's duration is 0,
+ * meaning unknown.
  */
 namespace WMPLib
 {
