@@ -1,8 +1,8 @@
 /*
- * Tests of the plug-in through its own classes under Mono: event string classification (J21),
+ * Tests of the plug-in through its own classes under Mono: event string classification,
  * series built from image headers, the DICOM check for encapsulated PDFs and the cancel of a
- * running load (J23) and the viewer launch with no viewer installed or one that ends without its
- * ready line (J24). The dispatcher (desktop COM session, Win32 listener) and the view models
+ * running load and the viewer launch with no viewer installed or one that ends without its
+ * ready line. The dispatcher (desktop COM session, Win32 listener) and the view models
  * (WPF's CommandManager, which Mono lacks) cannot run here.
  */
 using System;

@@ -1,6 +1,6 @@
 /*
- * Tests of the imaging controls (J13 image viewer, J14 document viewer, J15 engine options) and
- * of the viewer's service bridge (J12). The engine is the RadCoreLib stand-in; what it was given
+ * Tests of the imaging controls (image viewer, document viewer, engine options) and
+ * of the viewer's service bridge. The engine is the RadCoreLib stand-in; what it was given
  * is read back from the control inside each viewer. Settings is process-wide, so tests run one
  * at a time.
  */

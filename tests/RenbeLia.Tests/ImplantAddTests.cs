@@ -1,6 +1,6 @@
 /*
- * Adding an implant event from the list (J39) with devices looked up at the device registry
- * stand-in (the device record and the requests' bodies too), the procedure look-up (J41), and the
+ * Adding an implant event from the list with devices looked up at the device registry
+ * stand-in (the device record and the requests' bodies too), the procedure look-up, and the
  * add form's refusals.
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * The implant list as the desktop hosts it (J35-J38) and the device confirmation screen (J42).
+ * The implant list as the desktop hosts it and the device confirmation screen.
  */
 using System;
 using System.Linq;

@@ -1,5 +1,5 @@
 /*
- * Viewing and editing a stored implant from the list (J40): the form shows the stored values and
+ * Viewing and editing a stored implant from the list: the form shows the stored values and
  * Save sends BEHOIMP UPDATE, after which the broker and the list hold the change.
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * Test of the media control (J18) as MediaWindow hosts it: built from its designer code and
+ * Test of the media control as MediaWindow hosts it: built from its designer code and
  * resources, given a URL, forwarding the player's click and double-click button codes. The WPF
  * parts of SumatraPdf.Net (view models included, which need PresentationCore) cannot run here.
  */

@@ -1,6 +1,6 @@
 /*
  * Tests of the viewer program's parts that run under Mono: the patient header's FileMan date
- * (J29) and the ini flags read at start (J28).
+ * and the ini flags read at start.
  */
 using System.Collections.Generic;
 using System.Globalization;
