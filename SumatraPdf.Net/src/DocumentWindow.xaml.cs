@@ -32,28 +32,28 @@ namespace SumatraPdf.Net
                 switch (p)
                 {
                     case DocumentCommand.FitToPage:
-                        _SumatraPdfHost.Zoom(-498);
+                        _SumatraPdfHost.Zoom((int)SumatraPdfOcx.ESumatraCommands.sctrlFitPage);
                         break;
                     case DocumentCommand.FitWidthToPage:
-                        _SumatraPdfHost.Zoom(-497);
+                        _SumatraPdfHost.Zoom((int)SumatraPdfOcx.ESumatraCommands.sctrlFitWidth);
                         break;
                     case DocumentCommand.PageLeft:
-                        _SumatraPdfHost.GotoPage(-400);
+                        _SumatraPdfHost.GotoPage((int)SumatraPdfOcx.ESumatraCommands.sctrlGotoPageMin);
                         break;
                     case DocumentCommand.PageRight:
-                        _SumatraPdfHost.GotoPage(-399);
+                        _SumatraPdfHost.GotoPage((int)SumatraPdfOcx.ESumatraCommands.sctrlGotoPageMax);
                         break;
                     case DocumentCommand.RotateLeft:
-                        _SumatraPdfHost.Rotate(-300);
+                        _SumatraPdfHost.Rotate((int)SumatraPdfOcx.ESumatraCommands.sctrlRotateBackward);
                         break;
                     case DocumentCommand.RotateRight:
-                        _SumatraPdfHost.Rotate(-299);
+                        _SumatraPdfHost.Rotate((int)SumatraPdfOcx.ESumatraCommands.sctrlRotateForward);
                         break;
                     case DocumentCommand.ZoomIn:
-                        _SumatraPdfHost.Zoom(-500);
+                        _SumatraPdfHost.Zoom((int)SumatraPdfOcx.ESumatraCommands.sctrlZoomIn);
                         break;
                     case DocumentCommand.ZoomOut:
-                        _SumatraPdfHost.Zoom(-499);
+                        _SumatraPdfHost.Zoom((int)SumatraPdfOcx.ESumatraCommands.sctrlZoomOut);
                         break;
                     // ResetPage resets the host and also returns the header's brightness and
                     // contrast to their starting values.

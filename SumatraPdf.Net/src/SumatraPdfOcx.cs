@@ -1,6 +1,6 @@
 /*
  * Names of the special arguments the PDF control takes in GotoPage, Zoom and Rotate instead of a
- * page number, zoom factor or angle (the same values DocumentWindow passes as literals).
+ * page number, zoom factor or angle, as DocumentViewer and DocumentWindow pass them.
  */
 namespace SumatraPdf.Net
 {
