@@ -88,10 +88,10 @@ namespace SumatraPdf.Net
         /// Both slider values are passed to the host in the order received. Nothing happens before
         /// load or after unload.
         /// </summary>
-        private void DocumentHeaderViewModel_BrightnessContrastChangedEvent(double arg1, double arg2)
+        private void DocumentHeaderViewModel_BrightnessContrastChangedEvent(double brightness, double contrast)
         {
             if (_SumatraPdfHost != null)
-                _SumatraPdfHost.SetBrightnessContrast(arg1, arg2);
+                _SumatraPdfHost.SetBrightnessContrast(brightness, contrast);
         }
 
         /// <summary>
@@ -219,19 +219,19 @@ namespace SumatraPdf.Net
             _SumatraPdfHost_PageDoubleClickedEvent(0);
         }
 
-        private void _SumatraPdfHost_PageDoubleClickedEvent(int obj)
+        private void _SumatraPdfHost_PageDoubleClickedEvent(int button)
         {
             if (MouseButtonDoubleClicked != null)
             {
-                MouseButtonDoubleClicked(obj, FilePath);
+                MouseButtonDoubleClicked(button, FilePath);
             }
         }
 
-        private void _SumatraPdfHost_PageClickedEvent(int obj)
+        private void _SumatraPdfHost_PageClickedEvent(int button)
         {
             if (MouseButtonClicked != null)
             {
-                MouseButtonClicked(obj, FilePath);
+                MouseButtonClicked(button, FilePath);
             }
         }
 
@@ -242,25 +242,25 @@ namespace SumatraPdf.Net
         public int TotalPageCount { get; set; }
 
         /// <summary>
-        /// arg1 is the current page and arg2 is the total. Example: 3 of 5 gives "3 / 5" and
+        /// pageNumber is the current page and pageCount is the total. Example: 3 of 5 gives "3 / 5" and
         /// enables paging in both directions. 5 of 5 turns off CanPageRight. 1 of 1 turns off every
         /// paging flag.
         /// </summary>
-        private void _SumatraPdfHost_PageChangedEvent(int arg1, int arg2)
+        private void _SumatraPdfHost_PageChangedEvent(int pageNumber, int pageCount)
         {
-            DocumentHeaderViewModel.IsPageable = arg2 > 1;
-            DocumentHeaderViewModel.PageInfo = String.Format("{0} / {1}", arg1, arg2);
-            DocumentHeaderViewModel.CanPageLeft = arg2 > 1 && arg1 != 1;
-            DocumentHeaderViewModel.CanPageRight = arg2 > 1 && arg1 != arg2;
+            DocumentHeaderViewModel.IsPageable = pageCount > 1;
+            DocumentHeaderViewModel.PageInfo = String.Format("{0} / {1}", pageNumber, pageCount);
+            DocumentHeaderViewModel.CanPageLeft = pageCount > 1 && pageNumber != 1;
+            DocumentHeaderViewModel.CanPageRight = pageCount > 1 && pageNumber != pageCount;
 
             // These are stored before PageChangedEvent fires, so listeners that read them see the
             // new values.
-            CurrentPageNumber = arg1;
-            TotalPageCount = arg2;
+            CurrentPageNumber = pageNumber;
+            TotalPageCount = pageCount;
 
             if (PageChangedEvent != null)
             {
-                PageChangedEvent(arg1, arg2, FilePath);
+                PageChangedEvent(pageNumber, pageCount, FilePath);
             }
         }
 
