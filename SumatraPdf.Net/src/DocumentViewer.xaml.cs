@@ -223,12 +223,12 @@ namespace SumatraPdf.Net
         /// After scrolling, the first item on the newly visible page becomes the selection, but
         /// only if that item is a `DocumentWindow`.
         /// </summary>
-        private void DocumentViewer_ScrollEvent(bool scrollUp)
+        private void DocumentViewer_ScrollEvent(bool forward)
         {
             var panel = GetItemsPanel(Root);
             if (panel != null)
             {
-                panel.Scroll(scrollUp);
+                panel.Scroll(forward);
                 var pos = panel.GetScrollPos();
                 if (pos != -1 && pos < this.Root.Items.Count)
                 {
@@ -274,10 +274,10 @@ namespace SumatraPdf.Net
         /// Toggles full screen for the clicked item by its index in `Root.Items`; when the toggle
         /// leaves full screen, the scroll position from before is restored.
         /// </summary>
-        private void child_MouseButtonDoubleClicked(int arg1, string arg2)
+        private void child_MouseButtonDoubleClicked(int button, string filePath)
         {
             object document = null;
-            _DocumentMap.TryGetValue(arg2, out document);
+            _DocumentMap.TryGetValue(filePath, out document);
             
             if(document != null)
             {
@@ -295,7 +295,7 @@ namespace SumatraPdf.Net
                 }
             }
 
-            var index = GetDocumentIndex(arg2);
+            var index = GetDocumentIndex(filePath);
 
             if (index == -1) return;
 
@@ -432,7 +432,7 @@ namespace SumatraPdf.Net
                 document.IsImage = _ImageTypes.Contains(Path.GetExtension(filePath).ToLower());
                 document.MouseButtonDoubleClicked += child_MouseButtonDoubleClicked;
                 document.MouseButtonClicked += child_MouseButtonClicked;
-                document.PageChangedEvent += _SumatraPdfHost_PageChangedEvent;
+                document.PageChangedEvent += document_PageChangedEvent;
                 // The caller's delegate is wired straight to the document window's active-document
                 // event and is not stored here.
                 document.ActiveDocumentEvent += highlightDelegate;
@@ -464,22 +464,22 @@ namespace SumatraPdf.Net
         /// <summary>
         /// Forwards a media window's bookmark only when something has subscribed.
         /// </summary>
-        private void OnBookmarkCreated(object obj)
+        private void OnBookmarkCreated(object bookmark)
         {
             if (BookmarkCreatedEvent != null)
             {
-                BookmarkCreatedEvent(obj);
+                BookmarkCreatedEvent(bookmark);
             }
         }
 
-        private void mediaWindow_MouseButtonClicked(int arg1, string arg2)
+        private void mediaWindow_MouseButtonClicked(int button, string filePath)
         {
-            HighlightSelectedDocument(arg2);
+            HighlightSelectedDocument(filePath);
         }
 
-        private void mediaWindow_MouseButtonDoubleClicked(int arg1, string arg2)
+        private void mediaWindow_MouseButtonDoubleClicked(int button, string filePath)
         {
-            var index = GetDocumentIndex(arg2);
+            var index = GetDocumentIndex(filePath);
             if (index == -1) return;
 
             GetItemsPanel(Root).FullScreen(index);
@@ -494,7 +494,7 @@ namespace SumatraPdf.Net
         /// A page change only refreshes the toolbar when it comes from the active document, which
         /// is done by re-running the selection.
         /// </summary>
-        private void _SumatraPdfHost_PageChangedEvent(int arg1, int arg2, string filePath)
+        private void document_PageChangedEvent(int pageNumber, int pageCount, string filePath)
         {
             if (ActiveDocumentPath == filePath) HighlightSelectedDocument(filePath);
         }
@@ -560,9 +560,9 @@ namespace SumatraPdf.Net
         /// <summary>
         /// A single click on any child window makes it the selected document.
         /// </summary>
-        private void child_MouseButtonClicked(int arg1, string arg2)
+        private void child_MouseButtonClicked(int button, string filePath)
         {
-            HighlightSelectedDocument(arg2);
+            HighlightSelectedDocument(filePath);
         }
 
         /// <summary>
