@@ -22,21 +22,21 @@ namespace SumatraPdf.Net
             // The third argument reads the current CanPageLeft or CanPageRight value each time the
             // command asks whether it may run, so setting those flags is what enables or disables
             // paging.
-            PageLeftCommand = new MessageCommand((DocumentCommand)DocumentCommand.PageLeft, DocumentCommandEventHandler, (x) => CanPageLeft);
-            PageRightCommand = new MessageCommand((DocumentCommand)DocumentCommand.PageRight, DocumentCommandEventHandler, (x) => CanPageRight);
-            FitWidthPageCommand = new MessageCommand((DocumentCommand)DocumentCommand.FitWidthToPage, DocumentCommandEventHandler);
-            FitPageCommand = new MessageCommand((DocumentCommand)DocumentCommand.FitToPage, DocumentCommandEventHandler);
-            ZoomInCommand = new MessageCommand((DocumentCommand)DocumentCommand.ZoomIn, DocumentCommandEventHandler);
-            ZoomOutCommand = new MessageCommand((DocumentCommand)DocumentCommand.ZoomOut, DocumentCommandEventHandler);
-            RotateLeftCommand = new MessageCommand((DocumentCommand)DocumentCommand.RotateLeft, DocumentCommandEventHandler);
-            RotateRightCommand = new MessageCommand((DocumentCommand)DocumentCommand.RotateRight, DocumentCommandEventHandler);
-            ResetPageCommand = new MessageCommand((DocumentCommand)DocumentCommand.ResetPage, DocumentCommandEventHandler);
+            PageLeftCommand = new MessageCommand(DocumentCommand.PageLeft, DocumentCommandEventHandler, (x) => CanPageLeft);
+            PageRightCommand = new MessageCommand(DocumentCommand.PageRight, DocumentCommandEventHandler, (x) => CanPageRight);
+            FitWidthPageCommand = new MessageCommand(DocumentCommand.FitWidthToPage, DocumentCommandEventHandler);
+            FitPageCommand = new MessageCommand(DocumentCommand.FitToPage, DocumentCommandEventHandler);
+            ZoomInCommand = new MessageCommand(DocumentCommand.ZoomIn, DocumentCommandEventHandler);
+            ZoomOutCommand = new MessageCommand(DocumentCommand.ZoomOut, DocumentCommandEventHandler);
+            RotateLeftCommand = new MessageCommand(DocumentCommand.RotateLeft, DocumentCommandEventHandler);
+            RotateRightCommand = new MessageCommand(DocumentCommand.RotateRight, DocumentCommandEventHandler);
+            ResetPageCommand = new MessageCommand(DocumentCommand.ResetPage, DocumentCommandEventHandler);
 
             // Left scrolling is gated by CanScrollBackward and right scrolling by
             // CanScrollForward.
-            ScrollLeftCommand = new MessageCommand((DocumentCommand)DocumentCommand.ScrollLeft, DocumentCommandEventHandler, (x) => CanScrollBackward);
-            ScrollRightCommand = new MessageCommand((DocumentCommand)DocumentCommand.ScrollRight, DocumentCommandEventHandler, (x) => CanScrollForward);
-            ChangeLayoutCommand = new MessageCommand((DocumentCommand)DocumentCommand.ChangeLayout, DocumentCommandEventHandler);
+            ScrollLeftCommand = new MessageCommand(DocumentCommand.ScrollLeft, DocumentCommandEventHandler, (x) => CanScrollBackward);
+            ScrollRightCommand = new MessageCommand(DocumentCommand.ScrollRight, DocumentCommandEventHandler, (x) => CanScrollForward);
+            ChangeLayoutCommand = new MessageCommand(DocumentCommand.ChangeLayout, DocumentCommandEventHandler);
 
             // Contrast starts at 20 and brightness at 0. ResetBrightnessContrast writes the same
             // two values, so change both places together.
