@@ -19,12 +19,12 @@ namespace SumatraPdf.Net
     public static readonly DependencyProperty ColumnsProperty =
         DependencyProperty.Register("Columns",
         typeof(int), typeof(GridPanel),
-        new PropertyMetadata((int)0));
+        new PropertyMetadata(0));
 
     public static readonly DependencyProperty RowsProperty =
         DependencyProperty.Register("Rows",
         typeof(int), typeof(GridPanel),
-        new PropertyMetadata((int)0));
+        new PropertyMetadata(0));
 
     public static readonly DependencyProperty ColumnSpacingProperty =
         DependencyProperty.Register("ColumnSpacing",
