@@ -92,7 +92,7 @@ namespace SumatraPdf.Net
       }
     }
 
-    private void UpdateScrollBar(int row, Size availableSize)
+    private void UpdateScrollBar(int scrollPos, Size availableSize)
     {
       // Counts grid rows over all children, rounding up: 10 children in 2 columns give (10+2-1)/2
       // = 5.
@@ -104,7 +104,7 @@ namespace SumatraPdf.Net
       _LineSize = 1;
       // Clamps the requested page so that fewer children or a larger page never leave the position
       // past the last page.
-      _ScrollPos = Math.Min(row, _ScrollRange);
+      _ScrollPos = Math.Min(scrollPos, _ScrollRange);
       // An unbounded height falls back to the height already rendered, which keeps cell heights
       // finite.
       _ScrollArea = new Size(availableSize.Width, double.IsInfinity(availableSize.Height) ? ActualHeight : availableSize.Height);
