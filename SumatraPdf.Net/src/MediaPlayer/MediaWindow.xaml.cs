@@ -320,10 +320,10 @@ namespace SumatraPdf.Net.MediaPlayer
                         // The duration is read from a separate WindowsMediaPlayer object through
                         // newMedia, not from the hosted player.
                         var player = new WMPLib.WindowsMediaPlayer();
-                        WMPLib.IWMPMedia duration = player.newMedia(this.filePath);
+                        WMPLib.IWMPMedia media = player.newMedia(this.filePath);
 
                         ActiveBookMark.MediaStartTime = 0;
-                        ActiveBookMark.MediaEndTime = duration.duration;
+                        ActiveBookMark.MediaEndTime = media.duration;
                         bookmarkDescription = "Full Video";
 
                         ActiveBookMark.BookmarkName = bookmarkDescription;
@@ -398,8 +398,8 @@ namespace SumatraPdf.Net.MediaPlayer
             try
             {
                 var player = new WMPLib.WindowsMediaPlayer();
-                WMPLib.IWMPMedia duration = player.newMedia(this.filePath);
-                string title = string.Format("{0}    Duration: {1}", System.IO.Path.GetFileName(this.filePath), getFormattedTime(TimeSpan.FromSeconds(duration.duration)));
+                WMPLib.IWMPMedia media = player.newMedia(this.filePath);
+                string title = string.Format("{0}    Duration: {1}", System.IO.Path.GetFileName(this.filePath), getFormattedTime(TimeSpan.FromSeconds(media.duration)));
                 ((MediaWindowViewModel)this.DataContext).Title = title;
             }
             catch (Exception)
