@@ -412,16 +412,16 @@ namespace SumatraPdf.Net.MediaPlayer
         /// Forwards the hosted player's click value together with FilePath so subscribers know
         /// which media window raised it.
         /// </summary>
-        private void _MediaPlayer_DoubleClickEvent(int obj)
+        private void _MediaPlayer_DoubleClickEvent(int button)
         {
             if (onMouseButtonDoubleClicked != null)
-                onMouseButtonDoubleClicked(obj, this.filePath);
+                onMouseButtonDoubleClicked(button, this.filePath);
         }
 
-        private void _MediaPlayer_PageClickedEvent(int obj)
+        private void _MediaPlayer_PageClickedEvent(int button)
         {
             if (onMouseButtonClicked != null)
-                onMouseButtonClicked(obj, this.filePath);
+                onMouseButtonClicked(button, this.filePath);
         }
         /// <summary>
         /// Runs on every play state change and copies the current media duration into
