@@ -220,7 +220,7 @@ namespace VELVOVO.EHRDisplay.Common
             {
                 // This int is reused as the parse target for the image number and is reset on
                 // every line that has a fourteenth field.
-                int seriesDescription = 0;
+                int imageNumber = 0;
                 ed.ImageCollection = new List<ImageDescriptor>();
                 Dictionary<string, SeriesDescriptor> seriesCollection = new Dictionary<string, SeriesDescriptor>();
                 for (int i = 1; i < lines.Count; ++i)
@@ -254,8 +254,8 @@ namespace VELVOVO.EHRDisplay.Common
                     image.SeriesNumber = values.Length > 12 ? values[12] : null;
                     if (values.Length > 13)
                     {
-                        seriesDescription = 0;
-                        if (int.TryParse(values[13], out seriesDescription)) image.ImageNumber = seriesDescription;
+                        imageNumber = 0;
+                        if (int.TryParse(values[13], out imageNumber)) image.ImageNumber = imageNumber;
                     }
 
                     string key = image.SeriesNumber;
@@ -466,14 +466,14 @@ namespace VELVOVO.EHRDisplay.Common
 
                         if (!seriesCollection.ContainsKey(key))
                         {
-                            bool flag = false;
+                            bool textExtracted = false;
                             // A document series without a header description borrows caret field 4
                             // of its first image, but only when IMAGE_INFO has at least six
                             // fields.
                             if (!isRadiology && string.IsNullOrEmpty(seriesDescription) && values.Length > 5)
                             {
                                 seriesDescription = values[4];
-                                flag = true;
+                                textExtracted = true;
                             }
 
                             seriesCollection.Add(key, new SeriesDescriptor
@@ -488,7 +488,7 @@ namespace VELVOVO.EHRDisplay.Common
                             // The borrowed description is cleared again, so the next document in
                             // the same series header borrows its own instead of inheriting this
                             // one.
-                            if (flag) seriesDescription = string.Empty; //reset the flag if it had been set
+                            if (textExtracted) seriesDescription = string.Empty; //reset the flag if it had been set
                         }
                         else
                         {
