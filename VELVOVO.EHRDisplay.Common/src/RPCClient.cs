@@ -317,8 +317,8 @@ namespace VELVOVO.EHRDisplay.Common
               .Cast<Match>()
               .Select(m => m.Value)
               .ToList()
-              .Select<string, string[]>(item => item.Split('|'))
-              .ToDictionary<string[], string, string>(s => s[0].Replace('"', ' ').Trim(), s => s[1].Replace('"', ' ').Trim());
+              .Select(item => item.Split('|'))
+              .ToDictionary(s => s[0].Replace('"', ' ').Trim(), s => s[1].Replace('"', ' ').Trim());
         }
 
         /// <summary>
