@@ -64,8 +64,8 @@ namespace VELVOVO.EHRDisplay.Common
             SessionDescriptor session = new SessionDescriptor();
             // Splitting on CRLF with StringSplitOptions.None keeps empty lines, so line positions
             // stay fixed; the second line is never read.
-            string[] returnValues = new string[] { "\r\n" };
-            List<string> lines = Response.Split(returnValues, StringSplitOptions.None).ToList();
+            string[] lineSeparators = new string[] { "\r\n" };
+            List<string> lines = Response.Split(lineSeparators, StringSplitOptions.None).ToList();
 
             // Only the first pipe field of the first line is used, read as code^text; a missing
             // text part leaves StatusText null.
@@ -106,8 +106,8 @@ namespace VELVOVO.EHRDisplay.Common
             sw.Restart();
 
 
-            string[] returnValues = new string[] { "\r\n" };
-            List<string> lines = Response.Split(returnValues, StringSplitOptions.None).ToList();
+            string[] lineSeparators = new string[] { "\r\n" };
+            List<string> lines = Response.Split(lineSeparators, StringSplitOptions.None).ToList();
             // Stays null unless the first line has at least two caret fields, so a one-field reply
             // returns null rather than a half-filled user.
             UserDescriptor acquiredUser = null; 
@@ -149,8 +149,8 @@ namespace VELVOVO.EHRDisplay.Common
             RpcLog("BEHOPTCX PTINFO", "GET", sw.ElapsedMilliseconds);
             sw.Restart();
 
-            string[] returnValues = new string[] { "\r\n" };
-            List<string> lines = Response.Split(returnValues, StringSplitOptions.None).ToList();
+            string[] lineSeparators = new string[] { "\r\n" };
+            List<string> lines = Response.Split(lineSeparators, StringSplitOptions.None).ToList();
 
             if (lines.Count > 0)
             {
@@ -189,8 +189,8 @@ namespace VELVOVO.EHRDisplay.Common
 
             // The entity type is set only once a non-empty reply has arrived.
             ed.EntityType = EHREntityType.RadiologyReport;
-            string[] returnValues = new string[] { "\r\n" };
-            List<string> lines = Response.Split(returnValues, StringSplitOptions.None).ToList();
+            string[] lineSeparators = new string[] { "\r\n" };
+            List<string> lines = Response.Split(lineSeparators, StringSplitOptions.None).ToList();
 
             if (lines.Count > 0)
             {
@@ -532,8 +532,8 @@ namespace VELVOVO.EHRDisplay.Common
             sw.Restart();
 
             ed.EntityType = EHREntityType.TIUNote;
-            string[] returnValues = new string[] { "\r\n" };
-            List<string> lines = Response.Split(returnValues, StringSplitOptions.None).ToList();
+            string[] lineSeparators = new string[] { "\r\n" };
+            List<string> lines = Response.Split(lineSeparators, StringSplitOptions.None).ToList();
 
             if (lines.Count > 0)
             {
@@ -721,8 +721,8 @@ namespace VELVOVO.EHRDisplay.Common
             if (string.IsNullOrEmpty(Response)) return null;
 
             Caller.DisplayResponse(Response);
-            string[] returnValues = new string[] { "\r\n" };
-            List<string> lines = Response.Split(returnValues, StringSplitOptions.None).ToList();
+            string[] lineSeparators = new string[] { "\r\n" };
+            List<string> lines = Response.Split(lineSeparators, StringSplitOptions.None).ToList();
 
             if (lines.Count > 0)
             {
