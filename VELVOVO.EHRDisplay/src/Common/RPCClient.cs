@@ -401,20 +401,20 @@ namespace VELVOVO.EHRDisplay.Common
             // The reply is nested by markers: studies split on NEXT_STUDY, series on NEXT_SERIES,
             // images on NEXT_IMAGE. At every level the first piece is a header and commas left
             // around the markers are trimmed.
-            string[] DR1 = Response.Split(new string[] { "NEXT_STUDY" }, StringSplitOptions.None);
-            List<string> RR1 = DR1.Select(p => p.Trim(',')).ToList();
-            if (RR1 == null || RR1.Count() == 0)
+            string[] responseParts = Response.Split(new string[] { "NEXT_STUDY" }, StringSplitOptions.None);
+            List<string> studies = responseParts.Select(p => p.Trim(',')).ToList();
+            if (studies == null || studies.Count() == 0)
             {
                 ed.Status = "No images for the selected exam";
                 return;
             }
 
             // Discard the Response Header
-            RR1.RemoveAt(0);
+            studies.RemoveAt(0);
 
             // A reply without any NEXT_STUDY marker leaves nothing after the header is removed and
             // is reported as having no images.
-            if (RR1.Count() == 0)
+            if (studies.Count() == 0)
             {
                 ed.Status = "No images for the selected exam";
                 return;
@@ -428,11 +428,11 @@ namespace VELVOVO.EHRDisplay.Common
             string[] TypicalExtensions = new string[] { ".dcm", ".tga", ".big" };
             string[] TypicalPDF = new string[] { "1.2.840.10008.5.1.4.1.1.104.1" };
 
-            foreach (string RS in RR1)
+            foreach (string study in studies)
             {
-                string[] RS1 = RS.Split(new string[] { "NEXT_SERIES" }, StringSplitOptions.None);
-                List<string> RS2 = RS1.Select(p => p.Trim(',')).ToList();
-                if (RS2 == null || RS2.Count() == 0)
+                string[] parts = study.Split(new string[] { "NEXT_SERIES" }, StringSplitOptions.None);
+                List<string> seriesList = parts.Select(p => p.Trim(',')).ToList();
+                if (seriesList == null || seriesList.Count() == 0)
                 {
                     continue;
                 }
@@ -444,41 +444,41 @@ namespace VELVOVO.EHRDisplay.Common
                     // the display name; it is read only while DisplayName is empty, so the first
                     // study that supplies it wins.
                     string studyInfo = string.Empty;
-                    var studyParts = GetParts(RS2[0]);
+                    var studyParts = GetParts(seriesList[0]);
                     studyParts.TryGetValue("STUDY_INFO", out studyInfo);
-                    RS1 = (studyInfo ?? string.Empty).Split(new char[] { '^' });
-                    if (RS1.Length > 7)
+                    parts = (studyInfo ?? string.Empty).Split(new char[] { '^' });
+                    if (parts.Length > 7)
                     {
-                        ed.DisplayName = RS1[6];
+                        ed.DisplayName = parts[6];
                     }
                 }
 
                 // Discard the Series List Header
-                RS2.RemoveAt(0);
+                seriesList.RemoveAt(0);
 
-                if (RS2.Count() == 0)
+                if (seriesList.Count() == 0)
                 {
                     continue;
                 }
 
-                foreach (string RI1 in RS2)
+                foreach (string seriesPiece in seriesList)
                 {
                     // Each series piece holds a header with SERIES_ key/value pairs, followed by
                     // the image pieces.
-                    string[] RII1 = RI1.Split(new string[] { "NEXT_IMAGE" }, StringSplitOptions.None);
-                    List<string> RI2 = RII1.Select(p => p.Trim(',')).ToList();
-                    if (RI2 == null || RI2.Count() == 0)
+                    string[] seriesParts = seriesPiece.Split(new string[] { "NEXT_IMAGE" }, StringSplitOptions.None);
+                    List<string> imageList = seriesParts.Select(p => p.Trim(',')).ToList();
+                    if (imageList == null || imageList.Count() == 0)
                     {
                         continue;
                     }
 
                     // Save off the series info block
-                    var dict = GetParts(RI2[0]);
+                    var dict = GetParts(imageList[0]);
 
                     // Discard the Image List Header
-                    RI2.RemoveAt(0);
+                    imageList.RemoveAt(0);
 
-                    if (RI2.Count() == 0)
+                    if (imageList.Count() == 0)
                     {
                         continue;
                     }
@@ -493,12 +493,12 @@ namespace VELVOVO.EHRDisplay.Common
                     dict.TryGetValue("SERIES_NUMBER", out seriesNumber);
                     dict.TryGetValue("SERIES_DESCRIPTION", out seriesDescription);
 
-                    foreach (var RI3 in RI2)
+                    foreach (var img in imageList)
                     {
                         // Each image piece gives IMAGE_INFO, a caret list laid out like the older
                         // exam lines, and the SOP class UID, which is used to spot documents;
                         // pieces without IMAGE_INFO are skipped.
-                        var dct = GetParts(RI3);
+                        var dct = GetParts(img);
 
                         string imageInfo = String.Empty;
                         string imageTag = String.Empty;
