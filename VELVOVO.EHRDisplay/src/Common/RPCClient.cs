@@ -84,9 +84,9 @@ namespace VELVOVO.EHRDisplay.Common
 
                 string[] Three = response[2].Split(new char[] { '^' });
                 string credentials = Three.Length > 0 ? Three[0] : "";
-                string[] p2 = credentials.Split(new char[] { '\\' });
-                Session.ImageServerDomainName = p2.Length > 0 ? p2[0] : null;
-                Session.ImageServerUsername = p2.Length > 1 ? p2[1] : null;
+                string[] credentialParts = credentials.Split(new char[] { '\\' });
+                Session.ImageServerDomainName = credentialParts.Length > 0 ? credentialParts[0] : null;
+                Session.ImageServerUsername = credentialParts.Length > 1 ? credentialParts[1] : null;
                 Session.ImageServerPassword = Three.Length > 1 ? Three[1] : null;
             }
 
@@ -909,14 +909,14 @@ namespace VELVOVO.EHRDisplay.Common
         /// </summary>
         void RpcLog(string rpc, string action, long timeTaken)
         {
-            string Descriptor = string.Empty;
+            string text = string.Empty;
 
-            Descriptor = "RPC Log\n";
-            Descriptor += String.Format("RPC: {0}\n", rpc);
-            Descriptor += String.Format("Action: {0}\n", action);
-            Descriptor += String.Format("Time Taken: {0} ms\n", timeTaken);
+            text = "RPC Log\n";
+            text += String.Format("RPC: {0}\n", rpc);
+            text += String.Format("Action: {0}\n", action);
+            text += String.Format("Time Taken: {0} ms\n", timeTaken);
 
-            Caller.DisplayStatus(Descriptor, "TRACE");
+            Caller.DisplayStatus(text, "TRACE");
 
         }
     }
