@@ -76,13 +76,13 @@ namespace VELVOVO.EHRDisplay.RadCore.Net
 
                         // The protocol is built from the whole list, including the sets filtered
                         // out above, so its modality may come from a non-exam set.
-                        HangingProtocol hp1 = new HangingProtocol(ImageSetList);
+                        HangingProtocol hangingProtocol = new HangingProtocol(ImageSetList);
 
                         int examid = 0;
                         FileLogger.Write("DisplayController::CreateExam");
                         // The controller returns the new exam's id through examid, and that id is
                         // what LoadExam must receive.
-                        controller.CreateExam(internalobjects.ToArray(), hp1.InternalObject, out examid);
+                        controller.CreateExam(internalobjects.ToArray(), hangingProtocol.InternalObject, out examid);
                         FileLogger.Write("DisplayController::LoadExam");
                         controller.LoadExam(examid);
                         FileLogger.Write("Called DisplayController::LoadExam");
