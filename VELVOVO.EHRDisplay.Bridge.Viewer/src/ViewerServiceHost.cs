@@ -281,7 +281,7 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
             RegisterCallback();
             // The work is queued so the call returns to the client at once instead of waiting on
             // the viewer's handler; Entity is captured by the delegate.
-            ThreadPool.QueueUserWorkItem((WaitCallback)delegate {
+            ThreadPool.QueueUserWorkItem(delegate {
                 if (this.DisplayEvent != null)
                     DisplayEvent(Entity);
             });
@@ -291,7 +291,7 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
         {
             RegisterCallback();
             // CloseEvent always receives true from a client's Close request.
-            ThreadPool.QueueUserWorkItem((WaitCallback)delegate {
+            ThreadPool.QueueUserWorkItem(delegate {
                 if (this.CloseEvent != null)
                     CloseEvent(true);
             });
@@ -299,7 +299,7 @@ namespace VELVOVO.EHRDisplay.Bridge.Viewer
         public void SetOptions(String Options)
         {
             RegisterCallback();
-            ThreadPool.QueueUserWorkItem((WaitCallback)delegate {
+            ThreadPool.QueueUserWorkItem(delegate {
                 if (this.SetOptionsEvent != null)
                     SetOptionsEvent(Options);
             });
