@@ -167,7 +167,7 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
             // Every existing tab is hidden before the new one is added, so only one record stays
             // visible.
             _entities.ToList().ForEach(item => (item as EntityViewModel).SetVisible(false));
-            _entities.Add((PaneViewModel)newEntity);
+            _entities.Add(newEntity);
             newEntity.SetVisible(true);
             // The viewers are created with the first record and then reused. If Close has cleared
             // them, they are created again here.
@@ -399,8 +399,6 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         /// </summary>
         internal void Close(EntityViewModel eVm)
         {
-            PaneViewModel pVm = eVm as PaneViewModel;
-
             // 082714: Closing one if more than 1 entities only
             bool closeAll = _entities.Count <= 1;
             if (closeAll)
@@ -474,7 +472,6 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         {
             try
             {
-                PaneViewModel pVm = Entity as PaneViewModel;
                 EntityCloseMessage.Send(Entity.EntityDescriptor);
             }
             catch (Exception)
