@@ -17,8 +17,7 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
             {
                 Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 var fileVersionInfo = FileVersionInfo.GetVersionInfo(assembly.Location);
-                string version = $"Version: {fileVersionInfo.FileVersion}"; 
-                return version;
+                return $"Version: {fileVersionInfo.FileVersion}";
             }
         }
 
