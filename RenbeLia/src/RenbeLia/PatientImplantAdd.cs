@@ -26,7 +26,6 @@ using MSC.VC.Common;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
 using DevCat = RenbeLia.Models.ImplantCategory;
-using Foundation = MSC.VC.Common.MFunctions;
 
 namespace RenbeLia
 {
@@ -152,11 +151,11 @@ namespace RenbeLia
             NLMDeviceSummary nd = new NLMDeviceSummary();
             // Placeholder implanter used when the encounter was not prepared; otherwise it is
             // replaced by a lookup item built from the encounter provider's number and name joined
-            // by Foundation.U.
+            // by MFunctions.U.
             GeneralLookupItem impr = new GeneralLookupItem("0^");
             if( visitPrepared)
             {
-                impr = GeneralLookupItem.GetItem(VCInit.VCEncounter().Provider.ToString() + Foundation.U
+                impr = GeneralLookupItem.GetItem(VCInit.VCEncounter().Provider.ToString() + MFunctions.U
                                                  + VCInit.VCEncounter().ProviderName);;
             }
             stbImplanterOverall.Text = impr.Name;
@@ -399,10 +398,10 @@ namespace RenbeLia
                 // PopulateObject fills the existing scanResult in place from the JSON text.
                 Newtonsoft.Json.JsonConvert.PopulateObject(stuff, scanResult);
                 // The helper returns the primary device ID and its issuing agency joined by
-                // Foundation.U. Piece 1 feeds both the SNOMED lookup and Device_ID; piece 2
+                // MFunctions.U. Piece 1 feeds both the SNOMED lookup and Device_ID; piece 2
                 // becomes the agency.
                 string devIDissuingagency = NLMSupport.GetPrimaryDevID_Agency(scanResult.gudid.device.identifiers);
-                Models.NLMSNOMEDJSON.Rootobject NLMSnomed = RetrieveSNOMEDInfoFromNLMForDevice(devIDissuingagency.Piece(Foundation.U, 1));
+                Models.NLMSNOMEDJSON.Rootobject NLMSnomed = RetrieveSNOMEDInfoFromNLMForDevice(devIDissuingagency.Piece(MFunctions.U, 1));
                 _dsum.Brand_Name = scanResult.gudid.device.brandName;
                 _dsum.Company_Name = scanResult.gudid.device.companyName;
                 // Only the first product code and first GMDN term are used; without product codes
@@ -412,8 +411,8 @@ namespace RenbeLia
                 _dsum.Device_Description = scanResult.gudid.device.deviceDescription;
                 _dsum.Catalog_Number = scanResult.gudid.device.catalogNumber;
                 _dsum.Device_Count = scanResult.gudid.device.deviceCount.ToString();
-                _dsum.Device_ID = devIDissuingagency.Piece(Foundation.U, 1);
-                _dsum.Device_ID_IssuingAgency = devIDissuingagency.Piece(Foundation.U, 2);
+                _dsum.Device_ID = devIDissuingagency.Piece(MFunctions.U, 1);
+                _dsum.Device_ID_IssuingAgency = devIDissuingagency.Piece(MFunctions.U, 2);
                 _dsum.GMDN_PT_Definition = scanResult.gudid.device.gmdnTerms.gmdn[0].gmdnPTDefinition;
                 _dsum.GMDN_PT_Name = scanResult.gudid.device.gmdnTerms.gmdn[0].gmdnPTName;
                 _dsum.HCT_P_ID = scanResult.gudid.device.deviceHCTP;
@@ -1244,7 +1243,7 @@ namespace RenbeLia
                 if(!entry.StartsWith("^^^"))
                 {
                     //Correct the dislay name (ienCIEN)
-                    Foundation.SetPiece(ref entry, Foundation.U, entry.Piece(Foundation.U, 3), 4, 4);
+                    MFunctions.SetPiece(ref entry, MFunctions.U, entry.Piece(MFunctions.U, 3), 4, 4);
                     // Check availability in the existing picklist
                     DTSSNOMEDItem item = DTSSNOMEDItem.GetDTSSNOMEDItem(entry);
                     //check to see if it is already in the display list
