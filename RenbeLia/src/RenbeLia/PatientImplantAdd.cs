@@ -519,8 +519,8 @@ namespace RenbeLia
                 if (resp != string.Empty)
                 {
                     // The login reply is HTML, and the TGT is the action URL of its form, pulled
-                    // out by DisplayMetaDescription.
-                    tgt = DisplayMetaDescription(resp);
+                    // out by GetFormAction.
+                    tgt = GetFormAction(resp);
                     if(tgt != string.Empty)
                     {
                         // The assignment time is what activeTGT measures its 7.5-hour reuse window
@@ -618,15 +618,15 @@ namespace RenbeLia
         /// has a non-empty one; "" is returned when there is no form or every form's action is
         /// empty.
         /// </summary>
-        private string DisplayMetaDescription(string resp)
+        private string GetFormAction(string resp)
         {
             HtmlAgilityPack.HtmlDocument htmlDoc = new HtmlAgilityPack.HtmlDocument();
             htmlDoc.LoadHtml(resp);
-            foreach (HtmlAgilityPack.HtmlNode li in htmlDoc.DocumentNode.SelectNodes("//form") ?? Enumerable.Empty<HtmlAgilityPack.HtmlNode>())
+            foreach (HtmlAgilityPack.HtmlNode form in htmlDoc.DocumentNode.SelectNodes("//form") ?? Enumerable.Empty<HtmlAgilityPack.HtmlNode>())
             {
-                string meta_description = li.GetAttributeValue("action", "");
-                if (meta_description != string.Empty)
-                   { return meta_description;}
+                string action = form.GetAttributeValue("action", "");
+                if (action != string.Empty)
+                   { return action;}
             }
             return "";
         }
