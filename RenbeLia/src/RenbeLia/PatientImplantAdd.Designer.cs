@@ -979,7 +979,7 @@ namespace RenbeLia
             this.cboBodyLocation.Name = "cboBodyLocation";
             this.cboBodyLocation.Size = new System.Drawing.Size(226, 21);
             this.cboBodyLocation.TabIndex = 26;
-            this.cboBodyLocation.SelectionChangeCommitted += new System.EventHandler(this.comboBox1_SelectionChangeCommitted);
+            this.cboBodyLocation.SelectionChangeCommitted += new System.EventHandler(this.cboBodyLocation_SelectionChangeCommitted);
             // 
             // lblImplanterOverall
             // 

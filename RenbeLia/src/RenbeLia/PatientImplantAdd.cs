@@ -1233,7 +1233,7 @@ namespace RenbeLia
         /// third piece is copied into the fourth, the display text, and the location is selected,
         /// added first if it is not listed. A cancelled search restores the last committed choice.
         /// </summary>
-        private void comboBox1_SelectionChangeCommitted(object sender, EventArgs e)
+        private void cboBodyLocation_SelectionChangeCommitted(object sender, EventArgs e)
         {
             if(((DTSSNOMEDItem)cboBodyLocation.SelectedItem).EasyText.Equals("Other"))
             {

@@ -1294,7 +1294,7 @@ namespace RenbeLia
         /// term and restores the previous selection. Any other result is selected if already
         /// listed, or added and selected if not.
         /// </summary>
-        private void comboBox1_SelectionChangeCommitted(object sender, EventArgs e)
+        private void cboBodyLocation_SelectionChangeCommitted(object sender, EventArgs e)
         {
             if (!dropListBuildFlag && ((DTSSNOMEDItem)cboBodyLocation.SelectedItem).EasyText.Equals("Other"))
             {
