@@ -343,12 +343,12 @@ namespace RenbeLia
             // The manual-entry toggle is offered only while at least one device tab exists, the
             // same condition that enables Remove.
             tcbHistorical.Visible = btnDeviceRemove.Enabled;
-            var devcount = pvDevices.Pages.Count < 1;
-            pvDevices.Visible = !devcount;
-            lblNoDevices.Visible = devcount;
+            var noDevices = pvDevices.Pages.Count < 1;
+            pvDevices.Visible = !noDevices;
+            lblNoDevices.Visible = noDevices;
             // With no tabs the placeholder label fills its area; once a tab exists it goes back to
             // its designer layout and hides.
-            lblNoDevices.Dock = devcount ? DockStyle.Fill : DockStyle.None;
+            lblNoDevices.Dock = noDevices ? DockStyle.Fill : DockStyle.None;
         }
 
         private string RetrieveSingleUseTicket(string apiKey)
@@ -387,16 +387,16 @@ namespace RenbeLia
             _NLMSnomed = new Models.NLMSNOMEDJSON.Rootobject();
             VCInit.StatusText("Contacting National Library of Medicine...");
             int pgInx;
-            string stuff = RetrieveDeviceInfoFromNLM(tbProductID.Text.ToString(), silent: true);
+            string deviceJson = RetrieveDeviceInfoFromNLM(tbProductID.Text.ToString(), silent: true);
             pgInx = pvDevices.Pages.IndexOf(pvDevices.SelectedPage);
             _dsum = _devLst[pgInx];
             _devLst[pgInx] = _dsum;
             // The typed identifier is stored on the summary, and save passes it on as SearchValue.
             _dsum.SearchValue = tbProductID.Text.ToString();
-            if (stuff != string.Empty)
+            if (deviceJson != string.Empty)
             {
                 // PopulateObject fills the existing scanResult in place from the JSON text.
-                Newtonsoft.Json.JsonConvert.PopulateObject(stuff, scanResult);
+                Newtonsoft.Json.JsonConvert.PopulateObject(deviceJson, scanResult);
                 // The helper returns the primary device ID and its issuing agency joined by
                 // MFunctions.U. Piece 1 feeds both the SNOMED lookup and Device_ID; piece 2
                 // becomes the agency.
