@@ -148,7 +148,6 @@ namespace RenbeLia
 
             pvDevices.ViewElement.StripButtons &= ~Telerik.WinControls.UI.StripViewButtons.Close;
 
-            NLMDeviceSummary nd = new NLMDeviceSummary();
             // Placeholder implanter used when the encounter was not prepared; otherwise it is
             // replaced by a lookup item built from the encounter provider's number and name joined
             // by MFunctions.U.
@@ -156,7 +155,7 @@ namespace RenbeLia
             if( visitPrepared)
             {
                 impr = GeneralLookupItem.GetItem(VCInit.VCEncounter().Provider.ToString() + MFunctions.U
-                                                 + VCInit.VCEncounter().ProviderName);;
+                                                 + VCInit.VCEncounter().ProviderName);
             }
             stbImplanterOverall.Text = impr.Name;
             // Keeping the item in Tag lets save write "IEN;VA(200|Name"; if Tag were null only "|"
@@ -1001,7 +1000,7 @@ namespace RenbeLia
         {
             reComments.IsTrackChangesEnabled = true;
             reComments.RichTextBoxElement.TrackChangesOptions.Insert.Decoration = Telerik.WinForms.Documents.Model.Revisions.RevisionDecoration.Underline;
-            reComments.RichTextBoxElement.TrackChangesOptions.Insert.ColorOptions = new Telerik.WinForms.Documents.Model.Revisions.RevisionColor((Telerik.WinControls.RichTextEditor.UI.Color)System.Drawing.Color.Black);
+            reComments.RichTextBoxElement.TrackChangesOptions.Insert.ColorOptions = new Telerik.WinForms.Documents.Model.Revisions.RevisionColor(System.Drawing.Color.Black);
             reComments.Document.Selection.SelectAll();
             reComments.Document.Selection.Clear();
         }
@@ -1170,7 +1169,6 @@ namespace RenbeLia
         private void UpdateBodyLocationPickList()
         {
             tmpLst.Clear();
-            ImplantCategory mdty = (ImplantCategory)cboDeviceType.SelectedItem.DataBoundItem;
             VCInit.CallRPCList("BEHOIMP GETBLOCS", tmpLst, ((ImplantCategory)cboDeviceType.SelectedItem.DataBoundItem).IEN);
             _DTSPickList.Clear();
             bsBodyLocation.ResetBindings(false);
@@ -1351,7 +1349,7 @@ namespace RenbeLia
             tbDeviceDesc.BackColor = tbDeviceDesc.ReadOnly ? SystemColors.ControlLight : SystemColors.Window;
             tbVersion_Model.ReadOnly = !tcbHistorical.isChecked;
             tbVersion_Model.BackColor = tbVersion_Model.ReadOnly ? SystemColors.ControlLight : SystemColors.Window;
-            tbLot_Batch.ReadOnly = !tcbHistorical.isChecked; ;
+            tbLot_Batch.ReadOnly = !tcbHistorical.isChecked;
             tbLot_Batch.BackColor = tbLot_Batch.ReadOnly ? SystemColors.ControlLight : SystemColors.Window;
             tbSerialNum.ReadOnly = !tcbHistorical.isChecked;
             tbSerialNum.BackColor = tbSerialNum.ReadOnly ? SystemColors.ControlLight : SystemColors.Window;
