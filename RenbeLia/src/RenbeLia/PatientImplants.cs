@@ -151,7 +151,7 @@ namespace RenbeLia
             // selects a row.
             grdPatientImplantList.CurrentRow = null; // Don't trust the selection to always be current
             grdPatientImplantList.EnableFiltering = true;
-            ((GridViewTemplate)this.grdPatientImplantList.MasterTemplate).EnableFiltering = true;
+            this.grdPatientImplantList.MasterTemplate.EnableFiltering = true;
             // Custom filtering sends every row through GrdPatientDeviceList_CustomFiltering, which
             // is how the active-only view is applied.
             this.grdPatientImplantList.EnableCustomFiltering = true;
@@ -394,7 +394,7 @@ namespace RenbeLia
         private void mnuPrint_Click(object sender, EventArgs e)
         {
             // Create a new XML document
-            ImplantEntry selectedDevice = (ImplantEntry)grdPatientImplantList.CurrentRow.DataBoundItem; ;
+            ImplantEntry selectedDevice = (ImplantEntry)grdPatientImplantList.CurrentRow.DataBoundItem;
 
 
             // The entry is flagged only while the whole list is serialized, so the XML marks which
