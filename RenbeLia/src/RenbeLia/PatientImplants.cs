@@ -333,9 +333,9 @@ namespace RenbeLia
             // The status update sends the entry's IEN, "I" and a reason code: "R" here, "X" for
             // expired, "E" for entered in error. Only a reply of exactly "1" reloads the list; any
             // other reply leaves the grid unchanged and shows nothing.
-            string x = VCInit.CallRPCStr("BEHOIMP UPTSTS", selectedDevice.IEN, "I", "R");
+            string reply = VCInit.CallRPCStr("BEHOIMP UPTSTS", selectedDevice.IEN, "I", "R");
 
-            if (x == "1")
+            if (reply == "1")
             {
                 PopulateImplantGrid(true);
             }
@@ -347,9 +347,9 @@ namespace RenbeLia
             ImplantEntry selectedDevice = (ImplantEntry)grdPatientImplantList.CurrentRow.DataBoundItem;
 
             // Same call with reason code "X".
-            string x = VCInit.CallRPCStr("BEHOIMP UPTSTS", selectedDevice.IEN, "I", "X");
+            string reply = VCInit.CallRPCStr("BEHOIMP UPTSTS", selectedDevice.IEN, "I", "X");
 
-            if (x == "1")
+            if (reply == "1")
             {
                 PopulateImplantGrid(true);
             }
@@ -360,9 +360,9 @@ namespace RenbeLia
             ImplantEntry selectedDevice = (ImplantEntry)grdPatientImplantList.CurrentRow.DataBoundItem;
 
             // Same call with reason code "E".
-            string x = VCInit.CallRPCStr("BEHOIMP UPTSTS", selectedDevice.IEN, "I", "E");
+            string reply = VCInit.CallRPCStr("BEHOIMP UPTSTS", selectedDevice.IEN, "I", "E");
 
-            if (x == "1")
+            if (reply == "1")
             {
                 PopulateImplantGrid(true);
             }
@@ -452,7 +452,7 @@ namespace RenbeLia
         {
             // Index of the ImplantDateExt sort descriptor, or -1 when the grid is not sorted by
             // that column.
-            int ImplantDateExt = -1;
+            int implantDateSortIndex = -1;
             bool isDescending = false;
 
             for (int i = 0; i < e.Template.SortDescriptors.Count; i++)
@@ -460,7 +460,7 @@ namespace RenbeLia
                 if (e.Template.SortDescriptors[i].PropertyName == "ImplantDateExt")
                 {
                     // Found a column with PropertyName equals to "ImplantDateExt"
-                    ImplantDateExt = i;
+                    implantDateSortIndex = i;
                     isDescending = e.Template.SortDescriptors[i].Direction == System.ComponentModel.ListSortDirection.Descending;
                     break; // Exit the loop since we found the required column index
                 }
@@ -468,7 +468,7 @@ namespace RenbeLia
 
             // When dates are compared, equal dates give 0 and later descriptors such as
             // Description are not consulted in this handler.
-            if (ImplantDateExt != -1)
+            if (implantDateSortIndex != -1)
             {
                 // Compare the DateTime values of the specified columns.
                 var date1 = IMPDate.ToIMPDate(e.Row1.Cells["ImplantDateExt"].Value.ToString()).DateTime;
