@@ -651,11 +651,11 @@ namespace RenbeLia
         {
             if ((_idcImplant.impValue != null) && (_idcImplant.impValue != IMPDate.MinValue))
             {
-                var tst = _idcImplant.impValue;
-                if (tst != null)
+                var imp = _idcImplant.impValue;
+                if (imp != null)
                 {
-                    peImplantDate.Text = tst.Display;
-                    _implantDate = tst;
+                    peImplantDate.Text = imp.Display;
+                    _implantDate = imp;
                 }
             }
         }
@@ -842,16 +842,16 @@ namespace RenbeLia
         /// </summary>
         private bool IsUnknownPages()
         {
-            var bl = false;
+            var isUnknown = false;
             foreach (var page in pvDevices.Pages)
             {
                 if (page.Text.StartsWith("Unknown"))
                 {
-                    bl = true;
+                    isUnknown = true;
                     break;
                 }
             }
-            return bl;
+            return isUnknown;
         }
 
         #region not used at the moment
@@ -1008,9 +1008,9 @@ namespace RenbeLia
             ProcedureLookup lkUp = new ProcedureLookup(stbProcedure.Text, ref proc);
             lkUp.Dispose();
 
-            if (proc != null && !string.IsNullOrEmpty((proc as Procedure).Desc))
+            if (proc != null && !string.IsNullOrEmpty(proc.Desc))
             {
-                stbProcedure.Text = (proc as Procedure).Desc;
+                stbProcedure.Text = proc.Desc;
                 stbProcedure.Tag = proc;
             }
             else
@@ -1138,7 +1138,7 @@ namespace RenbeLia
                     // Returns the primary identifier and its issuing agency as a U-delimited pair.
                     // Piece 1 is also used as the key for the SNOMED lookup.
                     var devicedata = NLMSupport.GetPrimaryDevID_Agency(dev_elements.gudid.device.identifiers);
-                    var _NLMSnomed = NLMSupport.RetrieveSNOMEDInfoFromNLMForDevice(devicedata.Piece(U, 1));
+                    var snomed = NLMSupport.RetrieveSNOMEDInfoFromNLMForDevice(devicedata.Piece(U, 1));
 
                     _dsum.Brand_Name = dev_elements.gudid.device.brandName;
                     _dsum.Company_Name = dev_elements.gudid.device.companyName;
@@ -1167,10 +1167,10 @@ namespace RenbeLia
 
                     // Only the first SNOMED concept is used. With no concepts, both SNOMED fields
                     // are cleared so values from an earlier lookup do not remain.
-                    if (_NLMSnomed != null && _NLMSnomed.concepts != null && _NLMSnomed.concepts.Any())
+                    if (snomed != null && snomed.concepts != null && snomed.concepts.Any())
                     {
-                        _dsum.SNOMED_CT_ID = _NLMSnomed.concepts[0].snomedIdentifier;
-                        _dsum.SNOMED_CT_NAME = _NLMSnomed.concepts[0].snomedCTName;
+                        _dsum.SNOMED_CT_ID = snomed.concepts[0].snomedIdentifier;
+                        _dsum.SNOMED_CT_NAME = snomed.concepts[0].snomedCTName;
                     }
                     else
                     {
@@ -1228,11 +1228,11 @@ namespace RenbeLia
             // the saved record is appended so the current value can still be selected.
             if (!string.IsNullOrEmpty(bsRec.Piece(U, 4)))
             {
-                var f = _DTSPickList.FindIndex(delegate (DTSSNOMEDItem DTSSNOMEDItem)
+                var existingIndex = _DTSPickList.FindIndex(delegate (DTSSNOMEDItem DTSSNOMEDItem)
                 {
                     return DTSSNOMEDItem.EasyText.Equals(bsRec.Piece(U, 4));
                 });
-                if (f < 0)
+                if (existingIndex < 0)
                     _DTSPickList.Add(DTSSNOMEDItem.GetDTSSNOMEDItem(bsRec));
             }
             bsBodyLocation.DataSource = _DTSPickList;
