@@ -484,9 +484,9 @@ namespace RenbeLia
                     // If the saved problem is not among the returned problems, it is appended from
                     // its IEN and name so the selection can still be shown. For example, IEN 42
                     // named "Asthma" becomes "42^Asthma".
-                    if (_patientProblems.FindIndex(delegate (PatientProblem PatientProblem)
+                    if (_patientProblems.FindIndex(delegate (PatientProblem problem)
                         {
-                            return PatientProblem.IEN.Equals(apIEN);
+                            return problem.IEN.Equals(apIEN);
                         }) < 0)
                         _patientProblems.Add(PatientProblem.GetPatientProblem(apIEN.ToString() + U + _obj.AssocProblem.Name));
                     // The combo is rebound to a sorted copy, and the index is searched in that
@@ -1228,9 +1228,9 @@ namespace RenbeLia
             // the saved record is appended so the current value can still be selected.
             if (!string.IsNullOrEmpty(bsRec.Piece(U, 4)))
             {
-                var existingIndex = _DTSPickList.FindIndex(delegate (DTSSNOMEDItem DTSSNOMEDItem)
+                var existingIndex = _DTSPickList.FindIndex(delegate (DTSSNOMEDItem item)
                 {
-                    return DTSSNOMEDItem.EasyText.Equals(bsRec.Piece(U, 4));
+                    return item.EasyText.Equals(bsRec.Piece(U, 4));
                 });
                 if (existingIndex < 0)
                     _DTSPickList.Add(DTSSNOMEDItem.GetDTSSNOMEDItem(bsRec));
