@@ -28,11 +28,11 @@ namespace RenbeLia.Views {
         /// The constructor replaces this with its argument. PropertiesOfType calls GetType on it,
         /// so a null summary fails when the form loads.
         /// </summary>
-        readonly NLMDeviceSummary d = new NLMDeviceSummary();
+        readonly NLMDeviceSummary summary = new NLMDeviceSummary();
 
         public DeviceConfirmation(NLMDeviceSummary ds) {
             InitializeComponent();
-            d = ds;
+            summary = ds;
         }
 
         private void DeviceConfirmation_Load(object sender, EventArgs e) {
@@ -65,7 +65,7 @@ namespace RenbeLia.Views {
         }
 
         private void PopulateProperties() {
-            foreach (var item in PropertiesOfType<string>(d)) {
+            foreach (var item in PropertiesOfType<string>(summary)) {
                 var display = item.Key;
                 var value = item.Value;
                 grdProperties.Rows.Add(new object[] { display, value });
@@ -75,7 +75,7 @@ namespace RenbeLia.Views {
         static string GetDisplayName(PropertyInfo p) {
             // Single needs exactly one DisplayNameAttribute, so a string property with none, or
             // with several, throws here.
-            var attr = (DisplayNameAttribute)p.GetCustomAttributes(typeof(DisplayNameAttribute), true).Cast<DisplayNameAttribute>().Single();
+            var attr = p.GetCustomAttributes(typeof(DisplayNameAttribute), true).Cast<DisplayNameAttribute>().Single();
             // An empty display name falls back to the property name.
             return (attr.DisplayName == "" ? p.Name : attr.DisplayName);
         }
