@@ -133,7 +133,7 @@ namespace VELVOVO.EHRDisplay.Plugin
                     // the five attempts.
                     if (!started)
                     {
-                        Logger.Write("Launching Viewer... {0}", new object[] { exePath });
+                        Logger.Write("Launching Viewer... {0}", exePath);
                         _ViewerServiceClient = null;
 
                         // Output is redirected so the viewer's lines can be read here, which
@@ -252,12 +252,12 @@ namespace VELVOVO.EHRDisplay.Plugin
         {
             try
             {
-                Logger.Write("Displaying entity {0}...", new object[] { Entity.DisplayName });
+                Logger.Write("Displaying entity {0}...", Entity.DisplayName);
                 Client.Display(Entity);
             }
             catch (Exception ex)
             {
-                Logger.Write("Failed to display entity {0}. {1}", new object[] { Entity.DisplayName, ex.Message });
+                Logger.Write("Failed to display entity {0}. {1}", Entity.DisplayName, ex.Message);
             }
             return 1;
         }

@@ -499,12 +499,12 @@ namespace VELVOVO.EHRDisplay.Plugin
                     StopMessageProcessor();
                     if (Session != null)
                     {
-                        Marshal.ReleaseComObject((object)Session);
+                        Marshal.ReleaseComObject(Session);
                         Session = null;
                     }
                     if (Patient != null)
                     {
-                        Marshal.ReleaseComObject((object)Patient);
+                        Marshal.ReleaseComObject(Patient);
                         Patient = null;
                     }
                 }
