@@ -88,7 +88,6 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
 
 			// One counter is reused across modalities and overwritten for each one before use.
 			int count = 0;
-			count = 0;
 			foreach (ModalityPresetSettings modalityPreset in ModalityPresets)
 			{
 				// Load Preset array
@@ -238,7 +237,6 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
 			VELVOVO.EHRDisplay.Common.Settings settings = VELVOVO.EHRDisplay.Common.Settings.Instance;
 
 			int count = 0;
-			count = 0;
 			foreach (ModalityPresetSettings modalityPreset in ModalityPresets)
 			{
 				// No keys are written for an empty modality, so on reload its PresetCount falls
