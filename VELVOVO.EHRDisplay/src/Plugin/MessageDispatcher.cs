@@ -110,8 +110,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<string> value2 = comparand + value;
-                    action = Interlocked.CompareExchange<Action<string>>(ref this._DebugOutputEvent, value2, comparand);
+                    Action<string> combined = comparand + value;
+                    action = Interlocked.CompareExchange(ref this._DebugOutputEvent, combined, comparand);
                 }
                 while (action != comparand);
             }
@@ -122,8 +122,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<string> value2 = (Action<string>)Delegate.Remove(comparand, value);
-                    action = Interlocked.CompareExchange<Action<string>>(ref _DebugOutputEvent, value2, comparand);
+                    Action<string> remaining = (Action<string>)Delegate.Remove(comparand, value);
+                    action = Interlocked.CompareExchange(ref _DebugOutputEvent, remaining, comparand);
                 }
                 while (action != comparand);
             }
@@ -142,8 +142,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<EHREntityDescriptor, CancellationToken> value2 = comparand + value;
-                    action = Interlocked.CompareExchange<Action<EHREntityDescriptor, CancellationToken>>(ref _EntitySelectedEvent, value2, comparand);
+                    Action<EHREntityDescriptor, CancellationToken> combined = comparand + value;
+                    action = Interlocked.CompareExchange(ref _EntitySelectedEvent, combined, comparand);
                 }
                 while (action != comparand);
             }
@@ -154,8 +154,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<EHREntityDescriptor, CancellationToken> value2 = (Action<EHREntityDescriptor, CancellationToken>)Delegate.Remove(comparand, value);
-                    action = Interlocked.CompareExchange<Action<EHREntityDescriptor, CancellationToken>>(ref _EntitySelectedEvent, value2, comparand);
+                    Action<EHREntityDescriptor, CancellationToken> remaining = (Action<EHREntityDescriptor, CancellationToken>)Delegate.Remove(comparand, value);
+                    action = Interlocked.CompareExchange(ref _EntitySelectedEvent, remaining, comparand);
                 }
                 while (action != comparand);
             }
@@ -174,8 +174,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<CPRSMessage> value2 = comparand + value;
-                    action = Interlocked.CompareExchange<Action<CPRSMessage>>(ref _PatientSelectedEvent, value2, comparand);
+                    Action<CPRSMessage> combined = comparand + value;
+                    action = Interlocked.CompareExchange(ref _PatientSelectedEvent, combined, comparand);
                 }
                 while (action != comparand);
             }
@@ -186,8 +186,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<CPRSMessage> value2 = (Action<CPRSMessage>)Delegate.Remove(comparand, value);
-                    action = Interlocked.CompareExchange<Action<CPRSMessage>>(ref _PatientSelectedEvent, value2, comparand);
+                    Action<CPRSMessage> remaining = (Action<CPRSMessage>)Delegate.Remove(comparand, value);
+                    action = Interlocked.CompareExchange(ref _PatientSelectedEvent, remaining, comparand);
                 }
                 while (action != comparand);
             }
@@ -205,8 +205,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<bool> value2 = comparand + value;
-                    action = Interlocked.CompareExchange<Action<bool>>(ref _ApplicationLockedEvent, value2, comparand);
+                    Action<bool> combined = comparand + value;
+                    action = Interlocked.CompareExchange(ref _ApplicationLockedEvent, combined, comparand);
                 }
                 while (action != comparand);
             }
@@ -217,8 +217,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<bool> value2 = (Action<bool>)Delegate.Remove(comparand, value);
-                    action = Interlocked.CompareExchange<Action<bool>>(ref _ApplicationLockedEvent, value2, comparand);
+                    Action<bool> remaining = (Action<bool>)Delegate.Remove(comparand, value);
+                    action = Interlocked.CompareExchange(ref _ApplicationLockedEvent, remaining, comparand);
                 }
                 while (action != comparand);
             }
@@ -237,8 +237,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<Filter> value2 = comparand + value;
-                    action = Interlocked.CompareExchange<Action<Filter>>(ref _ContextChangedEvent, value2, comparand);
+                    Action<Filter> combined = comparand + value;
+                    action = Interlocked.CompareExchange(ref _ContextChangedEvent, combined, comparand);
                 }
                 while (action != comparand);
             }
@@ -249,8 +249,8 @@ namespace VELVOVO.EHRDisplay.Plugin
                 do
                 {
                     comparand = action;
-                    Action<Filter> value2 = (Action<Filter>)Delegate.Remove(comparand, value);
-                    action = Interlocked.CompareExchange<Action<Filter>>(ref _ContextChangedEvent, value2, comparand);
+                    Action<Filter> remaining = (Action<Filter>)Delegate.Remove(comparand, value);
+                    action = Interlocked.CompareExchange(ref _ContextChangedEvent, remaining, comparand);
                 }
                 while (action != comparand);
             }
