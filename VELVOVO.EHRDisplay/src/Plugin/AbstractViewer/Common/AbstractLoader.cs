@@ -5,7 +5,7 @@
  * description, modality and accession number; every other image becomes a one-image series.
  * ProcessEntity runs either on a BackgroundWorker started by LoadExamAsync, which CancelLoadAsync
  * stops and waits for through an AutoResetEvent, or under a CancellationToken. LoadExam instead
- * replays an already built SeriesCollection through ProcessEntity2. ImageServer.Instance is
+ * replays an already built SeriesCollection through ReplaySeries. ImageServer.Instance is
  * connected once per run, with the first header path, and disconnected after grouping or on
  * cancellation.
  */
@@ -484,7 +484,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
         /// SeriesDescription is empty. When the collection is null or no listener is attached,
         /// nothing happens, so descriptions are not filled in either.
         /// </summary>
-        public void ProcessEntity2(EHREntityDescriptor ed, CancellationToken cancelToken)
+        public void ReplaySeries(EHREntityDescriptor ed, CancellationToken cancelToken)
         {
             if (ed.SeriesCollection == null)
             {
@@ -687,7 +687,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
         }
 
         /// <summary>
-        /// Runs ProcessEntity2 on a task and blocks until it ends, so it only replays series that
+        /// Runs ReplaySeries on a task and blocks until it ends, so it only replays series that
         /// already exist on the entity. Wait throws OperationCanceledException as soon as the token
         /// is cancelled, and an exception from the task surfaces as AggregateException.
         /// </summary>
@@ -700,7 +700,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
                     Logger.Write("Starting abstract loader for {0}...", entity.DisplayName);
                 }
 
-                var mytask = Task.Factory.StartNew(() => ProcessEntity2(entity, cancelToken));
+                var mytask = Task.Factory.StartNew(() => ReplaySeries(entity, cancelToken));
                 mytask.Wait(cancelToken);
             }
         }
