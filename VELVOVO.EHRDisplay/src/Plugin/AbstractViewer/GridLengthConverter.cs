@@ -16,8 +16,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer
         {
             // A value that is not a string throws InvalidCastException.
             string gridLength = (string)value;
-            GridLength result = new GridLength(0, gridLength == "*" ? GridUnitType.Star : GridUnitType.Pixel);
-            return result;
+            return new GridLength(0, gridLength == "*" ? GridUnitType.Star : GridUnitType.Pixel);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
