@@ -28,7 +28,7 @@ namespace VELVOVO.EHRDisplay.Plugin.CPRS
         public MsgListener()
         {
             this.MsgListenerForm = new MsgListenerForm();
-            this.MsgListenerForm.CPRSMessageReceived += MsgListenerForm_CPRSRawMessageReceived;
+            this.MsgListenerForm.CPRSMessageReceived += MsgListenerForm_CPRSMessageReceived;
             // This is a foreground thread, so the process stays alive until the form's message
             // loop ends.
             this.ListenerThread = new Thread(() =>
@@ -61,7 +61,7 @@ namespace VELVOVO.EHRDisplay.Plugin.CPRS
             });
         }
 
-        void MsgListenerForm_CPRSRawMessageReceived(CPRSMessage message)
+        void MsgListenerForm_CPRSMessageReceived(CPRSMessage message)
         {
             _MessageQueue.Add(message);
         }
