@@ -100,7 +100,7 @@ namespace SumatraPdf.Net.MediaPlayer
         /// Cleared around the play/pause in the Stop branch, so the Playing state that this causes
         /// neither restarts a bookmark range nor starts the tracking timer.
         /// </summary>
-        private bool IsVideoFrameCalbackTimerUpdationRequired = true;
+        private bool IsVideoFrameCallbackTimerUpdationRequired = true;
         /// <summary>
         /// One per MediaWindow; PlayBookmarkedRegion disables the current timer before replacing it.
         /// </summary>
@@ -109,7 +109,7 @@ namespace SumatraPdf.Net.MediaPlayer
         /// Ticks once a second on the UI dispatcher while Full Video plays, moving the slider
         /// thumbs to follow playback.
         /// </summary>
-        private DispatcherTimer VideoFrameCalbackTimer;
+        private DispatcherTimer VideoFrameCallbackTimer;
         public delegate void timerTick();
         private timerTick VideoFrameTick;
         private MediaBookmark bm;
@@ -257,9 +257,9 @@ namespace SumatraPdf.Net.MediaPlayer
                 // axWindowsMediaPlayerControl_FirstFrame pauses at zero and adds the Full Video
                 // bookmark.
                 wmpAxControl.MediaPlayer.Ctlcontrols.play();
-                VideoFrameCalbackTimer = new DispatcherTimer();
-                VideoFrameCalbackTimer.Interval = TimeSpan.FromSeconds(1);
-                VideoFrameCalbackTimer.Tick += new EventHandler(timer_Tick);
+                VideoFrameCallbackTimer = new DispatcherTimer();
+                VideoFrameCallbackTimer.Interval = TimeSpan.FromSeconds(1);
+                VideoFrameCallbackTimer.Tick += new EventHandler(timer_Tick);
                 VideoFrameTick = new timerTick(changeStatus);
                 UpdateVideoDuration();
             }
@@ -338,7 +338,7 @@ namespace SumatraPdf.Net.MediaPlayer
                         // On later Playing states, a named bookmark restarts its range and end
                         // timer. With Full Video or no bookmark, the thumbs are unpinned and the
                         // tracking timer starts.
-                        if (IsVideoFrameCalbackTimerUpdationRequired)
+                        if (IsVideoFrameCallbackTimerUpdationRequired)
                         {
                             if (ActiveBookMark != null)
                             {
@@ -350,14 +350,14 @@ namespace SumatraPdf.Net.MediaPlayer
                                 {
                                     IsBookmarkOriginSelected = false;
                                     IsBookmarkEndSelected = false;
-                                    VideoFrameCalbackTimer.Start();
+                                    VideoFrameCallbackTimer.Start();
                                 }
                             }
                             else
                             {
                                 IsBookmarkOriginSelected = false;
                                 IsBookmarkEndSelected = false;
-                                VideoFrameCalbackTimer.Start();
+                                VideoFrameCallbackTimer.Start();
                             }
                         }
 
@@ -376,15 +376,15 @@ namespace SumatraPdf.Net.MediaPlayer
                 // s bookmark ends, the slider shows 10 to 25 and the player waits at 10 s.
                 IsBookmarkOriginSelected = false;
                 IsBookmarkEndSelected = false;
-                VideoFrameCalbackTimer.Stop();
+                VideoFrameCallbackTimer.Stop();
                 slider.IsExternalValue = true;
                 slider.LowerValue = (ActiveBookMark == null) ? 0 : ActiveBookMark.MediaStartTime;
                 slider.UpperValue = (ActiveBookMark == null) ? 0 : ActiveBookMark.MediaEndTime;
-                IsVideoFrameCalbackTimerUpdationRequired = false;
+                IsVideoFrameCallbackTimerUpdationRequired = false;
                 wmpAxControl.MediaPlayer.Ctlcontrols.currentPosition = slider.LowerValue;
                 wmpAxControl.MediaPlayer.Ctlcontrols.play();
                 wmpAxControl.MediaPlayer.Ctlcontrols.pause();
-                IsVideoFrameCalbackTimerUpdationRequired = true;
+                IsVideoFrameCallbackTimerUpdationRequired = true;
                 slider.IsExternalValue = false;
             }
         }
@@ -446,7 +446,7 @@ namespace SumatraPdf.Net.MediaPlayer
         /// </summary>
         public void Unload()
         {
-            if (VideoFrameCalbackTimer != null) VideoFrameCalbackTimer.Stop();
+            if (VideoFrameCallbackTimer != null) VideoFrameCallbackTimer.Stop();
             if (bookmarkTimer != null) bookmarkTimer.Enabled = false;
             if (wmpAxControl.MediaPlayer != null)
             {
