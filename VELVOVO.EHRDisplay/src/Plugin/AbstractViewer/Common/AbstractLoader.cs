@@ -63,7 +63,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
             return worker;
         }
 
-        #region Partioned Image Loaders
+        #region Partitioned Image Loaders
 
         /// <summary>
         /// Rebuilds Entity.SeriesCollection from Entity.ImageCollection. A null worker means
@@ -606,7 +606,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
         /// </summary>
         internal class Job
         {
-            public AbstractLoader AbtractLoader { get; set; }
+            public AbstractLoader AbstractLoader { get; set; }
 
             public EHREntityDescriptor Entity { get; set; }
         }
@@ -628,7 +628,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
                 return;
             }
 
-            job.AbtractLoader.ProcessEntity(job.Entity, worker);
+            job.AbstractLoader.ProcessEntity(job.Entity, worker);
 
             if (worker.CancellationPending)
             {
@@ -682,7 +682,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.Common
                 }
 
                 AsyncWorker = CreateWorker();
-                AsyncWorker.RunWorkerAsync(new Job() { AbtractLoader = this, Entity = entity });
+                AsyncWorker.RunWorkerAsync(new Job() { AbstractLoader = this, Entity = entity });
             }
         }
 

@@ -37,7 +37,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
         private RelayCommand 		_ViewSettingsCommand;
 		private RelayCommand 		_ViewAbstractsCommand;
 		private RelayCommand 		_LoadAbstractsCommand;
-        private AbstractLoader      AbtractLoader = new AbstractLoader();
+        private AbstractLoader      AbstractLoader = new AbstractLoader();
 
         /// <summary>
         /// The setter also notifies AbstractItemCollection, because that property only forwards to
@@ -89,7 +89,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
             this.AbstractViewModel = new AbstractViewModel();
 
 			// Subscribed before any load can start, so no series reported by the loader is missed.
-			AbtractLoader.SeriesCreatedEvent += AbtractLoader_SeriesCreatedEvent;
+			AbstractLoader.SeriesCreatedEvent += AbstractLoader_SeriesCreatedEvent;
 
 			ViewSettingsCommand = new RelayCommand(p => OnViewSettings());
 			ViewAbstractsCommand = new RelayCommand(p => OnViewAbstracts());
@@ -194,11 +194,11 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
         /// returns. The queued call passes CheckAccess and adds the item, so every Add runs on the
         /// UI thread in the order the calls were queued.
         /// </summary>
-        void AbtractLoader_SeriesCreatedEvent(SeriesDescriptor Series)
+        void AbstractLoader_SeriesCreatedEvent(SeriesDescriptor Series)
         {
             if (!_Dispatcher.CheckAccess())
             {
-                _Dispatcher.BeginInvoke((Action)(() => this.AbtractLoader_SeriesCreatedEvent(Series)));
+                _Dispatcher.BeginInvoke((Action)(() => this.AbstractLoader_SeriesCreatedEvent(Series)));
                 return;
             }
 
@@ -250,7 +250,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
         /// </summary>
         public void LoadAbstracts()
         {
-            AbtractLoader.CancelLoadAsync();
+            AbstractLoader.CancelLoadAsync();
             this.AbstractViewModel.Clear();
 
             if (EHREntityDescriptor == null)
@@ -263,7 +263,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
             ExamStatus      = EHREntityDescriptor.Status;
             ExamDescription = EHREntityDescriptor.DisplayName;
 
-            AbtractLoader.LoadExamAsync(EHREntityDescriptor);
+            AbstractLoader.LoadExamAsync(EHREntityDescriptor);
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
         /// </summary>
         public void LoadAbstracts(CancellationToken cancelToken)
         {
-            AbtractLoader.CancelLoadAsync();
+            AbstractLoader.CancelLoadAsync();
             this.AbstractViewModel.Clear();
 
             if (EHREntityDescriptor == null)
@@ -294,7 +294,7 @@ namespace VELVOVO.EHRDisplay.Plugin.AbstractViewer.ViewModel
             ExamStatus      = EHREntityDescriptor.Status;
             ExamDescription = EHREntityDescriptor.DisplayName;
 
-            AbtractLoader.LoadExam(EHREntityDescriptor, cancelToken);
+            AbstractLoader.LoadExam(EHREntityDescriptor, cancelToken);
         }
     }
 }
