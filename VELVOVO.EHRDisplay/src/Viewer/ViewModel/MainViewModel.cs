@@ -336,7 +336,7 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         #region ObservableCollections and Readonly Wrappers
 
         private ObservableCollection<PaneViewModel> _entities = null;
-        private ReadOnlyObservableCollection<PaneViewModel> _readonyEntities = null;
+        private ReadOnlyObservableCollection<PaneViewModel> _readonlyEntities = null;
 
         /// <summary>
         /// The read-only wrapper is built once over the live collection, so additions and removals
@@ -344,23 +344,23 @@ namespace VELVOVO.EHRDisplay.Viewer.ViewModel
         /// </summary>
         public ReadOnlyObservableCollection<PaneViewModel> Entities {
             get {
-                if (_readonyEntities == null)
-                    _readonyEntities = new ReadOnlyObservableCollection<PaneViewModel>(_entities);
-                return _readonyEntities;
+                if (_readonlyEntities == null)
+                    _readonlyEntities = new ReadOnlyObservableCollection<PaneViewModel>(_entities);
+                return _readonlyEntities;
             }
         }
 
         private ObservableCollection<PaneViewModel> _viewers = null;
-        private ReadOnlyObservableCollection<PaneViewModel> _readonyViewers = null;
+        private ReadOnlyObservableCollection<PaneViewModel> _readonlyViewers = null;
 
         /// <summary>
         /// The same lazy read-only view as Entities, here over the viewer panes.
         /// </summary>
         public ReadOnlyObservableCollection<PaneViewModel> Viewers {
             get {
-                if (_readonyViewers == null)
-                    _readonyViewers = new ReadOnlyObservableCollection<PaneViewModel>(_viewers);
-                return _readonyViewers;
+                if (_readonlyViewers == null)
+                    _readonlyViewers = new ReadOnlyObservableCollection<PaneViewModel>(_viewers);
+                return _readonlyViewers;
             }
         }
         #endregion ObservableCollections and Readonly Wrappers
