@@ -242,9 +242,9 @@ namespace SumatraPdf.Net
         public int TotalPageCount { get; set; }
 
         /// <summary>
-        /// pageNumber is the current page and pageCount is the total. Example: 3 of 5 gives "3 / 5" and
-        /// enables paging in both directions. 5 of 5 turns off CanPageRight. 1 of 1 turns off every
-        /// paging flag.
+        /// pageNumber is the current page and pageCount is the total. Example: 3 of 5 gives "3 / 5"
+        /// and enables paging in both directions. 5 of 5 turns off CanPageRight. 1 of 1 turns off
+        /// every paging flag.
         /// </summary>
         private void _SumatraPdfHost_PageChangedEvent(int pageNumber, int pageCount)
         {
